@@ -1,0 +1,14 @@
+namespace WeldeRex
+{
+    using ZallaNo;
+
+    /// <summary>
+    /// Holds no state and does no work; the constructor is empty.
+    /// </summary>
+    public class WeldeRex
+    {
+        public WeldeRex()
+        {
+        }
+    }
+}

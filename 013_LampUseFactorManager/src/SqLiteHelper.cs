@@ -1,0 +1,39 @@
+using System.Data.SQLite;
+using System.Windows.Forms;
+
+namespace LampUseFactorManager
+{
+    /// <summary>
+    /// Points the shared Database.dbCon at the SQLite file named by UtilizationFactor.ConnStr.
+    /// </summary>
+    public class SqLiteHelper : Database
+    {
+
+        public static void SqlLiteDatabase()
+        {
+
+            // Each call replaces the shared connection, so ConnStr must be set first.
+            Database.dbCon = new SQLiteConnection(UtilizationFactor.ConnStr);
+            if (Database.dbCon.State == System.Data.ConnectionState.Closed)
+            {
+
+                Database.dbCon.Open();
+            }
+        }
+
+
+        public static string GetRegistData(string version)
+        {
+            string path;
+            Microsoft.Win32.RegistryKey aimpath = Microsoft.Win32.Registry.LocalMachine;
+            // Each subkey is opened writable. The value read is Location under
+            // SOFTWARE\Welvivio\GalvoDor\<version>.
+            Microsoft.Win32.RegistryKey aim = aimpath.OpenSubKey("SOFTWARE", true);
+            Microsoft.Win32.RegistryKey aim2 = aim.OpenSubKey("Welvivio", true);
+            Microsoft.Win32.RegistryKey aim3 = aim2.OpenSubKey("GalvoDor", true);
+            Microsoft.Win32.RegistryKey aim4 = aim3.OpenSubKey(version, true);
+            path = aim4.GetValue("Location").ToString();
+            return path;
+        }
+    }
+}
