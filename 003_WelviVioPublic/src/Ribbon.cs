@@ -679,7 +679,7 @@ namespace WelviVio.Public
 
                                     //加入历史数据
                                     ComboBox hisgroup = (ComboBox)ribbonItemsStacked[i];
-                                    List<XmlNode> hisselist = CmdTools.hyGetSelList();
+                                    XmlNodeList hisselist = CmdTools.hyGetSelList();
                                     foreach (XmlNode nds in hisselist)
                                     {
                                           // The Text attribute of each stored node serves as both

@@ -1,0 +1,292 @@
+// Part of the Revit host stand-in: stands in for the user at the add-ins' WinForms dialogs.
+// Each script entry "Target: action; action; ..." is applied, in order, to the open form whose
+// class name or caption is Target ("MessageBox" for message boxes). Actions:
+//   name=value      set a control (text box, combo box "#index" or item text, check box,
+//                   radio button, numeric box, list box "#i|#j" or texts, tree view "A/B",
+//                   list view "#i", tab control "#i", grid cell "grid[row,col]=value")
+//   name.check=v    check list box / tree view / list view items (same forms as above)
+//   name            click that button
+//   =Result         close the form with that DialogResult (OK, Cancel, Yes, No, ...)
+// A message box with no entry is answered with its first button; any other modal form left
+// without an entry is printed with its controls and closed with Cancel.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace RevitHost
+{
+    public class DialogDriver
+    {
+        private readonly Queue<string> m_script = new Queue<string>();
+        private readonly Timer m_timer;
+        private readonly HashSet<Form> m_reported = new HashSet<Form>();
+        private Form m_waitingForm;
+        private int m_waitingTicks;
+
+        public DialogDriver(IEnumerable<string> script)
+        {
+            foreach (var s in script) m_script.Enqueue(s);
+            m_timer = new Timer { Interval = 50 };
+            m_timer.Tick += (s, e) => Step();
+            m_timer.Start();
+        }
+
+        public int Remaining { get { return m_script.Count; } }
+
+        public void Add(string entry) { m_script.Enqueue(entry); }
+
+        public void Stop() { m_timer.Stop(); }
+
+        private static string TargetOf(string entry)
+        {
+            int colon = entry.IndexOf(':');
+            return colon < 0 ? entry.Trim() : entry.Substring(0, colon).Trim();
+        }
+
+        private static bool IsMessageBox(Form f) { return f.GetType().FullName.Contains("MessageBox"); }
+
+        private static bool Matches(Form f, string target)
+        {
+            if (target == "MessageBox") return IsMessageBox(f);
+            return f.GetType().Name == target || f.GetType().FullName == target || f.Text == target;
+        }
+
+        private void Step()
+        {
+            var forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible && !f.IsDisposed).ToList();
+            if (forms.Count == 0) return;
+            // The form on top: the last modal one, else the last one shown.
+            var top = forms.LastOrDefault(f => f.Modal) ?? forms.Last();
+            if (m_script.Count > 0)
+            {
+                var target = TargetOf(m_script.Peek());
+                var form = forms.LastOrDefault(f => Matches(f, target));
+                if (form != null && (!top.Modal || form == top))
+                {
+                    Apply(form, m_script.Dequeue());
+                    m_waitingForm = null;
+                    return;
+                }
+            }
+            if (!top.Modal) return;
+            if (IsMessageBox(top))
+            {
+                Print(top);
+                Close(top, FirstButton(top));
+                return;
+            }
+            if (m_waitingForm != top) { m_waitingForm = top; m_waitingTicks = 0; }
+            if (++m_waitingTicks < 40) return;
+            Print(top);
+            Console.WriteLine("[dialog] no script entry for " + top.GetType().Name + ": closed with Cancel");
+            Close(top, DialogResult.Cancel);
+        }
+
+        private static DialogResult FirstButton(Form box)
+        {
+            var field = box.GetType().GetField("msgbox_buttons", BindingFlags.NonPublic | BindingFlags.Instance);
+            var buttons = field == null ? MessageBoxButtons.OK : (MessageBoxButtons)field.GetValue(box);
+            switch (buttons)
+            {
+                case MessageBoxButtons.YesNo:
+                case MessageBoxButtons.YesNoCancel: return DialogResult.Yes;
+                case MessageBoxButtons.RetryCancel: return DialogResult.Retry;
+                case MessageBoxButtons.AbortRetryIgnore: return DialogResult.Abort;
+                default: return DialogResult.OK;
+            }
+        }
+
+        private static void Close(Form f, DialogResult result)
+        {
+            Console.WriteLine("[dialog] " + f.GetType().Name + " -> " + result);
+            f.DialogResult = result;
+            if (!f.Modal) f.Close();
+        }
+
+        /// <summary>Prints the form's caption and, for a message box, its text; else its controls.</summary>
+        public static void Print(Form f)
+        {
+            if (IsMessageBox(f))
+            {
+                var text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                Console.WriteLine("[message] " + f.Text + ": " + (text == null ? "" : text.GetValue(f)));
+                return;
+            }
+            Console.WriteLine("[dialog] " + f.GetType().FullName + " \"" + f.Text + "\"");
+            foreach (var c in All(f))
+            {
+                if (string.IsNullOrEmpty(c.Name) || c is Label || c is Panel || c is GroupBox || c is SplitContainer) continue;
+                Console.WriteLine("[dialog]   " + c.Name + " (" + c.GetType().Name + "): " + Describe(c));
+            }
+        }
+
+        private static string Describe(Control c)
+        {
+            if (c is CheckBox cb) return cb.Text + " = " + cb.Checked;
+            if (c is RadioButton rb) return rb.Text + " = " + rb.Checked;
+            if (c is ListBox lb) return "[" + string.Join(" | ", lb.Items.Cast<object>().Select(o => lb.GetItemText(o))) + "]";
+            if (c is ComboBox cmb) return "\"" + cmb.Text + "\" of [" + string.Join(" | ", cmb.Items.Cast<object>().Select(o => cmb.GetItemText(o))) + "]";
+            if (c is TreeView tv) return "[" + string.Join(" | ", Nodes(tv.Nodes).Select(n => n.FullPath + (n.Checked ? " (checked)" : ""))) + "]";
+            if (c is ListView lv) return "[" + string.Join(" | ", lv.Items.Cast<ListViewItem>().Select(i => string.Join(",", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text)) + (i.Checked ? " (checked)" : ""))) + "]";
+            if (c is DataGridView g) return g.Rows.Count + " rows: " + string.Join(" / ", g.Rows.Cast<DataGridViewRow>().Take(20).Select(r => string.Join(",", r.Cells.Cast<DataGridViewCell>().Select(x => Convert.ToString(x.Value, CultureInfo.InvariantCulture)))));
+            if (c is NumericUpDown n) return n.Value.ToString(CultureInfo.InvariantCulture);
+            return "\"" + c.Text + "\"";
+        }
+
+        private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode n in nodes)
+            {
+                yield return n;
+                foreach (var c in Nodes(n.Nodes)) yield return c;
+            }
+        }
+
+        private static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (var d in All(c)) yield return d;
+            }
+        }
+
+        private void Apply(Form form, string entry)
+        {
+            int colon = entry.IndexOf(':');
+            var actions = colon < 0 ? new string[0] : entry.Substring(colon + 1).Split(';').Select(a => a.Trim()).Where(a => a.Length > 0).ToArray();
+            Print(form);
+            foreach (var action in actions)
+            {
+                Console.WriteLine("[dialog]   do " + action);
+                try
+                {
+                    if (form.IsDisposed) break;
+                    Do(form, action);
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine("[dialog]   failed: " + ex.Message);
+                }
+            }
+        }
+
+        private static void Do(Form form, string action)
+        {
+            if (action.StartsWith("="))
+            {
+                Close(form, (DialogResult)Enum.Parse(typeof(DialogResult), action.Substring(1), true));
+                return;
+            }
+            int eq = action.IndexOf('=');
+            if (eq < 0)
+            {
+                var button = Find(form, action) as ButtonBase;
+                if (button == null) throw new ArgumentException("no button " + action);
+                if (button is Button b) b.PerformClick();
+                else if (button is CheckBox cb) cb.Checked = !cb.Checked;
+                else if (button is RadioButton rb) rb.Checked = true;
+                return;
+            }
+            var name = action.Substring(0, eq).Trim();
+            var value = action.Substring(eq + 1).Trim();
+            bool check = name.EndsWith(".check");
+            if (check) name = name.Substring(0, name.Length - 6);
+            string cell = null;
+            int bracket = name.IndexOf('[');
+            if (bracket > 0) { cell = name.Substring(bracket + 1).TrimEnd(']'); name = name.Substring(0, bracket); }
+            var control = Find(form, name);
+            if (control == null) throw new ArgumentException("no control " + name);
+            Set(control, value, check, cell);
+        }
+
+        private static Control Find(Control parent, string name)
+        {
+            return All(parent).FirstOrDefault(c => c.Name == name) ?? All(parent).FirstOrDefault(c => c is ButtonBase && c.Text == name);
+        }
+
+        private static IEnumerable<int> Indexes(string value, IList<string> texts)
+        {
+            foreach (var part in value.Split('|'))
+            {
+                if (part.StartsWith("#")) yield return int.Parse(part.Substring(1));
+                else
+                {
+                    int i = texts.IndexOf(part);
+                    if (i < 0) throw new ArgumentException("no item " + part);
+                    yield return i;
+                }
+            }
+        }
+
+        private static void Set(Control c, string value, bool check, string cell)
+        {
+            switch (c)
+            {
+                case DataGridView grid:
+                    if (cell != null)
+                    {
+                        var rc = cell.Split(',');
+                        var target = grid.Rows[int.Parse(rc[0])].Cells[int.TryParse(rc[1], out int col) ? col : grid.Columns[rc[1]].Index];
+                        grid.CurrentCell = target;
+                        grid.BeginEdit(false);
+                        target.Value = target.ValueType == typeof(bool) || target is DataGridViewCheckBoxCell ? (object)bool.Parse(value) : value;
+                        grid.EndEdit();
+                    }
+                    else
+                    {
+                        grid.ClearSelection();
+                        foreach (var i in value.Split('|').Select(int.Parse)) grid.Rows[i].Selected = true;
+                    }
+                    break;
+                case CheckedListBox clb when check:
+                    foreach (var i in Indexes(value, clb.Items.Cast<object>().Select(o => clb.GetItemText(o)).ToList())) clb.SetItemChecked(i, true);
+                    break;
+                case ListBox lb:
+                    lb.ClearSelected();
+                    foreach (var i in Indexes(value, lb.Items.Cast<object>().Select(o => lb.GetItemText(o)).ToList())) lb.SetSelected(i, true);
+                    break;
+                case ComboBox cmb:
+                    var texts = cmb.Items.Cast<object>().Select(o => cmb.GetItemText(o)).ToList();
+                    if (value.StartsWith("#")) cmb.SelectedIndex = int.Parse(value.Substring(1));
+                    else if (texts.Contains(value)) cmb.SelectedIndex = texts.IndexOf(value);
+                    else cmb.Text = value;
+                    break;
+                case TreeView tv:
+                    foreach (var path in value.Split('|'))
+                    {
+                        var node = Nodes(tv.Nodes).FirstOrDefault(n => n.FullPath == path.Replace("/", tv.PathSeparator)) ?? Nodes(tv.Nodes).FirstOrDefault(n => n.Text == path);
+                        if (node == null) throw new ArgumentException("no node " + path);
+                        if (check) node.Checked = true; else tv.SelectedNode = node;
+                    }
+                    break;
+                case ListView lv:
+                    foreach (var i in Indexes(value, lv.Items.Cast<ListViewItem>().Select(x => x.Text).ToList()))
+                    {
+                        if (check) lv.Items[i].Checked = true;
+                        else { lv.Items[i].Selected = true; lv.Items[i].Focused = true; }
+                    }
+                    break;
+                case TabControl tc:
+                    tc.SelectedIndex = int.Parse(value.TrimStart('#'));
+                    break;
+                case CheckBox cb:
+                    cb.Checked = bool.Parse(value);
+                    break;
+                case RadioButton rb:
+                    rb.Checked = bool.Parse(value);
+                    break;
+                case NumericUpDown n:
+                    n.Value = decimal.Parse(value, CultureInfo.InvariantCulture);
+                    break;
+                default:
+                    c.Focus();
+                    c.Text = value;
+                    break;
+            }
+        }
+    }
+}
