@@ -53,7 +53,7 @@ namespace LampUseFactorManager
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 DataRow dr = dt.Rows[i];
-                DataGroup data = new DataGroup(dr["CeilingRef"].ToString(), dr["WallRef"].ToString(), dr["FloorRef"].ToString(), dr["RCR_RI"].ToString(),dr["UseFactor"].ToString());
+                DataGroup data = new DataGroup(dr["CeilingRef"].ToString(), dr["FloorRef"].ToString(), dr["WallRef"].ToString(), dr["RCR_RI"].ToString(),dr["UseFactor"].ToString());
               
                 list.Add(data);
             }

@@ -1,6 +1,4 @@
 using System;
-using System.Data.SqlClient;
-using System.Data.SQLite;
 using System.Data;
 
 namespace LampUseFactorManager

@@ -19,6 +19,16 @@ namespace LampUseFactorManager
 
                 Database.dbCon.Open();
             }
+            // A new, empty database gets the Lamp and UseFactor tables.
+            using (System.Data.Common.DbCommand comm = Database.dbCon.CreateCommand())
+            {
+                comm.CommandText = "select count(*) from sqlite_master";
+                if (System.Convert.ToInt32(comm.ExecuteScalar()) == 0)
+                {
+                    comm.CommandText = new System.IO.StreamReader(typeof(SqLiteHelper).Assembly.GetManifestResourceStream("LampUseFactor.sql")).ReadToEnd();
+                    comm.ExecuteNonQuery();
+                }
+            }
         }
 
 

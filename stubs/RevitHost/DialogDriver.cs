@@ -233,6 +233,8 @@ namespace RevitHost
                         var target = grid.Rows[int.Parse(rc[0])].Cells[int.TryParse(rc[1], out int col) ? col : grid.Columns[rc[1]].Index];
                         grid.CurrentCell = target;
                         grid.BeginEdit(false);
+                        // Mono's EndEdit writes the editing control's text back into the cell.
+                        if (grid.EditingControl != null) grid.EditingControl.Text = value;
                         target.Value = target.ValueType == typeof(bool) || target is DataGridViewCheckBoxCell ? (object)bool.Parse(value) : value;
                         grid.EndEdit();
                     }
