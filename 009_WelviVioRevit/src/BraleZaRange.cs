@@ -5,7 +5,6 @@ using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB.Architecture;
-using WelviVio.Revit.Utility;
 
 namespace WelviVio.Revit
 {

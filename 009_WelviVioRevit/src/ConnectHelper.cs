@@ -2,7 +2,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.Creation;
 using Autodesk.Revit.DB.Plumbing;
-using BRAVODEX.SynoFen.GeometryUtilities.LineUtilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -74,12 +73,12 @@ namespace WelviVio.Revit {
     /// <param name="dataList"></param>
     /// <param name="doc"></param>
     /// <returns></returns>
-    public ElementSet LayFamilyInstance(List<FamilyInstanceCreationData> dataList, Document doc) {
+    public ElementSet LayFamilyInstance(List<FamilyInstanceCreationData> dataList, Autodesk.Revit.DB.Document doc) {
       return doc.HYNewFamilyInstances(dataList);
     }
 
 
-    public ElementSet LayFamilyInstance(List<XYZ> xyzList, FamilySymbol familySymbol, Level level, Autodesk.Revit.DB.Structure.StructuralType structuralType, Document doc) {
+    public ElementSet LayFamilyInstance(List<XYZ> xyzList, FamilySymbol familySymbol, Level level, Autodesk.Revit.DB.Structure.StructuralType structuralType, Autodesk.Revit.DB.Document doc) {
       List<FamilyInstanceCreationData> dataList = new List<FamilyInstanceCreationData>();
       FamilyInstanceCreationData data;
       foreach (XYZ xyz in xyzList) {
@@ -107,7 +106,7 @@ namespace WelviVio.Revit {
     /// <param name="structuralType"></param>
     /// <param name="doc"></param>
     /// <returns></returns>
-    public ElementSet LayFamilyInstance(Dictionary<XYZ, FamilySymbol> dic, Level level, Autodesk.Revit.DB.Structure.StructuralType structuralType, Document doc) {
+    public ElementSet LayFamilyInstance(Dictionary<XYZ, FamilySymbol> dic, Level level, Autodesk.Revit.DB.Structure.StructuralType structuralType, Autodesk.Revit.DB.Document doc) {
       List<FamilyInstanceCreationData> dataList = new List<FamilyInstanceCreationData>();
       FamilyInstanceCreationData data;
       foreach (KeyValuePair<XYZ, FamilySymbol> pair in dic) {
@@ -133,7 +132,7 @@ namespace WelviVio.Revit {
     /// <param name="structuralType"></param>
     /// <param name="doc"></param>
     /// <returns></returns>
-    public ElementSet LayFamilyInstance(List<XYZ> xyzList, Reference face, FamilySymbol familySymbol, Document doc) {
+    public ElementSet LayFamilyInstance(List<XYZ> xyzList, Reference face, FamilySymbol familySymbol, Autodesk.Revit.DB.Document doc) {
       ElementSet rtnValue = new ElementSet();
       List<FamilyInstanceCreationData> dataList = new List<FamilyInstanceCreationData>();
       XYZ vector = new XYZ(1, 0, 0);
@@ -161,7 +160,7 @@ namespace WelviVio.Revit {
     /// <param name="structuralType"></param>
     /// <param name="doc"></param>
     /// <returns></returns>
-    public ElementSet LayFamilyInstance(XYZ xyz, Reference face, FamilySymbol familySymbol, Document doc) {
+    public ElementSet LayFamilyInstance(XYZ xyz, Reference face, FamilySymbol familySymbol, Autodesk.Revit.DB.Document doc) {
       ElementSet rtnValue = new ElementSet();
       XYZ vector = new XYZ(1, 0, 0);
       familySymbol.ActivateFamilySymbol();
@@ -1777,7 +1776,7 @@ namespace WelviVio.Revit {
       }
       return rtnValue;
     }
-    public bool AlignElement(XYZ point, XYZ endPoint, FanCoilParameter fcParam, Document doc) {
+    public bool AlignElement(XYZ point, XYZ endPoint, FanCoilParameter fcParam, Autodesk.Revit.DB.Document doc) {
       bool rtnValue = false;
       HYLine line = new HYLine(point, endPoint);
       Location locationElem = doc.GetElementById(fcParam.ElementId).Location;
@@ -1861,7 +1860,7 @@ namespace WelviVio.Revit {
       return rtnValue;
     }
 
-    public bool AlignElement(XYZ point, XYZ endPoint, List<FanCoilParameter> fcParams, Document doc) {
+    public bool AlignElement(XYZ point, XYZ endPoint, List<FanCoilParameter> fcParams, Autodesk.Revit.DB.Document doc) {
       bool rtnValue = false;
       if (fcParams == null || fcParams.Count < 2) {
         return rtnValue;

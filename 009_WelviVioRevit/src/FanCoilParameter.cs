@@ -1,6 +1,5 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using WelviVio.Revit.Utility.RevitElementExtension.RevitPipe;
 
 namespace WelviVio.Revit
 {

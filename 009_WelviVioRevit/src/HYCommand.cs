@@ -8,6 +8,7 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.Exceptions;
 using System.Windows.Forms;
+using View = Autodesk.Revit.DB.View;
 
 namespace WelviVio.Revit
 {

@@ -2,7 +2,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Plumbing;
 using WelviVio.Revit.RevitExtension;
-using HYLIB.Utils;
 using System;
 using System.Collections.Generic;
 

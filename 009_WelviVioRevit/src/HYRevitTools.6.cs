@@ -641,7 +641,7 @@ namespace WelviVio.Revit
             {
                 List<Document> docs = new List<Document>();
                 docs.Add(doc);
-                List<LinkedDocument> linkedDocs = RevitUtility.GetLinkedDocuments(doc);
+                List<LinkedDocument> linkedDocs = RevitUtility.GetLinkedDocuments(doc).ToList();
                 foreach (LinkedDocument lkDoc in linkedDocs)
                 {
                     docs.Add(lkDoc.Document);

@@ -1,5 +1,3 @@
-using WelviVio.Revit.Utility.RevitElementExtension.RevitPipe;
-using WelviVio.Revit.Utility;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.UI.Selection;

@@ -3,7 +3,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.UI.Selection;
-using WelviVio.Assist;
+using Assist;
 
 namespace WelviVio.Revit
 {

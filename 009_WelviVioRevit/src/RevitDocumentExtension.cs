@@ -434,7 +434,7 @@ namespace WelviVio.Revit
         /// <param name="endOrDirection">终止点或方向向量</param>
         /// <param name="bound">是否创建有界线段</param>
         /// <returns>返回创建好的线段</returns>
-        public static Line CreatHYLine(this Document doc, XYZ point, XYZ endOrDirection, bool bound)
+        public static Line CreatHYLine(this Document doc, XYZ point, XYZ endOrDirection, bool bound = true)
         {
 
             Line line = null;
@@ -507,7 +507,7 @@ namespace WelviVio.Revit
         /// <param name="endOrDirection">线段终止三维点或则是方向向量</param>
         /// <param name="bound">是否创建有界线段</param>
         /// <returns>返回创建好的Revit中的线段对象</returns>
-        public static Line CreatHYLine(this Application revitApp, XYZ point, XYZ endOrDirection, bool bound)
+        public static Line CreatHYLine(this Application revitApp, XYZ point, XYZ endOrDirection, bool bound = true)
         {
 
             Line line = null;

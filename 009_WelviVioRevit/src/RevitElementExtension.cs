@@ -4,13 +4,11 @@ using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.UI;
-using WelviVio.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.DB.Plumbing;
-using WelviVio.Common.Utility;
 
 namespace WelviVio.Revit
 {

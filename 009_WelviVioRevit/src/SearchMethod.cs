@@ -3,6 +3,7 @@ using Autodesk.Revit.UI;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using View = Autodesk.Revit.DB.View;
 
 namespace WelviVio.Revit
 {

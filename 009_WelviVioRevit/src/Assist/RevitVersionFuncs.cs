@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
-using SelsaNo.SynoFen;
 using ITEHY = Autodesk.Revit.DB.Architecture.RoomTag;
 using Autodesk.Revit.DB.Electrical;
 

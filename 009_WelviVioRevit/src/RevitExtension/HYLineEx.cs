@@ -9,7 +9,7 @@ namespace WelviVio.Revit.RevitExtension
         /// </summary>
         /// <param name="startPoint">线起点</param>
         /// <param name="endPoint">线终点</param>
-        public static Line HYGetBound(XYZ startPoint, XYZ endPoint)
+        public static Line HYGetBound(this XYZ startPoint, XYZ endPoint)
         {
             Line line = null;
             line = Line.CreateBound(startPoint, endPoint);
@@ -20,7 +20,7 @@ namespace WelviVio.Revit.RevitExtension
         /// </summary>
         /// <param name="startPoint">线原点</param>
         /// <param name="endPoint">线方向</param>
-        public static Line HYGetUnBound(XYZ startPoint, XYZ endPoint)
+        public static Line HYGetUnBound(this XYZ startPoint, XYZ endPoint)
         {
             Line line = null;
             line = Line.CreateUnbound(startPoint, endPoint);
