@@ -12,7 +12,7 @@ namespace WelviVio.Revit
     /// <summary>
     /// Revit文档类的一些扩展方法类。
     /// </summary>
-    public static class RevitDocumentExtension
+    public static partial class RevitDocumentExtension
     {
         /// <summary>
         /// 按元素Id获取Revit元素

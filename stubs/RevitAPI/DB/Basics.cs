@@ -28,7 +28,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class Material : Element
+    public partial class Material : Element
     {
         protected internal Material() { m_category = BuiltInCategory.OST_Materials; }
 
@@ -58,7 +58,7 @@ namespace Autodesk.Revit.DB
         public bool IsValid { get { return true; } }
     }
 
-    public class Level : Element
+    public partial class Level : Element
     {
         protected internal Level() { m_category = BuiltInCategory.OST_Levels; }
 

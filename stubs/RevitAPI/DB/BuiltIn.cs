@@ -39,6 +39,7 @@ namespace Autodesk.Revit.DB
         OST_Grids = -2000031,
         OST_HVAC_Load_Space_Types = -2000032,
         OST_IOSDetailGroups = -2000033,
+        OST_IOSModelGroups = -2000300,
         OST_Levels = -2000034,
         OST_LightingFixtures = -2000035,
         OST_Lines = -2000036,

@@ -126,7 +126,7 @@ namespace Autodesk.Revit.DB
         {
             var copy = DocumentFile.ReadElement(DocumentFile.WriteElement(source), this, false);
             AddElement(copy);
-            if (copy.m_location != null && !transform.IsIdentity) copy.m_location.Transform(transform);
+            if (!transform.IsIdentity) copy.ApplyTransform(transform);
             copy.OnCopied(source, transform);
             return copy;
         }

@@ -17,6 +17,14 @@ namespace Autodesk.Revit.DB
 
         public static void Save(Document doc, string path)
         {
+            var root = ToXml(doc);
+            var folder = Path.GetDirectoryName(Path.GetFullPath(path));
+            if (!string.IsNullOrEmpty(folder)) Directory.CreateDirectory(folder);
+            root.Save(path);
+        }
+
+        public static XElement ToXml(Document doc)
+        {
             var root = new XElement("RevitDocument",
                 new XAttribute("kind", doc.IsFamilyDocument ? "Family" : "Project"),
                 new XAttribute("guid", doc.DocumentGuid),
@@ -24,9 +32,7 @@ namespace Autodesk.Revit.DB
                 new XAttribute("activeView", doc.ActiveViewId.IntegerValue));
             if (doc.IsFamilyDocument && doc.m_familyManager != null) root.Add(doc.m_familyManager.ToXml());
             foreach (var e in doc.m_elements.Values.OrderBy(x => x.m_id)) root.Add(WriteElement(e));
-            var folder = Path.GetDirectoryName(Path.GetFullPath(path));
-            if (!string.IsNullOrEmpty(folder)) Directory.CreateDirectory(folder);
-            root.Save(path);
+            return root;
         }
 
         public static Document Open(ApplicationServices.Application app, string path)
@@ -35,8 +41,14 @@ namespace Autodesk.Revit.DB
             XElement root;
             try { root = XElement.Load(path); }
             catch (Exception ex) { throw new Exceptions.InvalidOperationException("The file is not a document of this stand-in: " + ex.Message); }
-            var doc = new Document(app, (string)root.Attribute("kind") == "Family");
+            var doc = FromXml(app, root);
             doc.PathName = Path.GetFullPath(path);
+            return doc;
+        }
+
+        public static Document FromXml(ApplicationServices.Application app, XElement root)
+        {
+            var doc = new Document(app, (string)root.Attribute("kind") == "Family");
             doc.DocumentGuid = (string)root.Attribute("guid") ?? Guid.NewGuid().ToString();
             doc.m_loading = true;
             try
@@ -48,6 +60,7 @@ namespace Autodesk.Revit.DB
                 }
                 doc.m_nextId = Math.Max((int?)root.Attribute("nextId") ?? 1, doc.m_elements.Keys.DefaultIfEmpty(0).Max() + 1);
                 doc.ActiveViewId = new ElementId((int?)root.Attribute("activeView") ?? -1);
+                foreach (var e in doc.m_elements.Values) foreach (var v in e.Data.Values.OfType<Dictionary<string, string>>()) DB.ExtensibleStorage.Schema.Register(v);
                 var fm = root.Element("FamilyManager");
                 if (doc.IsFamilyDocument) doc.LoadFamilyManager(fm);
             }

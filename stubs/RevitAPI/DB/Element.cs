@@ -78,6 +78,7 @@ namespace Autodesk.Revit.DB
 
         internal IEnumerable<Parameter> AllParameters()
         {
+            EnsureBound();
             foreach (var p in m_parameters) yield return p;
             foreach (var bip in ComputedParameters())
             {
@@ -130,6 +131,7 @@ namespace Autodesk.Revit.DB
 
         public Parameter get_Parameter(Guid guid)
         {
+            EnsureBound();
             return m_parameters.FirstOrDefault(x => x.IsShared && x.GUID == guid);
         }
 
@@ -167,7 +169,9 @@ namespace Autodesk.Revit.DB
         internal virtual List<XYZ> GetExtentPoints()
         {
             var list = new List<XYZ>();
-            if (m_location is LocationPoint lp) list.Add(lp.Point);
+            var solid = BuildSolid();
+            if (solid != null) list.AddRange(solid.m_faces.SelectMany(f => f.m_loop));
+            else if (m_location is LocationPoint lp) list.Add(lp.Point);
             else if (m_location is LocationCurve lc) list.AddRange(lc.Curve.Tessellate());
             return list;
         }
@@ -380,6 +384,7 @@ namespace Autodesk.Revit.DB
         public bool IsEmpty { get { return m_items.Count == 0; } }
         public bool Contains(string name) { return m_items.Any(c => c.Name == name); }
         public Category get_Item(string name) { return m_items.FirstOrDefault(c => c.Name == name); }
+        [System.Runtime.CompilerServices.IndexerName("Items")] public Category this[string name] { get { return get_Item(name); } }
         public IEnumerator<Category> GetEnumerator() { return m_items.GetEnumerator(); }
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return m_items.GetEnumerator(); }
     }
@@ -399,6 +404,7 @@ namespace Autodesk.Revit.DB
         }
 
         public Category get_Item(BuiltInCategory categoryId) { return m_items.FirstOrDefault(c => c.m_bic == categoryId); }
+        [System.Runtime.CompilerServices.IndexerName("Items")] public Category this[BuiltInCategory categoryId] { get { return get_Item(categoryId); } }
     }
 
     public class Settings : APIObject

@@ -96,6 +96,7 @@ namespace Autodesk.Revit.DB
         public XYZ BasisX { get; set; }
         public XYZ BasisY { get; set; }
         public XYZ BasisZ { get; set; }
+        public XYZ get_Basis(int index) { return index == 0 ? BasisX : index == 1 ? BasisY : BasisZ; }
 
         public static Transform Identity { get { return new Transform(); } }
 
@@ -299,5 +300,11 @@ namespace Autodesk.Revit.DB
 
     public class IntersectionResultArray : APIObjectList<IntersectionResult>
     {
+        public new IntersectionResultArrayIterator ForwardIterator() { return new IntersectionResultArrayIterator(m_items); }
+    }
+
+    public class IntersectionResultArrayIterator : APIObjectIterator<IntersectionResult>
+    {
+        internal IntersectionResultArrayIterator(List<IntersectionResult> items) : base(items) { }
     }
 }

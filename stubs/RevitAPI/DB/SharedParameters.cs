@@ -92,6 +92,7 @@ namespace Autodesk.Revit.DB
         public int Size { get { return m_file.m_groups.Count; } }
         public bool IsEmpty { get { return Size == 0; } }
         public DefinitionGroup get_Item(string name) { return m_file.m_groups.FirstOrDefault(g => g.Name == name); }
+        [System.Runtime.CompilerServices.IndexerName("Items")] public DefinitionGroup this[string name] { get { return get_Item(name); } }
 
         public DefinitionGroup Create(string name)
         {
@@ -133,6 +134,7 @@ namespace Autodesk.Revit.DB
         public int Size { get { return m_group.m_definitions.Count; } }
         public bool IsEmpty { get { return Size == 0; } }
         public Definition get_Item(string name) { return m_group.m_definitions.FirstOrDefault(d => d.Name == name); }
+        [System.Runtime.CompilerServices.IndexerName("Items")] public Definition this[string name] { get { return get_Item(name); } }
         public bool Contains(Definition definition) { return m_group.m_definitions.Contains(definition); }
 
         public Definition Create(ExternalDefinitionCreationOptions options)

@@ -47,7 +47,7 @@ namespace Autodesk.Revit.UI
             set { m_active = value; if (value != null) value.Application = this; }
         }
         public IntPtr MainWindowHandle { get; set; }
-        public System.Drawing.Rectangle DrawingAreaExtents { get { return new System.Drawing.Rectangle(0, 0, 1600, 900); } }
+        public Rectangle DrawingAreaExtents { get { return new Rectangle(0, 0, 1600, 900); } }
         public static bool IsLoggedIn { get { return false; } }
 
         /// <summary>The applications that the host started (filled by the host).</summary>
@@ -178,8 +178,6 @@ namespace Autodesk.Revit.UI
         public static RevitCommandId LookupPostableCommandId(PostableCommand postableCommand) { return new RevitCommandId("ID_" + postableCommand.ToString().ToUpperInvariant(), (int)postableCommand); }
         public static RevitCommandId LookupCommandId(string name) { return new RevitCommandId(name, -1); }
     }
-
-    public class CategorySet : APIObjectSet<Category> { }
 }
 
 namespace Autodesk.Revit.DB
