@@ -100,7 +100,7 @@ namespace Autodesk.Revit.DB
             {
                 var c = ((LocationCurve)m_location).Curve;
                 var d = c.ComputeDerivatives(0.5, true).BasisX.Normalize();
-                return new XYZ(d.Y, -d.X, 0) * (Flipped ? -1 : 1);
+                return new XYZ(-d.Y, d.X, 0) * (Flipped ? -1 : 1);
             }
         }
 
