@@ -85,10 +85,19 @@ namespace Autodesk.Revit.DB
 
         public static bool CanMirrorElement(Document document, ElementId elementId) { var e = document.GetElement(elementId); return e != null && e.m_location != null; }
 
+        /// <summary>The elements with the ones they host (inserts go with their host).</summary>
+        static List<ElementId> WithHosted(Document doc, ICollection<ElementId> ids)
+        {
+            var all = ids.ToList();
+            for (int i = 0; i < all.Count; i++)
+                all.AddRange(doc.AllElements().Where(e => e.GetData<ElementId>("HostId", null) == all[i] && !all.Contains(e.Id)).Select(e => e.Id));
+            return all;
+        }
+
         static void Apply(Document doc, ICollection<ElementId> ids, Transform t)
         {
             doc.AssertModifiable();
-            foreach (var id in ids)
+            foreach (var id in WithHosted(doc, ids))
             {
                 var e = doc.GetElement(id);
                 if (e == null) throw new Exceptions.ArgumentException("The element does not exist in the document.");
@@ -101,7 +110,7 @@ namespace Autodesk.Revit.DB
             dest.AssertModifiable();
             var map = new Dictionary<int, ElementId>();
             var copies = new List<Element>();
-            foreach (var id in ids)
+            foreach (var id in WithHosted(source, ids))
             {
                 var e = source.GetElement(id);
                 if (e == null) throw new Exceptions.ArgumentException("The element does not exist in the document.");
@@ -114,6 +123,7 @@ namespace Autodesk.Revit.DB
                 var host = copy.GetData<ElementId>("HostId", null);
                 if (host != null && map.ContainsKey(host.IntegerValue)) copy.Data["HostId"] = map[host.IntegerValue];
                 else if (host != null && source != dest) copy.Data.Remove("HostId");
+                copy.Data.Remove("GroupId");
                 if (view != null) copy.m_ownerViewId = view.Id;
                 if (source == dest) continue;
                 copy.m_typeId = TypeIn(source.GetElement(copy.m_typeId), dest, options);
