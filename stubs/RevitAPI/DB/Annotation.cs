@@ -11,7 +11,6 @@ namespace Autodesk.Revit.DB
     [Flags]
     public enum TextAlignFlags { TEF_ALIGN_LEFT = 1, TEF_ALIGN_RIGHT = 2, TEF_ALIGN_CENTER = 4, TEF_ALIGN_TOP = 8, TEF_ALIGN_BOTTOM = 16, TEF_ALIGN_MIDDLE = 32 }
     public enum HorizontalTextAlignment { Left = 0, Center = 1, Right = 2 }
-    public enum VerticalTextAlignment { Top = 0, Middle = 1, Bottom = 2 }
     public enum TextNoteLeaderTypes { TNLT_STRAIGHT_L = 0, TNLT_STRAIGHT_R = 1, TNLT_ARC_L = 2, TNLT_ARC_R = 3 }
     public enum TextNoteLeaderStyles { TNLS_NONE = 0, TNLS_ONE = 1, TNLS_TWO = 2 }
 
@@ -22,7 +21,6 @@ namespace Autodesk.Revit.DB
         public ElementId TypeId { get; set; }
         public double Rotation { get; set; }
         public HorizontalTextAlignment HorizontalAlignment { get; set; }
-        public VerticalTextAlignment VerticalAlignment { get; set; }
     }
 
     public partial class TextNote
@@ -52,8 +50,6 @@ namespace Autodesk.Revit.DB
         public double Width { get { return GetData("Width", 0.0); } set { SetData("Width", value); } }
         public HorizontalTextAlignment HorizontalAlignment { get { return (HorizontalTextAlignment)GetData("HAlign", 0); } set { SetData("HAlign", (int)value); } }
         public TextNoteType TextNoteType { get { return m_document.GetElement(m_typeId) as TextNoteType; } }
-        public XYZ BaseDirection { get { var r = ((LocationPoint)m_location).Rotation; return new XYZ(Math.Cos(r), Math.Sin(r), 0); } }
-        public XYZ UpDirection { get { return XYZ.BasisZ.CrossProduct(BaseDirection); } }
 
         public IList<Leader> GetLeaders() { return Enumerable.Range(0, GetData("LeaderEnds", new List<XYZ>()).Count).Select(i => new Leader(this, i)).ToList(); }
 
@@ -63,8 +59,6 @@ namespace Autodesk.Revit.DB
             foreach (var key in new[] { "LeaderEnds", "LeaderElbows" }) SetData(key, new List<XYZ>(GetData(key, new List<XYZ>())) { Coord });
             return new Leader(this, GetData("LeaderEnds", new List<XYZ>()).Count - 1);
         }
-
-        public void RemoveLeaders() { SetData("LeaderEnds", null); SetData("LeaderElbows", null); }
 
         internal override void OnTransformed(Transform t)
         {
@@ -187,7 +181,6 @@ namespace Autodesk.Revit.DB
 
         public override Location Location { get { return null; } }
         public Curve Curve { get { return ((LocationCurve)m_location).Curve; } }
-        public bool IsCurved { get { return Curve is Arc; } }
         public void Maximize3DExtents() { Modify(); }
     }
 
@@ -196,8 +189,6 @@ namespace Autodesk.Revit.DB
     {
         protected internal IndependentTag() { }
         public ElementId TaggedLocalElementId { get { return GetData("TaggedId", ElementId.InvalidElementId); } }
-        public XYZ TagHeadPosition { get { return ((LocationPoint)m_location).Point; } set { ((LocationPoint)m_location).Point = value; } }
-        public string TagText { get { var e = m_document.GetElement(TaggedLocalElementId); return e == null ? "" : e.Name; } }
 
         internal override bool DependsOn(ElementId id) { return base.DependsOn(id) || TaggedLocalElementId == id; }
     }
@@ -308,25 +299,11 @@ namespace Autodesk.Revit.DB
             return e;
         }
 
-        public LinePattern GetLinePattern()
-        {
-            var kinds = GetData("Kinds", new List<double>());
-            var lengths = GetData("Lengths", new List<double>());
-            var p = new LinePattern(m_name);
-            p.SetSegments(kinds.Select((k, i) => new LinePatternSegment((LinePatternSegmentType)(int)k, lengths[i])).ToList());
-            return p;
-        }
-
         public void SetLinePattern(LinePattern linePattern)
         {
             var segments = linePattern.GetSegments();
             SetData("Kinds", segments.Select(s => (double)(int)s.Type).ToList());
             SetData("Lengths", segments.Select(s => s.Length).ToList());
-        }
-
-        public static LinePatternElement GetLinePatternElementByName(Document document, string name)
-        {
-            return document.AllElements().OfType<LinePatternElement>().FirstOrDefault(e => e.m_name == name);
         }
     }
 }
@@ -338,7 +315,6 @@ namespace Autodesk.Revit.DB.Architecture
         protected internal RoomTag() { }
         public Room Room { get { return m_document.GetElement(TaggedLocalRoomId) as Room; } }
         public ElementId TaggedLocalRoomId { get { return GetData("TaggedId", ElementId.InvalidElementId); } }
-        public XYZ TagHeadPosition { get { return ((LocationPoint)m_location).Point; } set { ((LocationPoint)m_location).Point = value; } }
         internal override bool DependsOn(ElementId id) { return base.DependsOn(id) || TaggedLocalRoomId == id; }
     }
 }

@@ -17,17 +17,12 @@ namespace Autodesk.Revit.DB
     public partial class ProjectInfo : Element
     {
         protected internal ProjectInfo() { m_category = BuiltInCategory.OST_ProjectInformation; }
-        public string Number { get { return GetData("Number", ""); } set { SetData("Number", value); } }
-        public string Address { get { return GetData("Address", ""); } set { SetData("Address", value); } }
-        public string ClientName { get { return GetData("ClientName", ""); } set { SetData("ClientName", value); } }
-        public string Status { get { return GetData("Status", ""); } set { SetData("Status", value); } }
     }
 
     public class FormatOptions
     {
         public FormatOptions(DisplayUnitType displayUnits) { DisplayUnits = displayUnits; }
         public DisplayUnitType DisplayUnits { get; set; }
-        public double Accuracy { get; set; } = 1;
     }
 
     /// <summary>The project's units: millimetres, square and cubic metres, degrees.</summary>
@@ -50,15 +45,11 @@ namespace Autodesk.Revit.DB
     {
         internal ModelPath(string path) { CentralServerPath = path; }
         public string CentralServerPath { get; private set; }
-        public bool Empty { get { return string.IsNullOrEmpty(CentralServerPath); } }
     }
-
-    public class FilePath : ModelPath { public FilePath(string path) : base(path) { } }
 
     public static class ModelPathUtils
     {
         public static string ConvertModelPathToUserVisiblePath(ModelPath path) { return path.CentralServerPath; }
-        public static ModelPath ConvertUserVisiblePathToModelPath(string path) { return new ModelPath(path); }
     }
 
     public enum ExternalFileReferenceType { CADLink = 0, DWFMarkup = 1, Decal = 2, KeynoteTable = 3, RevitLink = 4, AssemblyCodeTable = 5 }
@@ -69,7 +60,6 @@ namespace Autodesk.Revit.DB
         internal ExternalFileReference(ExternalFileReferenceType type, string path) { ExternalFileReferenceType = type; m_path = path; }
         public ExternalFileReferenceType ExternalFileReferenceType { get; private set; }
         public ModelPath GetAbsolutePath() { return new ModelPath(Path.GetFullPath(m_path)); }
-        public ModelPath GetPath() { return new ModelPath(m_path); }
     }
 
     /// <summary>The external files of a document: its Revit link types with their files.</summary>
@@ -275,8 +265,6 @@ namespace Autodesk.Revit.DB.Analysis
     public class EnergyAnalysisDetailModelOptions
     {
         public EnergyAnalysisDetailModelTier Tier { get; set; }
-        public bool ExportMullions { get; set; }
-        public bool SimplifyCurtainSystems { get; set; }
     }
 
     /// <summary>The analytical model of the document's spaces: it names the spaces it was built from.</summary>
@@ -293,8 +281,6 @@ namespace Autodesk.Revit.DB.Analysis
             model.Data["Spaces"] = new FilteredElementCollector(document).OfCategory(BuiltInCategory.OST_MEPSpaces).ToElementIds().ToList();
             return model;
         }
-
-        public static EnergyAnalysisDetailModel GetMainEnergyAnalysisDetailModel(Document document) { return document.AllElements().OfType<EnergyAnalysisDetailModel>().FirstOrDefault(); }
     }
 }
 

@@ -12,11 +12,7 @@ namespace Autodesk.Revit.DB
 
     public class DuplicateTypeNamesHandlerArgs
     {
-        internal DuplicateTypeNamesHandlerArgs(Document doc, ICollection<ElementId> ids) { m_doc = doc; m_ids = ids; }
-        private readonly Document m_doc;
-        private readonly ICollection<ElementId> m_ids;
-        public Document GetDocument() { return m_doc; }
-        public ICollection<ElementId> GetTypeIds() { return m_ids; }
+        internal DuplicateTypeNamesHandlerArgs() { }
     }
 
     public interface IDuplicateTypeNamesHandler
@@ -83,8 +79,6 @@ namespace Autodesk.Revit.DB
             return new List<ElementId>();
         }
 
-        public static bool CanMirrorElement(Document document, ElementId elementId) { var e = document.GetElement(elementId); return e != null && e.m_location != null; }
-
         /// <summary>The elements with the ones they host (inserts go with their host).</summary>
         static List<ElementId> WithHosted(Document doc, ICollection<ElementId> ids)
         {
@@ -141,7 +135,7 @@ namespace Autodesk.Revit.DB
             if (same != null)
             {
                 var handler = options == null ? null : options.m_handler;
-                if (handler != null && handler.OnDuplicateTypeNamesFound(new DuplicateTypeNamesHandlerArgs(dest, new List<ElementId> { same.Id })) == DuplicateTypeAction.Abort)
+                if (handler != null && handler.OnDuplicateTypeNamesFound(new DuplicateTypeNamesHandlerArgs()) == DuplicateTypeAction.Abort)
                     throw new Exceptions.InvalidOperationException("The copy was aborted for duplicate type names.");
                 return same.Id;
             }

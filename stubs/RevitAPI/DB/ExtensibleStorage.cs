@@ -9,8 +9,6 @@ using System.Linq;
 
 namespace Autodesk.Revit.DB.ExtensibleStorage
 {
-    public enum AccessLevel { Public = 0, Vendor = 1, Application = 2 }
-
     public class Field
     {
         internal Field(Schema schema, string name, Type type, UnitType unit) { Schema = schema; FieldName = name; ValueType = type; UnitType = unit; }
@@ -27,7 +25,6 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         internal readonly Type Type;
         internal UnitType Unit;
         public FieldBuilder SetUnitType(UnitType unitType) { Unit = unitType; return this; }
-        public FieldBuilder SetDocumentation(string documentation) { return this; }
     }
 
     public class SchemaBuilder
@@ -37,10 +34,6 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         private readonly List<FieldBuilder> m_fields = new List<FieldBuilder>();
         public SchemaBuilder(Guid guid) { m_guid = guid; }
         public SchemaBuilder SetSchemaName(string name) { m_name = name; return this; }
-        public SchemaBuilder SetReadAccessLevel(AccessLevel level) { return this; }
-        public SchemaBuilder SetWriteAccessLevel(AccessLevel level) { return this; }
-        public SchemaBuilder SetVendorId(string vendorId) { return this; }
-        public SchemaBuilder SetDocumentation(string documentation) { return this; }
         public FieldBuilder AddSimpleField(string fieldName, Type fieldType) { var f = new FieldBuilder(fieldName, fieldType); m_fields.Add(f); return f; }
 
         public Schema Finish()
@@ -61,7 +54,6 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         public static IList<Schema> ListSchemas() { return s_schemas.ToList(); }
         public static Schema Lookup(Guid guid) { return s_schemas.FirstOrDefault(s => s.GUID == guid); }
         public Field GetField(string fieldName) { return m_fields.FirstOrDefault(f => f.FieldName == fieldName); }
-        public IList<Field> ListFields() { return m_fields.ToList(); }
 
         internal static Schema Register(Guid guid, string name, IEnumerable<Tuple<string, Type, UnitType>> fields)
         {
@@ -89,11 +81,9 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         internal readonly Dictionary<string, string> m_values;
         public Entity() { m_values = new Dictionary<string, string>(); }
         public Entity(Schema schema) : this() { Schema = schema; }
-        public Entity(Guid guid) : this(Schema.Lookup(guid)) { }
         internal Entity(Schema schema, Dictionary<string, string> values) { Schema = schema; m_values = values; }
 
         public Schema Schema { get; private set; }
-        public bool IsValid() { return Schema != null; }
 
         public T Get<T>(string fieldName) { return Get<T>(Schema.GetField(fieldName), DisplayUnitType.DUT_UNDEFINED); }
         public T Get<T>(Field field) { return Get<T>(field, DisplayUnitType.DUT_UNDEFINED); }
@@ -165,9 +155,5 @@ namespace Autodesk.Revit.DB
             if (entity.Schema == null) throw new Exceptions.ArgumentException("The entity is not valid.");
             SetData("Entity:" + entity.Schema.GUID, entity.ToStored());
         }
-
-        public bool DeleteEntity(Schema schema) { bool had = Data.ContainsKey("Entity:" + schema.GUID); SetData("Entity:" + schema.GUID, null); return had; }
-
-        public IList<Guid> GetEntitySchemaGuids() { return Data.Keys.Where(k => k.StartsWith("Entity:")).Select(k => new Guid(k.Substring(7))).ToList(); }
     }
 }

@@ -36,8 +36,8 @@ namespace Autodesk.Revit.DB
         internal Edge(Curve curve) { m_curve = curve; }
         public Curve AsCurve() { return m_curve.Clone(); }
         public double ApproximateLength { get { return m_curve.Length; } }
-        public Reference Reference { get; internal set; }
         public IList<XYZ> Tessellate() { return m_curve.Tessellate(); }
+        public Reference Reference { get; internal set; }
     }
 
     public class EdgeArray : APIObjectList<Edge> { }
@@ -134,7 +134,6 @@ namespace Autodesk.Revit.DB
             }
         }
 
-        public double SurfaceArea { get { return m_faces.Sum(f => f.Area); } }
         public double Volume { get { var b = m_faces[0]; return Math.Abs(PolygonArea(b.m_loop, b.FaceNormal) * (m_faces[1].Origin - b.Origin).DotProduct(b.FaceNormal)); } }
 
         internal static double PolygonArea(List<XYZ> loop, XYZ normal)
@@ -168,7 +167,6 @@ namespace Autodesk.Revit.DB
         private readonly GeometryElement m_symbolGeometry;
         internal GeometryInstance(GeometryElement symbolGeometry, Transform transform) { m_symbolGeometry = symbolGeometry; Transform = transform; }
         public Transform Transform { get; private set; }
-        public GeometryElement GetSymbolGeometry() { return m_symbolGeometry; }
         public GeometryElement GetInstanceGeometry() { return m_symbolGeometry.GetTransformed(Transform); }
     }
 
@@ -203,7 +201,6 @@ namespace Autodesk.Revit.DB
         private readonly Reference m_reference;
         public double Proximity { get; private set; }
         public Reference GetReference() { return m_reference; }
-        public Transform GetInstanceTransform() { return Transform.Identity; }
     }
 
     /// <summary>Casts rays at the faces of the elements that pass the filter and that the 3D view shows.</summary>
@@ -211,9 +208,7 @@ namespace Autodesk.Revit.DB
     {
         private readonly ElementFilter m_filter;
         private readonly View3D m_view;
-        public ReferenceIntersector(ElementFilter filter, FindReferenceTarget targetType, View3D view3d) { m_filter = filter; m_view = view3d; TargetType = targetType; }
-        public ReferenceIntersector(View3D view3d) : this(null, FindReferenceTarget.Face, view3d) { }
-        public FindReferenceTarget TargetType { get; set; }
+        public ReferenceIntersector(ElementFilter filter, FindReferenceTarget targetType, View3D view3d) { m_filter = filter; m_view = view3d; }
 
         public IList<ReferenceWithContext> Find(XYZ origin, XYZ direction)
         {
@@ -232,8 +227,6 @@ namespace Autodesk.Revit.DB
             }
             return hits.OrderBy(h => h.Proximity).ToList();
         }
-
-        public ReferenceWithContext FindNearest(XYZ origin, XYZ direction) { return Find(origin, direction).FirstOrDefault(); }
     }
 
     /// <summary>Passes the elements whose boxes overlap the element's box.</summary>

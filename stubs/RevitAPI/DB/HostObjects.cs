@@ -25,7 +25,6 @@ namespace Autodesk.Revit.DB
         public static CompoundStructure CreateSimpleCompoundStructure(IList<CompoundStructureLayer> layers) { var cs = new CompoundStructure(); cs.SetLayers(layers); return cs; }
         public IList<CompoundStructureLayer> GetLayers() { return m_layers.Select(l => new CompoundStructureLayer(l.Width, l.Function, l.MaterialId)).ToList(); }
         public void SetLayers(IList<CompoundStructureLayer> layers) { m_layers = layers.ToList(); }
-        public int LayerCount { get { return m_layers.Count; } }
         public double GetWidth() { return m_layers.Sum(l => l.Width); }
     }
 
@@ -91,7 +90,6 @@ namespace Autodesk.Revit.DB
         public WallType WallType { get { return m_document.GetElement(m_typeId) as WallType; } set { ChangeTypeId(value.Id); } }
         public double Width { get { var t = WallType; return t == null ? 0 : t.Width; } }
         public bool Flipped { get { return GetData("Flipped", false); } }
-        public void Flip() { SetData("Flipped", !Flipped); }
 
         /// <summary>The side the wall faces: left of its line, the other way when flipped.</summary>
         public XYZ Orientation

@@ -14,7 +14,6 @@ namespace Autodesk.Revit.DB
     public class SpatialElementBoundaryOptions
     {
         public SpatialElementBoundaryLocation SpatialElementBoundaryLocation { get; set; }
-        public bool StoreFreeBoundaryFaces { get; set; }
     }
 
     public class BoundarySegment : IDisposable
@@ -29,11 +28,8 @@ namespace Autodesk.Revit.DB
 
     public class LinkElementId
     {
-        public LinkElementId(ElementId hostElementId) { HostElementId = hostElementId; LinkInstanceId = LinkedElementId = ElementId.InvalidElementId; }
-        public LinkElementId(ElementId linkInstanceId, ElementId linkedElementId) { HostElementId = ElementId.InvalidElementId; LinkInstanceId = linkInstanceId; LinkedElementId = linkedElementId; }
+        public LinkElementId(ElementId hostElementId) { HostElementId = hostElementId; }
         public ElementId HostElementId { get; private set; }
-        public ElementId LinkInstanceId { get; private set; }
-        public ElementId LinkedElementId { get; private set; }
     }
 
     public partial class SpatialElement
@@ -99,17 +95,5 @@ namespace Autodesk.Revit.DB.Architecture
         }
 
         public double LimitOffset { get { return GetData("LimitOffset", 0.0); } set { SetData("LimitOffset", value); } }
-        public double BaseOffset { get { return GetData("BaseOffset", 0.0); } set { SetData("BaseOffset", value); } }
-
-        /// <summary>Height from the base to the upper limit and its offset.</summary>
-        public double UnboundedHeight
-        {
-            get
-            {
-                var level = Level;
-                var upper = UpperLimit ?? level;
-                return level == null ? 0 : upper.Elevation + LimitOffset - level.Elevation - BaseOffset;
-            }
-        }
-    }
+        public double BaseOffset { get { return GetData("BaseOffset", 0.0); } set { SetData("BaseOffset", value); } }    }
 }
