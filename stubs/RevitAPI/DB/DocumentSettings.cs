@@ -127,8 +127,9 @@ namespace Autodesk.Revit.DB
         /// <summary>Adds the parameters that the document binds to the element's category, empty.</summary>
         internal void EnsureBound()
         {
-            if (m_document == null || m_category == BuiltInCategory.INVALID || m_document.IsFamilyDocument) return;
-            foreach (var b in m_document.ProjectInformation.GetData("Bindings", new List<string>()).Select(BindingMap.Parse))
+            var info = m_document == null || m_category == BuiltInCategory.INVALID ? null : m_document.m_elements.Values.OfType<ProjectInfo>().FirstOrDefault();
+            if (info == null) return;
+            foreach (var b in info.GetData("Bindings", new List<string>()).Select(BindingMap.Parse))
                 if (b.Item2 == this is ElementType && b.Item3.Contains((int)m_category) && !m_parameters.Any(p => p.Definition.Name == b.Item1.Name))
                     m_parameters.Add(new Parameter(this, b.Item1, FamilyManager.StorageOf(b.Item1.ParameterType), false));
         }
