@@ -62,7 +62,6 @@ namespace Autodesk.Revit.DB
     public partial class MEPCurveType : ElementType { protected internal MEPCurveType() { } }
     public partial class MEPSystem : Element { protected internal MEPSystem() { } }
     public partial class MEPSystemType : ElementType { protected internal MEPSystemType() { } }
-    public partial class FlexPipe : MEPCurve { protected internal FlexPipe() { } }
 }
 
 namespace Autodesk.Revit.DB.Mechanical
@@ -82,6 +81,8 @@ namespace Autodesk.Revit.DB.Plumbing
     public partial class PipeType : MEPCurveType { protected internal PipeType() { } }
     public partial class PipingSystem : MEPSystem { protected internal PipingSystem() { } }
     public partial class PipingSystemType : MEPSystemType { protected internal PipingSystemType() { } }
+    public partial class FlexPipe : MEPCurve { protected internal FlexPipe() { } }
+    public partial class FlexPipeType : MEPCurveType { protected internal FlexPipeType() { } }
 }
 
 namespace Autodesk.Revit.DB.Electrical
