@@ -13,7 +13,7 @@ namespace Autodesk.Revit.Creation
     public partial class Document
     {
         /// <summary>The point of the first connector's line nearest to the second connector's line.</summary>
-        private static XYZ Meet(Connector first, Connector second)
+        private static XYZ MepMeet(Connector first, Connector second)
         {
             XYZ o1 = first.Origin, d1 = first.Info.Direction, o2 = second.Origin, d2 = second.Info.Direction;
             double b = d1.DotProduct(d2), den = 1 - b * b;
@@ -22,7 +22,7 @@ namespace Autodesk.Revit.Creation
             return o1 + d1 * ((b * d2.DotProduct(w) - d1.DotProduct(w)) / den);
         }
 
-        private FamilyInstance Fitting(string kind, MEPCurve source, XYZ point, params Connector[] connectors)
+        private FamilyInstance MepFitting(string kind, MEPCurve source, XYZ point, params Connector[] connectors)
         {
             m_doc.AssertModifiable();
             if (source == null) throw new Autodesk.Revit.Exceptions.ArgumentException("A fitting needs a pipe or duct connector.");
@@ -43,31 +43,31 @@ namespace Autodesk.Revit.Creation
             return fitting;
         }
 
-        private static MEPCurve Curve(params Connector[] connectors) { return connectors.Select(c => c.Owner).OfType<MEPCurve>().FirstOrDefault(); }
+        private static MEPCurve MepSource(params Connector[] connectors) { return connectors.Select(c => c.Owner).OfType<MEPCurve>().FirstOrDefault(); }
 
         public FamilyInstance NewElbowFitting(Connector connector1, Connector connector2)
         {
-            return Fitting("Elbow", Curve(connector1, connector2), Meet(connector1, connector2), connector1, connector2);
+            return MepFitting("Elbow", MepSource(connector1, connector2), MepMeet(connector1, connector2), connector1, connector2);
         }
 
         public FamilyInstance NewTeeFitting(Connector connector1, Connector connector2, Connector connector3)
         {
-            return Fitting("Tee", Curve(connector1, connector2, connector3), Meet(connector1, connector3), connector1, connector2, connector3);
+            return MepFitting("Tee", MepSource(connector1, connector2, connector3), MepMeet(connector1, connector3), connector1, connector2, connector3);
         }
 
         public FamilyInstance NewCrossFitting(Connector connector1, Connector connector2, Connector connector3, Connector connector4)
         {
-            return Fitting("Cross", Curve(connector1, connector2, connector3, connector4), Meet(connector1, connector3), connector1, connector2, connector3, connector4);
+            return MepFitting("Cross", MepSource(connector1, connector2, connector3, connector4), MepMeet(connector1, connector3), connector1, connector2, connector3, connector4);
         }
 
         public FamilyInstance NewTransitionFitting(Connector connector1, Connector connector2)
         {
-            return Fitting("Transition", Curve(connector1, connector2), (connector1.Origin + connector2.Origin) / 2, connector1, connector2);
+            return MepFitting("Transition", MepSource(connector1, connector2), (connector1.Origin + connector2.Origin) / 2, connector1, connector2);
         }
 
         public FamilyInstance NewUnionFitting(Connector connector1, Connector connector2)
         {
-            return Fitting("Union", Curve(connector1, connector2), (connector1.Origin + connector2.Origin) / 2, connector1, connector2);
+            return MepFitting("Union", MepSource(connector1, connector2), (connector1.Origin + connector2.Origin) / 2, connector1, connector2);
         }
 
         /// <summary>A takeoff where the connector's line meets the curve, joined to a new tap on the curve.</summary>
@@ -75,9 +75,9 @@ namespace Autodesk.Revit.Creation
         {
             m_doc.AssertModifiable();
             var main = new Connector(curve, 0);
-            var point = Meet(main, connector);
+            var point = MepMeet(main, connector);
             var tap = new Connector(curve, curve.MepTap(point, -connector.Info.Direction));
-            return Fitting("Takeoff", curve, point, connector, tap);
+            return MepFitting("Takeoff", curve, point, connector, tap);
         }
 
         public FlexDuct NewFlexDuct(IList<XYZ> points, FlexDuctType ductType)
