@@ -37,9 +37,6 @@ namespace Autodesk.Revit.DB
         /// <summary>The element's connectors; MEP curves and family instances override.</summary>
         internal virtual List<ConnectorInfo> MepConnectors() { return new List<ConnectorInfo>(); }
 
-        /// <summary>Stores a changed connector size.</summary>
-        internal virtual void MepStoreSize(int index, ConnectorInfo info) { throw new Exceptions.InvalidOperationException("The connector's size cannot be changed."); }
-
         internal ConnectorManager MepManager() { return MepConnectors().Count == 0 ? null : new ConnectorManager(this); }
 
         internal List<string> MepLinks(int index)
@@ -91,36 +88,27 @@ namespace Autodesk.Revit.DB
             }
         }
 
-        public ConnectorManager ConnectorManager { get { return new ConnectorManager(Owner); } }
         public XYZ Origin { get { return Info.Origin; } }
         public Transform CoordinateSystem { get { return Info.CoordinateSystem(); } }
         public Domain Domain { get { return Info.Domain; } }
         public ConnectorType ConnectorType { get { return Info.Type; } }
         public ConnectorProfileType Shape { get { return Info.Shape; } }
         public FlowDirectionType Direction { get { return Info.Flow; } }
-        public MEPSystemClassification SystemClassification { get { return Info.Classification; } }
 
-        public Plumbing.PipeSystemType PipeSystemType { get { return Domain == Domain.DomainPiping ? (Plumbing.PipeSystemType)SystemClassification : Plumbing.PipeSystemType.UndefinedSystemType; } }
-        public Mechanical.DuctSystemType DuctSystemType { get { return Domain == Domain.DomainHvac ? (Mechanical.DuctSystemType)SystemClassification : Mechanical.DuctSystemType.UndefinedSystemType; } }
-        public Electrical.ElectricalSystemType ElectricalSystemType { get { return Domain == Domain.DomainElectrical ? (Electrical.ElectricalSystemType)SystemClassification : Electrical.ElectricalSystemType.UndefinedSystemType; } }
+        public Plumbing.PipeSystemType PipeSystemType { get { var i = Info; return i.Domain == Domain.DomainPiping ? (Plumbing.PipeSystemType)i.Classification : Plumbing.PipeSystemType.UndefinedSystemType; } }
+        public Mechanical.DuctSystemType DuctSystemType { get { var i = Info; return i.Domain == Domain.DomainHvac ? (Mechanical.DuctSystemType)i.Classification : Mechanical.DuctSystemType.UndefinedSystemType; } }
+        public Electrical.ElectricalSystemType ElectricalSystemType { get { var i = Info; return i.Domain == Domain.DomainElectrical ? (Electrical.ElectricalSystemType)i.Classification : Electrical.ElectricalSystemType.UndefinedSystemType; } }
 
-        public double Radius
+        private ConnectorInfo Sized(bool round)
         {
-            get { var i = Info; if (i.Shape != ConnectorProfileType.Round) throw new Exceptions.InvalidOperationException("The connector is not round."); return i.Radius; }
-            set { var i = Info; i.Radius = value; Owner.MepStoreSize(Id, i); }
+            var i = Info;
+            if ((i.Shape == ConnectorProfileType.Round) != round) throw new Exceptions.InvalidOperationException(round ? "The connector is not round." : "The connector is round.");
+            return i;
         }
 
-        public double Width
-        {
-            get { var i = Info; if (i.Shape == ConnectorProfileType.Round) throw new Exceptions.InvalidOperationException("The connector is round."); return i.Width; }
-            set { var i = Info; i.Width = value; Owner.MepStoreSize(Id, i); }
-        }
-
-        public double Height
-        {
-            get { var i = Info; if (i.Shape == ConnectorProfileType.Round) throw new Exceptions.InvalidOperationException("The connector is round."); return i.Height; }
-            set { var i = Info; i.Height = value; Owner.MepStoreSize(Id, i); }
-        }
+        public double Radius { get { return Sized(true).Radius; } }
+        public double Width { get { return Sized(false).Width; } }
+        public double Height { get { return Sized(false).Height; } }
 
         public MEPSystem MEPSystem { get { return Owner.MepFindSystem(); } }
 
@@ -179,7 +167,6 @@ namespace Autodesk.Revit.DB
     public class ConnectorSet : APIObjectSet<Connector>
     {
         public new ConnectorSetIterator ForwardIterator() { return new ConnectorSetIterator(m_items); }
-        public ConnectorSetIterator ReverseIterator() { var l = new List<Connector>(m_items); l.Reverse(); return new ConnectorSetIterator(l); }
     }
 
     public class ConnectorManager : APIObject
@@ -196,17 +183,5 @@ namespace Autodesk.Revit.DB
                 return set;
             }
         }
-
-        public ConnectorSet UnusedConnectors
-        {
-            get
-            {
-                var set = new ConnectorSet();
-                foreach (var c in Connectors) if (!c.IsConnected) set.Insert(c);
-                return set;
-            }
-        }
-
-        public Connector Lookup(int index) { return index >= 0 && index < Owner.MepConnectors().Count ? new Connector(Owner, index) : null; }
     }
 }

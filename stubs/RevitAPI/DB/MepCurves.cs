@@ -18,11 +18,6 @@ namespace Autodesk.Revit.DB
 
         public ConnectorManager ConnectorManager { get { return new ConnectorManager(this); } }
         public MEPSystem MEPSystem { get { return MepFindSystem(); } }
-        public Level ReferenceLevel
-        {
-            get { return m_document.GetElement(m_levelId) as Level; }
-            set { Modify(); m_levelId = value.Id; }
-        }
 
         private double Size(string key, bool round)
         {
@@ -30,9 +25,9 @@ namespace Autodesk.Revit.DB
             return GetData(key, 0.0);
         }
 
-        public double Diameter { get { return Size("Diameter", true); } set { Size("Diameter", true); SetData("Diameter", value); } }
-        public double Width { get { return Size("Width", false); } set { Size("Width", false); SetData("Width", value); } }
-        public double Height { get { return Size("Height", false); } set { Size("Height", false); SetData("Height", value); } }
+        public double Diameter { get { return Size("Diameter", true); } }
+        public double Width { get { return Size("Width", false); } }
+        public double Height { get { return Size("Height", false); } }
 
         internal Curve MepCurve { get { return ((LocationCurve)m_location).Curve; } }
 
@@ -60,7 +55,8 @@ namespace Autodesk.Revit.DB
             };
         }
 
-        internal override void MepStoreSize(int index, ConnectorInfo info)
+        /// <summary>Takes the size of the connector.</summary>
+        internal void MepStoreSize(ConnectorInfo info)
         {
             if (MepShape == ConnectorProfileType.Round) SetData("Diameter", info.Radius * 2);
             else { SetData("Width", info.Width); SetData("Height", info.Height); }
@@ -116,13 +112,14 @@ namespace Autodesk.Revit.DB
             return curve;
         }
 
-        /// <summary>Makes a curve from the connector to the point, of the connector's size, connected to it.</summary>
+        /// <summary>Makes a curve from the connector to the point, of the connector's size and system (or a system type of its classification), connected to it.</summary>
         internal static T MepCreate<T>(Document doc, ElementId typeId, ElementId levelId, Connector start, XYZ end, BuiltInCategory category) where T : MEPCurve
         {
             var system = start.Owner.MepFindSystem();
-            var systemTypeId = system != null ? system.GetTypeId() : start.Owner.GetData("MepSystemTypeId", ElementId.InvalidElementId);
+            var type = doc.AllElements().OfType<MEPSystemType>().FirstOrDefault(t => t.SystemClassification == start.Info.Classification);
+            var systemTypeId = system != null ? system.GetTypeId() : start.Owner.GetData("MepSystemTypeId", type == null ? ElementId.InvalidElementId : type.Id);
             var curve = MepCreate<T>(doc, ElementId.InvalidElementId, typeId, levelId, start.Origin, end, category);
-            curve.MepStoreSize(0, start.Info);
+            curve.MepStoreSize(start.Info);
             new Connector(curve, 0).ConnectTo(start);
             curve.MepAssignSystem(systemTypeId);
             return curve;
@@ -135,7 +132,12 @@ namespace Autodesk.Revit.DB
             return p;
         }
 
-        private double Elevation { get { var l = ReferenceLevel; return l == null ? 0 : l.Elevation; } }
+        internal Parameter MepSizeParameter(BuiltInParameter bip, string name, string key)
+        {
+            return MepParameter(bip, name, () => Size(key, key == "Diameter"), v => SetData(key, Convert.ToDouble(v)));
+        }
+
+        private double Elevation { get { var l = m_document.GetElement(m_levelId) as Level; return l == null ? 0 : l.Elevation; } }
         private double HalfHeight { get { return (MepShape == ConnectorProfileType.Round ? GetData("Diameter", 0.0) : GetData("Height", 0.0)) / 2; } }
         private double MidZ { get { return MepCurve.Evaluate(0.5, true).Z; } }
 
@@ -200,15 +202,9 @@ namespace Autodesk.Revit.DB
 
 namespace Autodesk.Revit.DB.Plumbing
 {
-    public partial class FlexPipe
-    {
-        public FlexPipeType FlexPipeType { get { return m_document.GetElement(m_typeId) as FlexPipeType; } }
-        public IList<XYZ> Points { get { return GetData("Points", new List<XYZ>()); } }
-    }
-
     public partial class Pipe
     {
-        public PipeType PipeType { get { return m_document.GetElement(m_typeId) as PipeType; } set { ChangeTypeId(value.Id); } }
+        public PipeType PipeType { get { return m_document.GetElement(m_typeId) as PipeType; } }
 
         public static Pipe Create(Document document, ElementId systemTypeId, ElementId pipeTypeId, ElementId levelId, XYZ startPoint, XYZ endPoint)
         {
@@ -229,7 +225,7 @@ namespace Autodesk.Revit.DB.Plumbing
         {
             switch (bip)
             {
-                case BuiltInParameter.RBS_PIPE_DIAMETER_PARAM: return MepParameter(bip, "直径", () => Diameter, v => Diameter = Convert.ToDouble(v));
+                case BuiltInParameter.RBS_PIPE_DIAMETER_PARAM: return MepSizeParameter(bip, "直径", "Diameter");
                 case BuiltInParameter.RBS_PIPE_OUTER_DIAMETER: return MepParameter(bip, "外径", () => Diameter);
                 case BuiltInParameter.RBS_PIPE_SLOPE:
                     {
@@ -249,14 +245,14 @@ namespace Autodesk.Revit.DB.Mechanical
 {
     public partial class DuctType
     {
-        public ConnectorProfileType Shape { get { return (ConnectorProfileType)GetData("Shape", 0); } }
+        internal ConnectorProfileType Shape { get { return (ConnectorProfileType)GetData("Shape", 0); } }
     }
 
     public partial class Duct
     {
         internal override Domain MepDomain { get { return Domain.DomainHvac; } }
         internal override ConnectorProfileType MepShape { get { var t = DuctType; return t == null ? ConnectorProfileType.Round : t.Shape; } }
-        public DuctType DuctType { get { return m_document.GetElement(m_typeId) as DuctType; } set { ChangeTypeId(value.Id); } }
+        public DuctType DuctType { get { return m_document.GetElement(m_typeId) as DuctType; } }
 
         public static Duct Create(Document document, ElementId systemTypeId, ElementId ductTypeId, ElementId levelId, XYZ startPoint, XYZ endPoint)
         {
@@ -280,9 +276,9 @@ namespace Autodesk.Revit.DB.Mechanical
             var round = MepShape == ConnectorProfileType.Round;
             switch (bip)
             {
-                case BuiltInParameter.RBS_CURVE_DIAMETER_PARAM: return round ? MepParameter(bip, "直径", () => Diameter, v => Diameter = Convert.ToDouble(v)) : null;
-                case BuiltInParameter.RBS_CURVE_WIDTH_PARAM: return round ? null : MepParameter(bip, "宽度", () => Width, v => Width = Convert.ToDouble(v));
-                case BuiltInParameter.RBS_CURVE_HEIGHT_PARAM: return round ? null : MepParameter(bip, "高度", () => Height, v => Height = Convert.ToDouble(v));
+                case BuiltInParameter.RBS_CURVE_DIAMETER_PARAM: return round ? MepSizeParameter(bip, "直径", "Diameter") : null;
+                case BuiltInParameter.RBS_CURVE_WIDTH_PARAM: return round ? null : MepSizeParameter(bip, "宽度", "Width");
+                case BuiltInParameter.RBS_CURVE_HEIGHT_PARAM: return round ? null : MepSizeParameter(bip, "高度", "Height");
                 case BuiltInParameter.RBS_DUCT_EQUIVALENT_DIAMETER_PARAM:
                     return MepParameter(bip, "当量直径", () => round ? Diameter : 1.30 * Math.Pow(Width * Height, 0.625) / Math.Pow(Width + Height, 0.25));
                 case BuiltInParameter.RBS_DUCT_SYSTEM_TYPE_PARAM:
@@ -295,13 +291,11 @@ namespace Autodesk.Revit.DB.Mechanical
     public partial class FlexDuct
     {
         internal override Domain MepDomain { get { return Domain.DomainHvac; } }
-        internal override ConnectorProfileType MepShape { get { var t = FlexDuctType; return t == null ? ConnectorProfileType.Round : t.Shape; } }
-        public FlexDuctType FlexDuctType { get { return m_document.GetElement(m_typeId) as FlexDuctType; } }
-        public IList<XYZ> Points { get { return GetData("Points", new List<XYZ>()); } }
+        internal override ConnectorProfileType MepShape { get { var t = m_document.GetElement(m_typeId) as FlexDuctType; return t == null ? ConnectorProfileType.Round : t.Shape; } }
     }
 
     public partial class FlexDuctType
     {
-        public ConnectorProfileType Shape { get { return (ConnectorProfileType)GetData("Shape", 0); } }
+        internal ConnectorProfileType Shape { get { return (ConnectorProfileType)GetData("Shape", 0); } }
     }
 }

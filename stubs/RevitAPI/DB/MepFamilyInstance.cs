@@ -61,13 +61,6 @@ namespace Autodesk.Revit.DB
             return list;
         }
 
-        internal override void MepStoreSize(int index, ConnectorInfo info)
-        {
-            var list = MepConnectors();
-            list[index] = info;
-            MepSetDefinitions(list);
-        }
-
         /// <summary>Gives the instance its own connector definitions (world points, turned into its coordinates).</summary>
         internal void MepSetDefinitions(List<ConnectorInfo> list)
         {

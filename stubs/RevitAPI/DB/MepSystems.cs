@@ -10,12 +10,12 @@ namespace Autodesk.Revit.DB
 {
     public partial class MEPSystemType
     {
-        public MEPSystemClassification SystemClassification
+        internal MEPSystemClassification SystemClassification
         {
             get { return (MEPSystemClassification)GetData("Classification", 0); }
         }
 
-        public string Abbreviation { get { return GetData("Abbreviation", ""); } set { SetData("Abbreviation", value); } }
+        internal string Abbreviation { get { return GetData("Abbreviation", ""); } set { SetData("Abbreviation", value); } }
 
         internal override IEnumerable<BuiltInParameter> ComputedParameters()
         {
@@ -37,8 +37,7 @@ namespace Autodesk.Revit.DB
 
     public partial class MEPSystem
     {
-        public MEPSystemType MEPSystemType { get { return m_document.GetElement(m_typeId) as MEPSystemType; } }
-        internal MEPSystemClassification MepClassification { get { var t = MEPSystemType; return t == null ? MEPSystemClassification.UndefinedSystemClassification : t.SystemClassification; } }
+        internal MEPSystemClassification MepClassification { get { var t = m_document.GetElement(m_typeId) as MEPSystemType; return t == null ? MEPSystemClassification.UndefinedSystemClassification : t.SystemClassification; } }
 
         /// <summary>The networks of the elements put into the system.</summary>
         private List<Element> Members()

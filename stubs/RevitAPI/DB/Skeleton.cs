@@ -82,7 +82,6 @@ namespace Autodesk.Revit.DB.Plumbing
     public partial class PipingSystem : MEPSystem { protected internal PipingSystem() { } }
     public partial class PipingSystemType : MEPSystemType { protected internal PipingSystemType() { } }
     public partial class FlexPipe : MEPCurve { protected internal FlexPipe() { } }
-    public partial class FlexPipeType : MEPCurveType { protected internal FlexPipeType() { } }
 }
 
 namespace Autodesk.Revit.DB.Electrical
