@@ -5,7 +5,7 @@
 //                   radio button, numeric box, list box "#i|#j" or texts, tree view "A/B",
 //                   list view "#i", tab control "#i", grid cell "grid[row,col]=value")
 //   name.check=v    check list box / tree view / list view items (same forms as above)
-//   name            click that button
+//   name            click that button (or menu item, by name or text)
 //   =Result         close the form with that DialogResult (OK, Cancel, Yes, No, ...)
 // A message box with no entry is answered with its first button; any other modal form left
 // without an entry is printed with its controls and closed with Cancel.
@@ -24,6 +24,7 @@ namespace RevitHost
         private readonly Timer m_timer;
         private readonly HashSet<Form> m_reported = new HashSet<Form>();
         private Form m_waitingForm;
+        private bool m_pending;
         private int m_waitingTicks;
 
         public DialogDriver(IEnumerable<string> script)
@@ -46,7 +47,7 @@ namespace RevitHost
             return colon < 0 ? entry.Trim() : entry.Substring(0, colon).Trim();
         }
 
-        private static bool IsMessageBox(Form f) { return f.GetType().FullName.Contains("MessageBox"); }
+        private static bool IsMessageBox(Form f) { return f.GetType().FullName == "System.Windows.Forms.MessageBox+MessageBoxForm"; }
 
         private static bool Matches(Form f, string target)
         {
@@ -57,7 +58,7 @@ namespace RevitHost
         private void Step()
         {
             var forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible && !f.IsDisposed).ToList();
-            if (forms.Count == 0) return;
+            if (forms.Count == 0 || m_pending) return;
             // The form on top: the last modal one, else the last one shown.
             var top = forms.LastOrDefault(f => f.Modal) ?? forms.Last();
             if (m_script.Count > 0)
@@ -66,7 +67,11 @@ namespace RevitHost
                 var form = forms.LastOrDefault(f => Matches(f, target));
                 if (form != null && (!top.Modal || form == top))
                 {
-                    Apply(form, m_script.Dequeue());
+                    // Acted on from the form's message loop, not inside this tick, so that a
+                    // click that opens another dialog leaves the timer running for that one.
+                    var entry = m_script.Dequeue();
+                    m_pending = true;
+                    form.BeginInvoke((Action)(() => { m_pending = false; Apply(form, entry); }));
                     m_waitingForm = null;
                     return;
                 }
@@ -184,7 +189,9 @@ namespace RevitHost
             int eq = action.IndexOf('=');
             if (eq < 0)
             {
+                var item = MenuItems(form).FirstOrDefault(i => i.Name == action || i.Text == action);
                 var button = Find(form, action) as ButtonBase;
+                if (button == null && item != null) { item.PerformClick(); return; }
                 if (button == null) throw new ArgumentException("no button " + action);
                 if (button is Button b) b.PerformClick();
                 else if (button is CheckBox cb) cb.Checked = !cb.Checked;
@@ -201,6 +208,18 @@ namespace RevitHost
             var control = Find(form, name);
             if (control == null) throw new ArgumentException("no control " + name);
             Set(control, value, check, cell);
+        }
+
+        private static IEnumerable<ToolStripItem> MenuItems(Form form)
+        {
+            var strips = All(form).OfType<ToolStrip>().Concat(All(form).Select(c => c.ContextMenuStrip).Where(m => m != null));
+            var stack = new Stack<ToolStripItem>(strips.SelectMany(t => t.Items.Cast<ToolStripItem>()));
+            while (stack.Count > 0)
+            {
+                var item = stack.Pop();
+                yield return item;
+                if (item is ToolStripDropDownItem d) foreach (ToolStripItem c in d.DropDownItems) stack.Push(c);
+            }
         }
 
         private static Control Find(Control parent, string name)
