@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using HYRevitAPI;
 using AssistFunc = Assist.AssistFunc;
 
 namespace DBService

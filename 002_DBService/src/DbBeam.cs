@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Globalization;
-using AppCommand;
 using Autodesk.Revit.DB;
 using DataBase;
 

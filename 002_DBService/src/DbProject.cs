@@ -7,7 +7,6 @@ using MySql.Data.MySqlClient;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms.Design;
-using ZallaNo.SynoFen;
 
 #endregion
 

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using DBService.Windows;
 using DataBase;
 using MySql.Data.MySqlClient;
-using HYRevitAPI.SynoFen;
 using Autodesk.Revit.UI;
 using Assist;
 
