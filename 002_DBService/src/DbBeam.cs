@@ -176,7 +176,7 @@ namespace DBService
                         double parameter1 = Convert.ToDouble(dt.Rows[i]["Parameter1"]);
                         param = new SectionParameter(parameter1);
                     }
-                    else if (type == SectionType.Rectangle)
+                    else if (type == SectionType.Rect)
                     {
                         double parameter1 = Convert.ToDouble(dt.Rows[i]["Parameter1"]);
                         double parameter2 = Convert.ToDouble(dt.Rows[i]["Parameter2"]);
@@ -235,7 +235,7 @@ namespace DBService
                     double parameter1 = Convert.ToDouble(dt.Rows[0]["Parameter1"]);
                     param = new SectionParameter(parameter1);
                 }
-                else if (type == SectionType.Rectangle)
+                else if (type == SectionType.Rect)
                 {
                     double parameter1 = Convert.ToDouble(dt.Rows[0]["Parameter1"]);
                     double parameter2 = Convert.ToDouble(dt.Rows[0]["Parameter2"]);
@@ -294,7 +294,7 @@ namespace DBService
                         double parameter1 = Convert.ToDouble(dt.Rows[i]["Parameter1"]);
                         param = new SectionParameter(parameter1);
                     }
-                    else if (type == SectionType.Rectangle)
+                    else if (type == SectionType.Rect)
                     {
                         double parameter1 = Convert.ToDouble(dt.Rows[i]["Parameter1"]);
                         double parameter2 = Convert.ToDouble(dt.Rows[i]["Parameter2"]);

@@ -126,6 +126,16 @@ namespace DBService
                 throw ex;
             }
         }
+        /// <summary>
+        /// Rewrites each stored edge; which edges belong to the loop is not changed.
+        /// </summary>
+        public override void UpdateToDb()
+        {
+            foreach (DbEdge item in mEdgeList)
+            {
+                item.UpdateToDb();
+            }
+        }
         //生成一个新的矩形轮廓
         public static DbEdgeLoop CreatetRectLoop(XYZ xyz, double dWidth, double dHeigh)
         { 

@@ -1,4 +1,7 @@
+using System;
 using System.ComponentModel;
+using System.Data;
+using System.Data.Common;
 using DataBase;
 
 namespace DBService
@@ -35,5 +38,50 @@ namespace DBService
         public abstract void UpdateToDb();
 
         public abstract void RemoveFromDb();
+
+        /// <summary>
+        /// Runs sql with values bound as @p0, @p1, ...; opens the connection when closed and closes
+        /// it afterwards, as the other methods do.
+        /// </summary>
+        protected static DataTable Query(IDatabase db, string sql, params object[] values)
+        {
+            try
+            {
+                var table = new DataTable();
+                using (var reader = Command(db, sql, values).ExecuteReader())
+                {
+                    for (int i = 0; i < reader.FieldCount; i++) table.Columns.Add(reader.GetName(i), reader.GetFieldType(i));
+                    var row = new object[reader.FieldCount];
+                    while (reader.Read())
+                    {
+                        reader.GetValues(row);
+                        table.Rows.Add(row);
+                    }
+                }
+                return table;
+            }
+            finally { db.Connection.Close(); }
+        }
+
+        protected static int Execute(IDatabase db, string sql, params object[] values)
+        {
+            try { return Command(db, sql, values).ExecuteNonQuery(); }
+            finally { db.Connection.Close(); }
+        }
+
+        private static DbCommand Command(IDatabase db, string sql, object[] values)
+        {
+            if (db.Connection.State == ConnectionState.Closed) db.Connection.Open();
+            DbCommand cmd = db.Connection.CreateCommand();
+            cmd.CommandText = sql;
+            for (int i = 0; i < values.Length; i++)
+            {
+                DbParameter p = cmd.CreateParameter();
+                p.ParameterName = "@p" + i;
+                p.Value = values[i] ?? DBNull.Value;
+                cmd.Parameters.Add(p);
+            }
+            return cmd;
+        }
     }
 }

@@ -85,6 +85,28 @@ namespace DBService
         }
 
         /// <summary>
+        /// Rows are keyed by UserId and ProjectId. A loaded relation has no database of its own and
+        /// uses its project's.
+        /// </summary>
+        public override void AddToDb(DataBase.IDatabase db)
+        {
+            Execute(db, "INSERT INTO tbProjectUserRelation (UserId,ProjectId,UserType,Valid) VALUES (@p0,@p1,@p2,@p3)",
+                mUser.Id, mProject.Id, (int)mUserType, mValid);
+            mDatabase = db;
+        }
+
+        public override void UpdateToDb()
+        {
+            Execute(mDatabase ?? mProject.Database, "UPDATE tbProjectUserRelation SET UserType=@p0,Valid=@p1 WHERE UserId=@p2 AND ProjectId=@p3",
+                (int)mUserType, mValid, mUser.Id, mProject.Id);
+        }
+
+        public override void RemoveFromDb()
+        {
+            Execute(mDatabase ?? mProject.Database, "DELETE FROM tbProjectUserRelation WHERE UserId=@p0 AND ProjectId=@p1", mUser.Id, mProject.Id);
+        }
+
+        /// <summary>
         /// 根据项目获取所有项目的用户，每一个都包含成员和角色对象
         /// </summary>
         /// <param name="project"></param>

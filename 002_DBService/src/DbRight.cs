@@ -253,5 +253,17 @@ namespace DBService
             if (Database.Connection.State == System.Data.ConnectionState.Open)
                 Database.Connection.Close();
         }
+
+        public override void AddToDb(IDatabase db)
+        {
+            Execute(db, "INSERT INTO tbright (Name,Description) VALUES (@p0,@p1)", name, description);
+            mId = Convert.ToInt32(Query(db, "select max(Id) from tbright").Rows[0][0]);
+            mDatabase = db;
+        }
+
+        public override void UpdateToDb()
+        {
+            Execute(Database, "UPDATE tbright SET Name=@p0,Description=@p1 WHERE Id=@p2", name, description, mId);
+        }
     }
 }

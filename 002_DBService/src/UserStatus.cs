@@ -3,7 +3,7 @@ namespace DBService
     /// <summary>
     /// 用户注册状态
     /// </summary>
-    public enum UserStatus
+    public enum DbUserStatus
     {
         /// <summary>
         /// 未注册
@@ -13,5 +13,9 @@ namespace DBService
         /// 已注册
         /// </summary>
         Registered,
+        /// <summary>
+        /// 已注册，待管理员审核
+        /// </summary>
+        UnVerified,
     }
 }
