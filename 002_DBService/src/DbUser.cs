@@ -108,7 +108,8 @@ namespace DBService
             List<DbRight> list = new List<DbRight>();
             DataTable table = Query(mDatabase, "SELECT DISTINCT tbright.Id,tbright.Name,tbright.Description FROM tbright" +
                 " INNER JOIN tbRoleRightRelation ON tbright.Id=tbRoleRightRelation.RightId" +
-                " INNER JOIN tbUserRoleRelation ON tbRoleRightRelation.RoleId=tbUserRoleRelation.RoleId WHERE tbUserRoleRelation.UserId=@p0", mId);
+                " INNER JOIN tbRole ON tbRole.Id=tbRoleRightRelation.RoleId" +
+                " INNER JOIN tbUserRoleRelation ON tbRole.Id=tbUserRoleRelation.RoleId WHERE tbUserRoleRelation.UserId=@p0", mId);
             foreach (DataRow row in table.Rows)
             {
                 list.Add(new DbRight(Convert.ToInt32(row["Id"]), row["Name"].ToString(), row["Description"].ToString(), mDatabase));
