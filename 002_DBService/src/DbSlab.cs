@@ -290,6 +290,10 @@ namespace DBService
                 mId = Convert.ToInt32(dt_id.Rows[0][0]);
                 mDatabase = db;
 
+                // The edge loop and its link row, which the readers and RemoveFromDb expect.
+                mEdgeLoop.AddToDb(db);
+                Execute(db, "INSERT INTO tbedgeloopofslab (SlabId, EdgeLoopId) VALUES (@p0,@p1)", Id, mEdgeLoop.Id);
+
                 // Each opening is inserted first so that item.Id exists for its link row. The
                 // opening's own AddToDb may close the connection, so it is reopened before the
                 // link insert.
