@@ -335,7 +335,6 @@ namespace DBService
             // 
             // btnDel
             // 
-            this.btnDel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.btnDel.Location = new System.Drawing.Point(63, 3);
             this.btnDel.Name = "btnDel";
             this.btnDel.Size = new System.Drawing.Size(53, 23);
@@ -346,7 +345,6 @@ namespace DBService
             // 
             // btnCreate
             // 
-            this.btnCreate.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.btnCreate.Location = new System.Drawing.Point(4, 3);
             this.btnCreate.Name = "btnCreate";
             this.btnCreate.Size = new System.Drawing.Size(53, 23);
@@ -376,7 +374,6 @@ namespace DBService
             // 
             // btnEdit
             // 
-            this.btnEdit.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.btnEdit.Location = new System.Drawing.Point(122, 2);
             this.btnEdit.Name = "btnEdit";
             this.btnEdit.Size = new System.Drawing.Size(53, 23);
