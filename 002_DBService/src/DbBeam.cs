@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Globalization;
-using AppCommand;
 using Autodesk.Revit.DB;
 using DataBase;
 
@@ -177,7 +176,7 @@ namespace DBService
                         double parameter1 = Convert.ToDouble(dt.Rows[i]["Parameter1"]);
                         param = new SectionParameter(parameter1);
                     }
-                    else if (type == SectionType.Rectangle)
+                    else if (type == SectionType.Rect)
                     {
                         double parameter1 = Convert.ToDouble(dt.Rows[i]["Parameter1"]);
                         double parameter2 = Convert.ToDouble(dt.Rows[i]["Parameter2"]);
@@ -236,7 +235,7 @@ namespace DBService
                     double parameter1 = Convert.ToDouble(dt.Rows[0]["Parameter1"]);
                     param = new SectionParameter(parameter1);
                 }
-                else if (type == SectionType.Rectangle)
+                else if (type == SectionType.Rect)
                 {
                     double parameter1 = Convert.ToDouble(dt.Rows[0]["Parameter1"]);
                     double parameter2 = Convert.ToDouble(dt.Rows[0]["Parameter2"]);
@@ -295,7 +294,7 @@ namespace DBService
                         double parameter1 = Convert.ToDouble(dt.Rows[i]["Parameter1"]);
                         param = new SectionParameter(parameter1);
                     }
-                    else if (type == SectionType.Rectangle)
+                    else if (type == SectionType.Rect)
                     {
                         double parameter1 = Convert.ToDouble(dt.Rows[i]["Parameter1"]);
                         double parameter2 = Convert.ToDouble(dt.Rows[i]["Parameter2"]);
