@@ -10,6 +10,7 @@ namespace WeldeRex
     using System.Xml;
     using System.Windows.Forms;
     using HYRevitAPI;
+    using LevelDatabase;
 
     #endregion
 

@@ -12,6 +12,7 @@ using Assist;
 using DBService;
 using FamilyUtil;
 using LampUseFactorManager;
+using LevelDatabase;
 
 namespace WeldeRex
 {

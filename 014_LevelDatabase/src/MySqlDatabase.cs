@@ -1,4 +1,3 @@
-using DBService;
 
 namespace LevelDatabase
 {

@@ -3,10 +3,7 @@ using System.Data;
 using System.Data.Common;
 using System.IO;
 using System.Reflection;
-using MySql.Data;
 using MySql.Data.MySqlClient;
-using Arch;
-using DataBase;
 
 namespace LevelDatabase
 {
@@ -34,7 +31,7 @@ namespace LevelDatabase
         /// </summary>
         public bool Add(DbObject dbObject, FileInfo fi, DbTransaction tr)
         {
-            byte[] bytes = Arch.Assist.ReadFile(fi.FullName);
+            byte[] bytes = Assist.FileUtil.ReadFile(fi.FullName);
             MySqlConnection con = (MySqlConnection)mDatabase.dbCon;
             try
             {
@@ -84,10 +81,10 @@ namespace LevelDatabase
             get
             {
                 string strExeFile = System.Reflection.Assembly.GetExecutingAssembly().Location;
-                // Keeps the directory with its trailing backslash; if the location has no
-                // backslash, idx is -1 and the path becomes empty, so the file is written relative
+                // Keeps the directory with its trailing separator; if the location has no
+                // separator, idx is -1 and the path becomes empty, so the file is written relative
                 // to the working directory.
-                int idx = strExeFile.LastIndexOf("\\");
+                int idx = strExeFile.LastIndexOf(Path.DirectorySeparatorChar);
                 strExeFile = strExeFile.Substring(0, idx + 1);
                 byte[] bytes = null;
                 System.IO.FileInfo fi = null;
@@ -116,7 +113,7 @@ namespace LevelDatabase
                     // appended after a dot, so an object named "Pump" with exeName "dwg" becomes
                     // "Pump.dwg" beside the assembly, replacing any earlier copy.
                     string exeFile = strExeFile + @"\" + dt1.Rows[0][0].ToString() + "." + exeName;
-                    Assist.WriteFile(bytes, exeFile);
+                    Assist.FileUtil.WriteFile(bytes, exeFile);
                     fi = new System.IO.FileInfo(exeFile);
                 }
                 return fi;
@@ -131,7 +128,7 @@ namespace LevelDatabase
             // The transaction is started before the file is read, so a read failure leaves it
             // uncommitted and never rolled back here.
             DbTransaction tr = mDatabase.StartTransaction();
-            byte[] bytes = Assist.ReadFile(fi.FullName);
+            byte[] bytes = Assist.FileUtil.ReadFile(fi.FullName);
             MySqlConnection con = (MySqlConnection)mDatabase.dbCon;
             try
             {

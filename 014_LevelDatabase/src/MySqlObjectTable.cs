@@ -7,9 +7,7 @@ using MySql.Data.MySqlClient;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Drawing;
-using ZallaNo;
 using System.Data.Common;
-using MessageService;
 namespace LevelDatabase
 {
     public class MySqlObjectTable : IObjectTable
@@ -66,7 +64,7 @@ namespace LevelDatabase
                         EscapeSql(dbObject.Version),
                         EscapeSql(dbObject.Description),
                         dbObject.Guid.ToString(),
-                        dbObject.Date.ToString(),
+                        dbObject.Date.ToString("yyyy-MM-dd HH:mm:ss"),
                         dbObject.ExData.Eid1,
                         dbObject.ExData.Eid2,
                         EscapeSql(dbObject.ExData.Tag1),

@@ -129,9 +129,9 @@ namespace LevelDatabase
         public static string GetDefFamilyLibPath()
         {
             string path = Assembly.GetExecutingAssembly().Location;
-            int pos = path.LastIndexOf(@"\");
+            int pos = path.LastIndexOf(Path.DirectorySeparatorChar);
             path = path.Substring(0, pos);
-            pos = path.LastIndexOf(@"\");
+            pos = path.LastIndexOf(Path.DirectorySeparatorChar);
             path = path.Substring(0, pos);
             path += @"\FamilyLib";
 
@@ -308,7 +308,7 @@ namespace LevelDatabase
                 KeyValuePair<int, string> v = new KeyValuePair<int, string>(item.FamilyList.Count, item.Category.Name);
                 myList.Add(v);
             }
-            MyProgressBar myBar = new MyProgressBar(myList, "导入导出族库", true);
+            ProgressBarForm myBar = new ProgressBarForm(myList, "导入导出族库", true);
             try
             {
                 foreach (CategoryForAdd category in categoryList)
@@ -350,7 +350,7 @@ namespace LevelDatabase
                                     {
                                         // Same Guid under a different name: answering No renames
                                         // the local family to the incoming name.
-                                        if (MessageBox.Show("族" + dbo1.Name + "在新导入的族库中名字被更改为：" + family + "。是否继续使用原族库中的族名？", "鸿业族库", MessageBoxButtons.YesNo) != DialogResult.Yes)
+                                        if (MessageBox.Show("族" + dbo1.Name + "在新导入的族库中名字被更改为：" + family.dbObject.Name + "。是否继续使用原族库中的族名？", "鸿业族库", MessageBoxButtons.YesNo) != DialogResult.Yes)
                                         {
                                             dbo1.Rename(family.dbObject.Name);
                                         }

@@ -7,7 +7,6 @@ using System.IO;
 using System.Data;
 using System.Drawing;
 
-using CydaRioDbModels;
 
 namespace LevelDatabase
 {

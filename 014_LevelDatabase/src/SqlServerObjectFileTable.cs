@@ -7,7 +7,6 @@ using System.Data;
 using System.IO;
 using System.Windows.Forms;
 
-using CydaRioDbModels;
 
 namespace LevelDatabase
 {
@@ -38,7 +37,7 @@ namespace LevelDatabase
         public bool Add(DbObject dbObject, FileInfo fi, DbTransaction tr)
         {
             // The file is read before the try block, so read errors reach the caller directly.
-            byte[] tFileArr = Assist.ReadFile(fi.FullName);
+            byte[] tFileArr = Assist.FileUtil.ReadFile(fi.FullName);
             
             try
             {
@@ -116,7 +115,7 @@ namespace LevelDatabase
                     // extension, for example Door + rfa gives Door.rfa.
                     string filePath = tTempFileDir + @"\" + fileName.Rows[0][0].ToString() + "." + exeName;
 
-                    Assist.WriteFile(tFileArr, filePath);
+                    Assist.FileUtil.WriteFile(tFileArr, filePath);
 
                     fi = new FileInfo(filePath);
                 }
@@ -135,7 +134,7 @@ namespace LevelDatabase
             // Replace opens its own transaction, so the caller cannot pass one in.
             DbTransaction trans = this.mDatabase.StartTransaction();
 
-            byte[] tFileArr = Assist.ReadFile(fi.FullName);
+            byte[] tFileArr = Assist.FileUtil.ReadFile(fi.FullName);
 
             try
             {

@@ -22,7 +22,7 @@ namespace LevelDatabase
         {
             get {
                 // Looks up by column position: 0 is the name and 1 is the version.
-                DataTable table = mDatabase.ExecQuery(string.Format("select [SubjectName],[Version] from [SubjectTable] where [GUID]='{0}'", id.ToString()));
+                DataTable table = mDatabase.ExecQuery(string.Format("select [Name],[Version] from [SubjectTable] where [GUID]='{0}'", id.ToString()));
                 if (table != null && table.Rows.Count > 0)
                 {
                     string Name = table.Rows[0][0].ToString().Trim();
@@ -39,7 +39,6 @@ namespace LevelDatabase
         public List<DbSubject> AllSubject()
         {
             List<DbSubject> list = new List<DbSubject>();
-            // This query selects [Name], while the GUID lookup above selects [SubjectName].
             // Position 2 is parsed as the GUID.
             DataTable table = mDatabase.ExecQuery(string.Format("select [Name],[Version],[GUID] from [SubjectTable]"));
             if (table != null)

@@ -2,7 +2,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Collections.Generic;
 
-namespace WeldeRex
+namespace LevelDatabase
 {
     /// <summary>
     /// Two-level progress dialog. Each pair is (step count of a stage, stage name); the main bar

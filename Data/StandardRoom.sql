@@ -1,0 +1,12 @@
+-- The server library of standard rooms (010 PrisaLin) for Revit 2016: the MySQL form of
+-- 014_LevelDatabase/LevelDatabase.sql, with the same subject.
+CREATE DATABASE IF NOT EXISTS StandardRoom2016 CHARACTER SET utf8mb4;
+USE StandardRoom2016;
+CREATE TABLE IF NOT EXISTS SubjectTable (GUID VARCHAR(36) PRIMARY KEY, Name VARCHAR(255) NOT NULL, `Version` VARCHAR(50));
+CREATE TABLE IF NOT EXISTS CategoryTable (GUID VARCHAR(36) PRIMARY KEY, Name VARCHAR(255) NOT NULL, ParentId VARCHAR(36) NOT NULL,
+  `Limit` TINYINT(1) NOT NULL DEFAULT 0, IMG LONGBLOB, Description TEXT, `Version` VARCHAR(50));
+CREATE TABLE IF NOT EXISTS ObjectTable (GUID VARCHAR(36) PRIMARY KEY, Name VARCHAR(255) NOT NULL, Img LONGBLOB, ParentId VARCHAR(36) NOT NULL,
+  `Limit` TINYINT(1) NOT NULL DEFAULT 0, `Version` VARCHAR(50), Description TEXT, Date DATETIME, KeyName VARCHAR(255),
+  eID1 INT, eID2 INT, tag1 VARCHAR(255), tag2 VARCHAR(255));
+CREATE TABLE IF NOT EXISTS ObjectFileTable (ObjectGUID VARCHAR(36) PRIMARY KEY, ObjectFile LONGBLOB);
+INSERT IGNORE INTO SubjectTable (GUID, Name, `Version`) VALUES ('cff8eb70-2d29-4fdf-be51-b4dd4c2a7a90', '标准房间', '');
