@@ -5,7 +5,8 @@
 //                   radio button, numeric box, list box "#i|#j" or texts, tree view "A/B",
 //                   list view "#i", tab control "#i", grid cell "grid[row,col]=value")
 //   name.check=v    check list box / tree view / list view items (same forms as above)
-//   name            click that button
+//   name            click that button (after the entry's other actions, so that a message
+//                   box it opens is answered too)
 //   =Result         close the form with that DialogResult (OK, Cancel, Yes, No, ...)
 // A message box with no entry is answered with its first button; any other modal form left
 // without an entry is printed with its controls and closed with Cancel.
@@ -186,7 +187,7 @@ namespace RevitHost
             {
                 var button = Find(form, action) as ButtonBase;
                 if (button == null) throw new ArgumentException("no button " + action);
-                if (button is Button b) b.PerformClick();
+                if (button is Button b) form.BeginInvoke(new Action(b.PerformClick));
                 else if (button is CheckBox cb) cb.Checked = !cb.Checked;
                 else if (button is RadioButton rb) rb.Checked = true;
                 return;
