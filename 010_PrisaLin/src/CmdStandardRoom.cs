@@ -1,12 +1,8 @@
 using System;
 
 using System.Windows.Forms;
-using Autodesk.Revit;
-using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.Events;
 using Autodesk.Revit.UI;
-using Autodesk.Revit.UI.Events;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 

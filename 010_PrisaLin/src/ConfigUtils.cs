@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using Autodesk.Revit.DB;
 
 using System.Xml;
 using System.IO;
@@ -16,9 +15,9 @@ namespace PrisaLin
             // Walks up two levels from the assembly location, e.g. a\b\c.dll becomes a, and uses
             // a\Data\StandardRoomConfig.xml.
             string execu = Assembly.GetExecutingAssembly().Location;
-            int m = execu.LastIndexOf("\\");
+            int m = execu.LastIndexOf(Path.DirectorySeparatorChar);
             execu = execu.Substring(0, m);
-            int m2 = execu.LastIndexOf("\\");
+            int m2 = execu.LastIndexOf(Path.DirectorySeparatorChar);
             execu = execu.Substring(0, m2);
             execu += "\\Data";
             string configFileName = execu + "\\StandardRoomConfig.xml";

@@ -1,4 +1,3 @@
-using LevelDatabase;
 namespace PrisaLin
 {
     /// <summary>

@@ -1,6 +1,5 @@
 using LevelDatabase;
 using System.IO;
-using Autodesk.Revit.DB;
 
 namespace PrisaLin
 {
