@@ -54,9 +54,14 @@ namespace Autodesk.Revit.DB
         public ElementId ChangeTypeId(ElementId typeId)
         {
             Modify();
+            var oldTypeId = m_typeId;
             m_typeId = typeId;
+            OnTypeChanged(oldTypeId);
             return Id;
         }
+
+        /// <summary>Called after the element's type was changed.</summary>
+        internal virtual void OnTypeChanged(ElementId oldTypeId) { }
 
         public bool IsValidType(ElementId typeId)
         {
