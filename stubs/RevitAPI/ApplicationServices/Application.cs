@@ -47,10 +47,10 @@ namespace Autodesk.Revit.ApplicationServices
                 doc.IsFamilyDocument = false;
                 return doc;
             }
-            return new Document(this, false);
+            return Document.NewFromDefaultTemplate(this);
         }
 
-        public Document NewProjectDocument(UnitSystem unitSystem) { return new Document(this, false); }
+        public Document NewProjectDocument(UnitSystem unitSystem) { return Document.NewFromDefaultTemplate(this); }
 
         public Document NewFamilyDocument(string templateFileName)
         {
