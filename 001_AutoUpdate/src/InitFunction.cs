@@ -2,8 +2,9 @@ using System;
 using WelviVio.LIB;
 using System.Reflection;
 using System.IO;
+using Autodesk.RevitAddIns;
 
-namespace AutoUpdate
+namespace WelviVio.EZu.Tools
 {
     public class InitFunction
     {
@@ -67,6 +68,20 @@ namespace AutoUpdate
             // Lives in the same Data folder that GetDataPath returns.
             var defaultConfigFile = string.Format("{0}\\Data\\HYEZuClient.ini", GetAppDataPath());
             return defaultConfigFile;
+        }
+
+        /// <summary>
+        /// 将族库客户端的文件（配置、本地族库、缩略图）复制到工作目录，已有的文件不覆盖。
+        /// </summary>
+        public static void CopyFiles(RevitProduct revitProduct)
+        {
+            string workingLocation = GetWorkingLocation();
+            Directory.CreateDirectory(workingLocation);
+            foreach (string file in new[] { "HYEZuClient.ini", "HYEZu.db", "rfa.jpg" })
+            {
+                string target = Path.Combine(workingLocation, file);
+                if (!File.Exists(target)) File.Copy(Path.Combine(GetDataPath(), file), target);
+            }
         }
 
         /// <summary>

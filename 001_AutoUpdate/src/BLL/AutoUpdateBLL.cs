@@ -3,6 +3,7 @@ using System.Data;
 using System.IO;
 using System.Net;
 using WelviVio.LIB;
+using WelviVio.EZu.Tools;
 
 namespace AutoUpdate.BLL
 {
