@@ -53,8 +53,8 @@ namespace WelviVio.EZu.Client
                         string userPWD = bllUser.GetUserPWDFromINI();
                         if (userName != "" && userPWD != "")
                         {
-                            userName = DesEncrytp.EncryptString(userName);
-                            userPWD = DesEncrytp.EncryptString(userPWD);
+                            userName = LocalHost.EncryptString(userName, clienticket);
+                            userPWD = LocalHost.EncryptString(userPWD, clienticket);
                             url = string.Format("{0}?UserName={1}&Pwd={2}", url, userName, userPWD);
                         }
                     }

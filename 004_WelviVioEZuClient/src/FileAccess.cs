@@ -46,15 +46,13 @@ namespace WelviVio.EZu.Client
         public static string ReadINI(string section, string key, string filePath)
         {
             // Returns an empty string when the file is missing, the key is absent or anything
-            // throws. Values are cut to 1023 characters to fit the 1024 buffer.
+            // throws.
             try
             {
                 string val = "";
                 if (File.Exists(filePath))
                 {
-                    StringBuilder temp = new StringBuilder(1024);
-                    GetPrivateProfileString(section, key, val, temp, 1024, filePath);
-                    val = temp.ToString();
+                    val = WelviVio.LIB.IniHelper.GetSetting(section, key, filePath, val);
                 }
                 return val;
             }
@@ -77,17 +75,13 @@ namespace WelviVio.EZu.Client
             try
             {
                 bool res = false;
-                // Creates an empty INI file first. The API returns nonzero on success, so false
-                // means the write failed or threw.
+                // Creates an empty INI file first. False means the write threw.
                 if (!File.Exists(filePath))
                 {
                     CreatINIFile(filePath);
                 }
-                int k = WritePrivateProfileString(section, key, val, filePath);
-                if (k != 0)
-                {
-                    res = true;
-                }
+                WelviVio.LIB.IniHelper.WriteSetting(section, key, val, filePath);
+                res = true;
                 return res;
             }
             catch

@@ -11,7 +11,7 @@ using WelviVio.EZu.ImportExportFile;
 using WelviVio.EZu.Client.BLL.SysInfo;
 using WelviVio.EZu.Client.BLL.Publish;
 using WelviVio.EZu.Client.FamilyLib;
-using WelviVio.EZu.Entity.Publish;
+using WelviVio.EZu.Entity.UnPublish;
 using WelviVio.Controls;
 
 namespace WelviVio.EZu.Client
@@ -892,7 +892,7 @@ namespace WelviVio.EZu.Client
 
             if (!File.Exists(_mSharedParamFile))
             {
-                FileAccess.WriteFile(m_SharedParamFileContent, _mWorkLocationPath, MSharedParamFileName);
+                FileAccess.WriteFile(m_SharedParamFileContent, _mFilePath, MSharedParamFileName);
             }
             fp = SpaceSharedParameters.AddSharedParam(_mSharedParamFile, uiApp, doc);
             if (fp == null) return false;
@@ -1692,7 +1692,7 @@ namespace WelviVio.EZu.Client
 
         private void arcLay_Click(object sender, EventArgs e)
         {
-            LayWay = WelviVio.EZu.Tools.Bll.FamilyLayWays.Arc;
+            LayWay = WelviVio.EZu.Tools.Bll.FamilyLayWays.ArcLine;
             PlaceFamily();
         }
 

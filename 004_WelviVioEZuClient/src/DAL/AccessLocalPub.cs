@@ -4,8 +4,6 @@ using System.Data;
 using System.Data.OleDb;
 using System.IO;
 using System.Text;
-using WelviVio.EZu.Client.EZuService;
-using WelviVio.EZu.Client.Model.UnPublish;
 
 namespace WelviVio.EZu.Client.DAL
 {
@@ -710,7 +708,7 @@ namespace WelviVio.EZu.Client.DAL
             Reader = Cmd.ExecuteReader(CommandBehavior.SequentialAccess);
             if (Reader.Read())
             {
-                fs = new FileStream(filePath, FileMode.OpenOrCreate, FileAccess.Write);
+                fs = new FileStream(filePath, FileMode.OpenOrCreate, System.IO.FileAccess.Write);
                 bWriter = new BinaryWriter(fs);
                 //此处不预先知道二进制文字的位数，不能按缓冲区的方式读取，只能一次读取所有内容
                 byte[] Buffer = new byte[Reader.GetBytes(0, 0, null, 0, Int32.MaxValue)];
@@ -817,7 +815,7 @@ namespace WelviVio.EZu.Client.DAL
                 try
                 {
                     byte[] byteData = (byte[]) fileData;
-                    FileStream fs = new FileStream(filePath, FileMode.OpenOrCreate, FileAccess.Write);
+                    FileStream fs = new FileStream(filePath, FileMode.OpenOrCreate, System.IO.FileAccess.Write);
                     BinaryWriter bWriter = new BinaryWriter(fs);
 
                     bWriter.Write(byteData);
@@ -849,7 +847,7 @@ namespace WelviVio.EZu.Client.DAL
                 // A missing file throws, and the catch rewraps it with its message only.
                 if (File.Exists(filePath))
                 {
-                    FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read);
+                    FileStream fs = new FileStream(filePath, FileMode.Open, System.IO.FileAccess.Read);
                     BinaryReader bReader = new BinaryReader(fs);
                     byte[] fileData = new byte[fs.Length];
                     for (int i = 0; i < fs.Length; i++)

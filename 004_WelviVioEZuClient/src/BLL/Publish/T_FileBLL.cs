@@ -3,7 +3,7 @@ using System.Collections;
 using System.Data;
 using System.IO;
 using WelviVio.EZu.Client.DAL.Interface.Publish;
-using WelviVio.EZu.Entity.Publish;
+using WelviVio.EZu.Entity.UnPublish;
 
 namespace WelviVio.EZu.Client.BLL.Publish
 {

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Data;
 using WelviVio.EZu.Client.DAL.Interface.SysInfo;
 using WelviVio.EZu.Client.EZuService;
-using WelviVio.EZu.Client.Model.UnPublish;
 
 namespace WelviVio.EZu.Client.DAL.Cloud.SysInfo
 {

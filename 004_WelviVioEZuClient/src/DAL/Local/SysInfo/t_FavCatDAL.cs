@@ -3,7 +3,6 @@ using System.Collections;
 using System.Data;
 using System.Linq;
 using WelviVio.EZu.Client.DAL.Interface.SysInfo;
-using WelviVio.EZu.Client.Model.UnPublish;
 
 namespace WelviVio.EZu.Client.DAL.Local.SysInfo
 {
