@@ -1296,7 +1296,7 @@ namespace WelviVio.EZu.Client
 
                     FileInfo fi = new FileInfo(strImgPath);
                     if (fi.Length <= 0) return;
-                    picImg.Image = System.Drawing.Image.FromFile(strImgPath);
+                    picImg.Image = System.Drawing.Image.FromFile(Path.GetFullPath(strImgPath));
                 }
                 else
                 {

@@ -17,10 +17,7 @@ namespace WelviVio.EZu.Client
         /// <summary>
         /// 所选收藏夹的Id
         /// </summary>
-        public int FavId
-        {
-            get { return int.Parse(tvFav.SelectedNode.Name); }
-        }
+        public int FavId { get; private set; }
 
         /// <summary>
         /// 是否新建了收藏夹
@@ -38,7 +35,8 @@ namespace WelviVio.EZu.Client
             Controls.AddRange(new Control[] { tvFav, btnNew, btnOK, btnCancel });
             AcceptButton = btnOK;
             CancelButton = btnCancel;
-            LoadFav(0);
+            tvFav.AfterSelect += (s, e) => FavId = int.Parse(e.Node.Name);
+            Load += (s, e) => LoadFav(0);
             btnNew.Click += (s, e) =>
             {
                 T_FavCatBLL bll = new T_FavCatBLL(EZuData.FamilyDbType.Local, m_Ticket);

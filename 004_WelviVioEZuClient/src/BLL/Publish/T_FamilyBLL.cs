@@ -406,12 +406,12 @@ namespace WelviVio.EZu.Client.BLL.Publish
             // Image.FromFile keeps the file open while the image lives, so this cached thumbnail
             // cannot be replaced while it is in the list.
             if (fileinfo.Length > 0)
-                ilFamily.Images.Add(familyId.ToString(), Image.FromFile(fileName));
+                ilFamily.Images.Add(familyId.ToString(), Image.FromFile(Path.GetFullPath(fileName)));
             else
             {
                 var dip = Directory.GetParent(m_FilePath).Parent;
 
-                if (dip != null) ilFamily.Images.Add(familyId.ToString(), Image.FromFile(dip.FullName + "\\" + "rfa.jpg"));
+                if (dip != null) ilFamily.Images.Add(familyId.ToString(), Image.FromFile(Path.GetFullPath(dip.FullName + "\\" + "rfa.jpg")));
             }
         }
 
