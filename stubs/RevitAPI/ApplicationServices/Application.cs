@@ -145,6 +145,7 @@ namespace Autodesk.Revit.Creation
     /// <summary>Stand-in for Revit's API object factories of the application.</summary>
     public partial class Application
     {
+        public Autodesk.Revit.DB.Options NewGeometryOptions() { return new Autodesk.Revit.DB.Options(); }
         public Autodesk.Revit.DB.XYZ NewXYZ(double x, double y, double z) { return new Autodesk.Revit.DB.XYZ(x, y, z); }
         public Autodesk.Revit.DB.CurveArray NewCurveArray() { return new Autodesk.Revit.DB.CurveArray(); }
         public Autodesk.Revit.DB.ElementSet NewElementSet() { return new Autodesk.Revit.DB.ElementSet(); }

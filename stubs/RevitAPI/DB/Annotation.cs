@@ -163,6 +163,9 @@ namespace Autodesk.Revit.DB
 
     public class DimensionSegmentArray : APIObjectList<DimensionSegment> { }
 
+    public enum TagMode { TM_ADDBY_CATEGORY = 0, TM_ADDBY_MULTICATEGORY = 1, TM_ADDBY_MATERIAL = 2 }
+    public enum TagOrientation { Horizontal = 0, Vertical = 1 }
+
     public partial class Grid
     {
         public static Grid Create(Document document, Line line) { return Make(document, line); }
@@ -356,6 +359,18 @@ namespace Autodesk.Revit.Creation
             tag.Data["TaggedId"] = room.Id;
             var lp = room.m_location as LocationPoint;
             tag.m_location = new LocationPoint(tag, new XYZ(point.U, point.V, lp == null ? 0 : lp.Point.Z), 0);
+            return tag;
+        }
+
+        /// <summary>A tag of the element in the view, at the point.</summary>
+        public IndependentTag NewTag(View dbView, Element elemToTag, bool addLeader, TagMode tagMode, TagOrientation tagOrientation, XYZ pnt)
+        {
+            var tag = m_doc.AddElement(new IndependentTag());
+            tag.m_ownerViewId = dbView.Id;
+            tag.Data["TaggedId"] = elemToTag.Id;
+            tag.Data["HasLeader"] = addLeader;
+            tag.Data["Orientation"] = (int)tagOrientation;
+            tag.m_location = new LocationPoint(tag, pnt, 0);
             return tag;
         }
 

@@ -8,6 +8,7 @@ using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
+    public enum WallKind { Unknown = -1, Basic = 0, Curtain = 1, Stacked = 2 }
     public enum MaterialFunctionAssignment { None = 0, Structure = 1, Substrate = 2, Insulation = 3, Finish1 = 4, Finish2 = 5, Membrane = 100, StructuralDeck = 200 }
 
     public class CompoundStructureLayer
@@ -51,6 +52,7 @@ namespace Autodesk.Revit.DB
     public partial class WallType
     {
         public double Width { get { return GetData("LayerWidths", new List<double>()).Sum(); } }
+        public WallKind Kind { get { return (WallKind)GetData("Kind", (int)WallKind.Basic); } }
 
         internal override IEnumerable<BuiltInParameter> ComputedParameters() { return base.ComputedParameters().Concat(new[] { BuiltInParameter.WALL_ATTR_WIDTH_PARAM }); }
 
@@ -83,6 +85,8 @@ namespace Autodesk.Revit.DB
             wall.m_location = new LocationCurve(wall, curve);
             wall.AddBuiltIn(BuiltInParameter.WALL_USER_HEIGHT_PARAM, "无连接高度", StorageType.Double, height).m_definition.ParameterType = ParameterType.Length;
             wall.AddBuiltIn(BuiltInParameter.WALL_BASE_OFFSET, "底部偏移", StorageType.Double, offset).m_definition.ParameterType = ParameterType.Length;
+            wall.AddBuiltIn(BuiltInParameter.WALL_HEIGHT_TYPE, "顶部约束", StorageType.ElementId, ElementId.InvalidElementId);
+            wall.AddBuiltIn(BuiltInParameter.WALL_TOP_IS_ATTACHED, "已附着顶部", StorageType.Integer, 0, true);
             wall.Data["Flipped"] = flip;
             return wall;
         }

@@ -17,6 +17,7 @@ namespace Autodesk.Revit.DB
     public partial class Wall : HostObject { protected internal Wall() { } }
     public partial class CeilingAndFloor : HostObject { protected internal CeilingAndFloor() { } }
     public partial class Floor : CeilingAndFloor { protected internal Floor() { } }
+    public partial class Ceiling : CeilingAndFloor { protected internal Ceiling() { } }
     public partial class HostObjAttributes : ElementType { protected internal HostObjAttributes() { } }
     public partial class WallType : HostObjAttributes { protected internal WallType() { } }
     public partial class FloorType : HostObjAttributes { protected internal FloorType() { } }
@@ -41,6 +42,7 @@ namespace Autodesk.Revit.DB
     public partial class TextNoteType : TextElementType { protected internal TextNoteType() { } }
     public partial class DatumPlane : Element { protected internal DatumPlane() { } }
     public partial class Grid : DatumPlane { protected internal Grid() { } }
+    public partial class MultiSegmentGrid : Element { protected internal MultiSegmentGrid() { } }
     public partial class GridType : LineAndTextAttrSymbol { protected internal GridType() { } }
     public partial class ReferencePlane : Element { protected internal ReferencePlane() { } }
     public partial class Dimension : Element { protected internal Dimension() { } }
@@ -48,6 +50,7 @@ namespace Autodesk.Revit.DB
     public partial class Group : Element { protected internal Group() { } }
     public partial class GroupType : ElementType { protected internal GroupType() { } }
     public partial class SpatialElement : Element { protected internal SpatialElement() { } }
+    public partial class Phase : Element { protected internal Phase() { } }
 }
 
 namespace Autodesk.Revit.DB.Architecture
