@@ -105,7 +105,7 @@ namespace Assist
         /// </summary>
         /// <param name="angle"></param>
         /// <returns></returns>
-        private double formatAngle(double angle)
+        internal double formatAngle(double angle)
         {
 
             int num = (int)(angle / (2 * Math.PI));
@@ -122,7 +122,7 @@ namespace Assist
         /// </summary>
         /// <param name="ptOut"></param>
         /// <returns></returns>
-        private double GetAngle(Autodesk.Revit.DB.XYZ ptOut)
+        internal double GetAngle(Autodesk.Revit.DB.XYZ ptOut)
         {
 
             Autodesk.Revit.DB.XYZ vectorSub = ptOut - Autodesk.Revit.DB.XYZ.Zero;
@@ -804,7 +804,7 @@ namespace Assist
         /// <param name="dEAngle"></param>
         /// <param name="range2PI"></param>
         /// <returns></returns>
-        private double BetweenTheAngles(double dSAngle, double dEAngle, bool range2PI)
+        internal double BetweenTheAngles(double dSAngle, double dEAngle, bool range2PI)
         {
             dSAngle = this.formatAngle(dSAngle);
             dEAngle = this.formatAngle(dEAngle);

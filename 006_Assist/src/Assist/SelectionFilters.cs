@@ -112,7 +112,7 @@ namespace Assist
 
         public bool AllowElement(Element elem)
         {
-            if (typeof(Architecture.Room) == elem.GetType())
+            if (typeof(Autodesk.Revit.DB.Architecture.Room) == elem.GetType())
             {
                 return true;
             }

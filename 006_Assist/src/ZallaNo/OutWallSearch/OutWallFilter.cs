@@ -7,6 +7,7 @@ using Autodesk.Revit.UI.Selection;
 using WelviVio.Revit;
 
 using Assist;
+using Transfer.Utils;
 
 namespace ZallaNo.OutWallSearch
 {

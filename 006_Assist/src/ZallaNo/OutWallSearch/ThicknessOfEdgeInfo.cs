@@ -1,10 +1,9 @@
 using System;
 using WelviVio.Revit;
 using Autodesk.Revit.DB;
-using WelviVio.Algorithm.LinqEx;
 using Autodesk.Revit.DB.Structure;
-using WelviVio.Revit.Geometry;
 using WelviVio.Revit.RevitExtension;
+using Transfer.Utils;
 
 namespace ZallaNo.OutWallSearch
 {
@@ -319,8 +318,8 @@ namespace ZallaNo.OutWallSearch
 				XYZ vPnte = ( vEpoint - center ).Normalize() * _radiusNew;
 
 				XYZ vPntsNew = center + vPnts;
-				XYZ vPntsNew2 = center + vPnte;
-				return new EdgeInfo( vPntsNew , vPntsNew2 , edgeInfo.Bulge );
+				XYZ vPnteNew = center + vPnte;
+				return new EdgeInfo( vPntsNew , vPnteNew , edgeInfo.Bulge );
 			}
 			XYZ vDir = (vEpoint - vSpoint).Normalize();
 			XYZ vOffset = Geometry.RotateTo(vDir, Math.PI / 2.0, XYZ.BasisZ) * offset;
