@@ -688,11 +688,13 @@ namespace DBService
                 {
                     item.RemoveFromDb();
                 }
-                foreach (DbOpening item in OpeningToModify())
+                // Walls, like slabs, remove their openings, read with their Id; the openings of
+                // OpeningToModify carry no Id or database, so they come after the walls' are gone.
+                foreach (DbWall item in WallToModify())
                 {
                     item.RemoveFromDb();
                 }
-                foreach (DbWall item in WallToModify())
+                foreach (DbOpening item in OpeningToModify())
                 {
                     item.RemoveFromDb();
                 }
