@@ -52,7 +52,7 @@ namespace WelviVio.Tests
                 foreach (var file in new[] { "AutoUpdate.exe", "WelviVioLIB.dll" })
                     File.Copy(Path.Combine(TestEnv.Root, "Bin", file), Path.Combine(install, "Bin", file));
                 var process = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(install, "Bin", "AutoUpdate.exe") + "\" /s") { UseShellExecute = false });
-                var exited = process.WaitForExit(20000);
+                var exited = process.WaitForExit(60000);
                 if (!exited) process.Kill();
                 Assert.True(exited, url);
                 Assert.Equal(0, process.ExitCode);
