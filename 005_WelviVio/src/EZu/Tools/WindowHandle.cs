@@ -54,7 +54,9 @@ namespace WelviVio.EZu.Tools
                 // The handle is captured on first read only, so later reads return the same
                 // handle.
                 NewRevitWnd();
-                return _hWndRevit;
+                // A zero handle owns nothing; it is given as no owner, since Mono's Form.Show
+                // cannot take a window that it does not know.
+                return _hWndRevit.Handle == IntPtr.Zero ? null : _hWndRevit;
             }
             set
             {

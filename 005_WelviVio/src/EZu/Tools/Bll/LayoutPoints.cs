@@ -1,5 +1,5 @@
 using Autodesk.Revit.DB;
-using WelviVio.EZu.Tools.Assist;
+using Assist;
 using WelviVio.Revit;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,6 @@
 using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.DB;
+using WelviVio.SynoFen.Tools.Bll;
 
 namespace WelviVio.EZu.Tools.Bll
 {

@@ -7,7 +7,7 @@ using Autodesk.Revit.Exceptions;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using WelviVio.Revit;
-using WelviVio.RevitArch.Core.Union;
+using WelviVio.EZu.Tools.UI;
 
 namespace WelviVio.EZu.Tools.Command
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using WelviVio.SynoFen.Tools.ExtendedFilter;
 
 namespace WelviVio.EZu.Tools.ExtendedFilter
 {
@@ -336,7 +337,7 @@ namespace WelviVio.EZu.Tools.ExtendedFilter
             List<Element> elements = new List<Element>();
             // In type mode, selection follows each type item's own flag. In any other mode, the
             // property groups decide.
-            if(filterType == FilterType.Type)
+            if(filterType == FilterType.FT_Type)
             {
                 foreach (TypeItemData item in m_TypeItemList)
                 {

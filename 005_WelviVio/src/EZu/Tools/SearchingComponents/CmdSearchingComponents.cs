@@ -5,7 +5,6 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
-using WeldeRex.EZu;
 
 namespace WelviVio.EZu.Tools.SearchingComponents
 {
@@ -58,7 +57,8 @@ namespace WelviVio.EZu.Tools.SearchingComponents
 
                 SearchingComponentsForm dlg = new SearchingComponentsForm(cmdData);
                 // Shown modeless; it keeps cmdData after Execute has returned.
-                dlg.Show(_hWndRevit);
+                // A zero handle is no owner (Mono's Form.Show cannot take an unknown window).
+                dlg.Show(_hWndRevit.Handle == IntPtr.Zero ? null : _hWndRevit);
                 return Result.Succeeded;
             }
             catch (Exception e)

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
-using WeldeRex.EZu.Assist;
 
 namespace WelviVio.EZu.Tools.SearchingComponents
 {

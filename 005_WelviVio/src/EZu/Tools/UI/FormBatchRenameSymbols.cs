@@ -10,6 +10,9 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
+using Form = System.Windows.Forms.Form;
+using Panel = System.Windows.Forms.Panel;
+using Point = System.Drawing.Point;
 
 namespace WelviVio.EZu.Tools.UI
 {

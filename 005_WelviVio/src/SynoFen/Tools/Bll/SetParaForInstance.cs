@@ -1,6 +1,5 @@
 using Autodesk.Revit.DB;
 using WelviVio.Revit;
-using WelviVio.SynoFen.Tools.Assist;
 
 namespace WelviVio.SynoFen.Tools.Bll
 {

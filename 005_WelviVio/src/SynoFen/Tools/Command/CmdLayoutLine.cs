@@ -10,6 +10,9 @@ using WelviVio.Revit;
 using WelviVio.Controls;
 using WelviVio.SynoFen.Tools.UI;
 using WelviVio.SynoFen.Tools.Bll;
+using WelviVio.EZu.Tools;
+using WelviVio.EZu.Tools.Bll;
+using WelviVio.EZu.Tools.UI;
 namespace WelviVio.SynoFen.Tools.Command
 {
     [Autodesk.Revit.Attributes.Regeneration(Autodesk.Revit.Attributes.RegenerationOption.Manual)]

@@ -4,6 +4,7 @@ using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.Exceptions;
 using WelviVio.Revit;
 using WelviVio.Controls;
+using WelviVio.SynoFen.Tools.Bll;
 namespace WelviVio.SynoFen.Tools.Command
 {
     [Autodesk.Revit.Attributes.Transaction(Autodesk.Revit.Attributes.TransactionMode.Manual)]

@@ -5,6 +5,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using WelviVio.EZu.Tools.ExtendedFilter;
+using Form = System.Windows.Forms.Form;
 
 namespace WelviVio.SynoFen.Tools.ExtendedFilter
 {

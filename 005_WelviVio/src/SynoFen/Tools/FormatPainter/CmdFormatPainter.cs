@@ -3,6 +3,7 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using System.Diagnostics;
+using WelviVio.EZu.Tools;
 
 namespace WelviVio.SynoFen.Tools.FormatPainter
 {

@@ -1,21 +1,11 @@
 using System;
 using System.Collections.Generic;
 using WelviVio.SynoFen.Tools.Bll;
-using WelviVio.SynoFen.Tools.Model;
+using WelviVio.EZu.Tools.Bll;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using WelviVio;
-using WelviVio.AIO;
-using WelviVio.SynoFen;
-using WelviVio.Auxiliary;
 using WelviVio.Controls;
-using WelviVio.DAL;
 using WelviVio.LIB;
-using WelviVio.LIB.RevitPlatform;
-using WelviVio.LIB.Model;
-using WelviVio.RevitAPI;
-using WelviVio.WinFormStyleKit;
-using WelviVio.Styles;
 namespace WelviVio.SynoFen.Tools.UI
 {
     public partial class FormArcLineLayout : Form

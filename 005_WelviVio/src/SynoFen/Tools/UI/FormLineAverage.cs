@@ -2,6 +2,7 @@ namespace WelviVio.SynoFen.Tools.UI
 {
     using WelviVio.Controls;
     using WelviVio.SynoFen.Tools.Bll;
+    using WelviVio.EZu.Tools.Bll;
     using WelviVio.LIB;
     using System;
     using System.Collections.Generic;

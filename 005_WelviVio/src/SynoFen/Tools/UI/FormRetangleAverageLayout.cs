@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using WelviVio.SynoFen.Tools.Bll;
+using WelviVio.EZu.Tools.Bll;
 using WelviVio.LIB;
 using WelviVio.Controls;
 using System.Runtime.InteropServices;

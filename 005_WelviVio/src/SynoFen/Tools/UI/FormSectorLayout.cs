@@ -1,5 +1,6 @@
 using WelviVio.Controls;
 using WelviVio.SynoFen.Tools.Bll;
+using WelviVio.EZu.Tools.Bll;
 using WelviVio.LIB;
 using System;
 using System.Collections.Generic;
