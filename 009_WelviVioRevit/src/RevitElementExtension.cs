@@ -61,6 +61,14 @@ namespace WelviVio.Revit
         #endregion
 
         /// <summary>
+        /// 族的全部类型
+        /// </summary>
+        public static List<FamilySymbol> GetSymbols(this Family family)
+        {
+            return family.GetFamilySymbolIds().Select(id => (FamilySymbol)family.Document.GetElement(id)).ToList();
+        }
+
+        /// <summary>
         /// 获取Element的“所在标高”属性值
         /// </summary>
         /// <param name="elem"></param>
