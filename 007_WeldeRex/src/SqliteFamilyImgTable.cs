@@ -48,7 +48,7 @@ namespace WeldeRex
                 // using its (name, value) constructor with a case-insensitive type lookup. When
                 // img is null the value passed is null, so the column is written without picture
                 // data.
-                DbParameter para = mDatabase.Sqlite.CreateInstance(SqliteDatabase.SQLiteParameter, true, System.Reflection.BindingFlags.CreateInstance, null, new object[] { "@img", imgBytes }, null, new object[] { }) as DbParameter;
+                System.Data.Common.DbParameter para = mDatabase.Sqlite.CreateInstance(SqliteDatabase.SQLiteParameter, true, System.Reflection.BindingFlags.CreateInstance, null, new object[] { "@img", imgBytes }, null, new object[] { }) as System.Data.Common.DbParameter;
                 comd.Parameters.Add(para);
                 comd.ExecuteNonQuery();
             }
@@ -68,7 +68,7 @@ namespace WeldeRex
             {
                 comd.Transaction = tr;
                 comd.CommandText = string.Format("insert into FamilyImgTable (FamilyGUID,TwoDImg) values('{0}',{1})", family.Guid.ToString(), "@img");
-                DbParameter para = mDatabase.Sqlite.CreateInstance(SqliteDatabase.SQLiteParameter, true, System.Reflection.BindingFlags.CreateInstance, null, new object[] { "@img", imgBytes }, null, new object[] { }) as DbParameter;
+                System.Data.Common.DbParameter para = mDatabase.Sqlite.CreateInstance(SqliteDatabase.SQLiteParameter, true, System.Reflection.BindingFlags.CreateInstance, null, new object[] { "@img", imgBytes }, null, new object[] { }) as System.Data.Common.DbParameter;
                 comd.Parameters.Add(para);
                 comd.ExecuteNonQuery();
             }
@@ -96,9 +96,9 @@ namespace WeldeRex
                 comd.Transaction = tr;
                 // Fills both picture columns in one insert. Either picture may be null on its own.
                 comd.CommandText = string.Format("insert into FamilyImgTable (FamilyGUID,LargeImg,TwoDImg) values('{0}',{1},{2})", family.Guid.ToString(), "@largeImg","@twoDImg");
-                DbParameter para = mDatabase.Sqlite.CreateInstance(SqliteDatabase.SQLiteParameter, true, System.Reflection.BindingFlags.CreateInstance, null, new object[] { "@largeImg", largeImgBytes }, null, new object[] { }) as DbParameter;
+                System.Data.Common.DbParameter para = mDatabase.Sqlite.CreateInstance(SqliteDatabase.SQLiteParameter, true, System.Reflection.BindingFlags.CreateInstance, null, new object[] { "@largeImg", largeImgBytes }, null, new object[] { }) as System.Data.Common.DbParameter;
                 comd.Parameters.Add(para);
-                DbParameter para1 = mDatabase.Sqlite.CreateInstance(SqliteDatabase.SQLiteParameter, true, BindingFlags.CreateInstance, null, new object[] { "@twoDImg", twoDImgBytes }, null, new object[] { }) as DbParameter;
+                System.Data.Common.DbParameter para1 = mDatabase.Sqlite.CreateInstance(SqliteDatabase.SQLiteParameter, true, BindingFlags.CreateInstance, null, new object[] { "@twoDImg", twoDImgBytes }, null, new object[] { }) as System.Data.Common.DbParameter;
                 comd.Parameters.Add(para1);
                 comd.ExecuteNonQuery();
             }
@@ -196,7 +196,7 @@ namespace WeldeRex
                     img.Save(bmpStream, System.Drawing.Imaging.ImageFormat.Jpeg);
                     imgBytes = bmpStream.ToArray();
                 }
-                DbParameter para = mDatabase.Sqlite.CreateInstance(SqliteDatabase.SQLiteParameter, true, System.Reflection.BindingFlags.CreateInstance, null, new object[] { "@img", imgBytes }, null, new object[] { }) as DbParameter;
+                System.Data.Common.DbParameter para = mDatabase.Sqlite.CreateInstance(SqliteDatabase.SQLiteParameter, true, System.Reflection.BindingFlags.CreateInstance, null, new object[] { "@img", imgBytes }, null, new object[] { }) as System.Data.Common.DbParameter;
                 comd.Parameters.Add(para);
                 // ExecuteNonQuery returns the number of rows changed, and only -1 counts as
                 // failure. Updating a family that has no row changes 0 rows and still returns
@@ -232,7 +232,7 @@ namespace WeldeRex
                     img.Save(bmpStream, System.Drawing.Imaging.ImageFormat.Jpeg);
                     imgBytes = bmpStream.ToArray();
                 }
-                DbParameter para = mDatabase.Sqlite.CreateInstance(SqliteDatabase.SQLiteParameter, true, System.Reflection.BindingFlags.CreateInstance, null, new object[] { "@img", imgBytes }, null, new object[] { }) as DbParameter;
+                System.Data.Common.DbParameter para = mDatabase.Sqlite.CreateInstance(SqliteDatabase.SQLiteParameter, true, System.Reflection.BindingFlags.CreateInstance, null, new object[] { "@img", imgBytes }, null, new object[] { }) as System.Data.Common.DbParameter;
                 comd.Parameters.Add(para);
                 // Returns true even when 0 rows match, because only -1 is treated as failure.
                 if (comd.ExecuteNonQuery() != -1)
@@ -267,7 +267,7 @@ namespace WeldeRex
                     img.Save(bmpStream, System.Drawing.Imaging.ImageFormat.Jpeg);
                     imgBytes = bmpStream.ToArray();
                 }
-                DbParameter para = mDatabase.Sqlite.CreateInstance(SqliteDatabase.SQLiteParameter, true, System.Reflection.BindingFlags.CreateInstance, null, new object[] { "@img", imgBytes }, null, new object[] { }) as DbParameter;
+                System.Data.Common.DbParameter para = mDatabase.Sqlite.CreateInstance(SqliteDatabase.SQLiteParameter, true, System.Reflection.BindingFlags.CreateInstance, null, new object[] { "@img", imgBytes }, null, new object[] { }) as System.Data.Common.DbParameter;
                 comd.Parameters.Add(para);
                 // Returns true even when no row exists for the family, because only -1 is treated
                 // as failure.

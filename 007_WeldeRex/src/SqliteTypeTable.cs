@@ -3,8 +3,7 @@ using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;
 using WelviVio.Revit;
-using WeldeRex.Assist;
-using HYRevitAPI.SynoFen.FamilyParameterUnit;
+using Assist;
 
 using System.Data;
 using System.Windows.Forms;
@@ -644,7 +643,7 @@ namespace WeldeRex
                                                             // unit to turn the stored display value into the
                                                             // internal value. This differs from the mmToFeet
                                                             // conversion used for Default parameters.
-                                                            manager.Set(thisParam, (Convert.ToDouble(p.Value) / Convert.ToDouble(UnitConvertC.ImperialDutRatio(p.ParamDefinition.DisplayUnitType))));
+                                                            manager.Set(thisParam, UnitConvert.CovertToAPI(Convert.ToDouble(p.Value), p.ParamDefinition.DisplayUnitType));
                                                             break;
                                                         case StorageType.ElementId:
                                                             object llx = p.Value;
