@@ -9,7 +9,6 @@ namespace WeldeRex
     using System.Security.Cryptography;
     using System.Xml;
     using System.Windows.Forms;
-    using HYRevitAPI;
     using LevelDatabase;
 
     #endregion
@@ -31,9 +30,9 @@ namespace WeldeRex
             String file = Assembly.GetExecutingAssembly().Location;
             // The first cut removes the assembly file name and the second cut removes its folder.
             // The path must therefore have at least two backslashes.
-            int dotIndex = file.LastIndexOf("\\");
+            int dotIndex = file.LastIndexOf(Path.DirectorySeparatorChar);
             file = file.Substring(0, dotIndex);
-            int dotIndex1 = file.LastIndexOf("\\");
+            int dotIndex1 = file.LastIndexOf(Path.DirectorySeparatorChar);
             file = file.Substring(0, dotIndex1);
             file += @"\Data";
             String dbConfigPath = file + @"\DbConfig.xml";

@@ -6,7 +6,6 @@ namespace WeldeRex
     using System.Collections.Generic;
     using System.Linq;
     using Autodesk.Revit.DB;
-    using HYRevitAPI;
     using Autodesk.Revit.DB.ExtensibleStorage;
     using System.Windows.Forms;
 

@@ -10,7 +10,6 @@ using System.Reflection;
 using System.Linq;
 using Assist;
 using DBService;
-using FamilyUtil;
 using LampUseFactorManager;
 using LevelDatabase;
 
@@ -315,10 +314,10 @@ namespace WeldeRex
         {
             var path = System.Reflection.Assembly.GetExecutingAssembly().Location;
 
-            var end = path.LastIndexOf("\\");
+            var end = path.LastIndexOf(Path.DirectorySeparatorChar);
             path = path.Substring(0, end);
 
-            end = path.LastIndexOf("\\");
+            end = path.LastIndexOf(Path.DirectorySeparatorChar);
             path = path.Substring(0, end);
             path += "\\FamilyLib";
 
@@ -659,10 +658,10 @@ namespace WeldeRex
             var dbList = new List<FamilyLibDatabase>();
 
             var path = System.Reflection.Assembly.GetExecutingAssembly().Location;
-            var end = path.LastIndexOf("\\");
+            var end = path.LastIndexOf(Path.DirectorySeparatorChar);
             path = path.Substring(0, end);
 
-            end = path.LastIndexOf("\\");
+            end = path.LastIndexOf(Path.DirectorySeparatorChar);
             path = path.Substring(0, end);
             path += "\\FamilyLib";
             DirectoryInfo startFolder = new DirectoryInfo(path);
@@ -898,9 +897,10 @@ namespace WeldeRex
         }
         #endregion
         /// <summary>
-        /// Copies utilization factor data from newDB into this database. Any database that is not
-        /// SqliteDatabase is reported as MySql, including SqlServerDatabase. Errors are swallowed
-        /// so a factor failure never fails the import.
+        /// Copies utilization factor data from newDB into this database. A SqliteDatabase is 013's
+        /// Local type, any other is its Server type (SQL Server; 013 has no MySQL path, so a MySQL
+        /// library's lamp tables are not copied). Errors are swallowed so a factor failure never
+        /// fails the import.
         /// </summary>
         private void UpdateFactor(FamilyLibDatabase newDB)
         {
@@ -909,21 +909,21 @@ namespace WeldeRex
                 DatabaseType t1;
                 if (this is SqliteDatabase)
                 {
-                    t1 = DatabaseType.Sqlite;
+                    t1 = DatabaseType.Local;
                 }
                 else
                 { 
-                    t1 = DatabaseType.MySql;
+                    t1 = DatabaseType.Server;
                 }
 
                 DatabaseType t2;
                 if (newDB is SqliteDatabase)
                 {
-                    t2 = DatabaseType.Sqlite;
+                    t2 = DatabaseType.Local;
                 }
                 else
                 {
-                    t2 = DatabaseType.MySql;
+                    t2 = DatabaseType.Server;
                 }
 
                 // Argument order is source type and connection first (newDB), then target (this).

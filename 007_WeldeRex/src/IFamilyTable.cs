@@ -7,7 +7,7 @@ namespace WeldeRex
     /// <summary>
     /// Filter for the family queries below: only checked families, only unchecked ones, or all.
     /// </summary>
-    public enum CheckType { Checked, UnCheck,All}
+    public enum CheckType { Checked, UnCheck,All, True = Checked}
     /// <summary>
     /// 族表接口
     /// </summary>

@@ -1,5 +1,6 @@
 namespace WeldeRex
 {
+    using LevelDatabase;
     using MySql.Data.MySqlClient;
 
     /// <summary>

@@ -1,6 +1,6 @@
 namespace WeldeRex
 {
-    using ZallaNo.Assist;
+    using Assist;
     using MySql.Data.MySqlClient;
     using System;
     using System.Collections.Generic;
@@ -81,7 +81,7 @@ namespace WeldeRex
                     this.mDatabase.Connection.Open();
                 }
                 string location = Assembly.GetExecutingAssembly().Location;
-                int length = location.LastIndexOf(@"\");
+                int length = location.LastIndexOf(Path.DirectorySeparatorChar);
                 location = location.Substring(0, length + 1);
                 byte[] buffer = null;
                 FileInfo info = null;

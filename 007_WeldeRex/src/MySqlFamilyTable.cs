@@ -475,7 +475,7 @@ namespace WeldeRex
             string name_str = Assembly.GetExecutingAssembly().Location;
             // The .rfa file is written next to this assembly, so the process needs write access to
             // that folder; an existing file with the same name is replaced.
-            int index = name_str.LastIndexOf("\\");
+            int index = name_str.LastIndexOf(Path.DirectorySeparatorChar);
             name_str = name_str.Substring(0, index + 1);
 
             byte[] btyeArray = null;

@@ -685,8 +685,8 @@ namespace WeldeRex
 														// The database value is divided by the display
 														// unit's imperial ratio to turn it into the internal
 														// unit.
-														double val = System.Convert.ToDouble(p.Value) /
-															System.Convert.ToDouble(UnitConvertC.ImperialDutRatio(p.ParamDefinition.DisplayUnitType));
+														double val = UnitConvert.CovertToAPI(System.Convert.ToDouble(p.Value),
+															p.ParamDefinition.DisplayUnitType);
 														familyManager.Set(param, val);
 														break;
 													case StorageType.ElementId:

@@ -10,6 +10,8 @@ namespace WeldeRex
         /// change what is saved.
         /// </summary>
         CustomParam = 0,
+        FamilyParam = CustomParam,
+        Default = CustomParam,
         TypeParam = 1,
         InstanceParam = 2,
         CaregoryParam = 3,

@@ -1,4 +1,5 @@
 using System.Data.SqlClient;
+using LevelDatabase;
 
 namespace WeldeRex
 {

@@ -1,7 +1,5 @@
 namespace WeldeRex
 {
-    using ZallaNo;
-
     /// <summary>
     /// Holds no state and does no work; the constructor is empty.
     /// </summary>
