@@ -15,7 +15,7 @@ namespace WeldeRex
         public ParameterType ParameterType { get; set; }
         public ParamDefinitionType ParamDefinitionType { get; set; }
         public BuiltInParameterGroup BuiltInParameterGroup { get; set; }
-        public DisplayUnitType DisplayUnitType { get; set; }
+        public DisplayUnitType DisplayUnitType { get; set; } = DisplayUnitType.DUT_UNDEFINED;
         public string CustomName { get; set; }
         public string Unit { get; set; }
         public string Description { get; set; }

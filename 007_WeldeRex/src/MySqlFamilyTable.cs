@@ -63,7 +63,7 @@ namespace WeldeRex
                     // The image blob goes in through the ?img parameter, while every text value is
                     // escaped with EscapeSql and spliced into the string; a new column must follow
                     // one of these two paths.
-                    com.CommandText = string.Format("insert into FamilyTable(FamilyName,FamilyImg,ParentId,`Limit`,`Version`,Description,GUID,`Date`,KeyName,eID1,eID2,tag1,tag2) values ('{0}',{1},'{2}','{3}','{4}','{5}','{6}','{7}','{8}',{9},{10},'{11}','{12}')", EscapeSql(family.Name), "?img", category.Guid.ToString(), nLimit, EscapeSql(family.Version), EscapeSql(family.Description), family.Guid.ToString(), family.Date.ToString(), EscapeSql(category.KeyName), family.ExData.Eid1, family.ExData.Eid2, EscapeSql(family.ExData.Tag1), EscapeSql(family.ExData.Tag2));
+                    com.CommandText = string.Format("insert into FamilyTable(FamilyName,FamilyImg,ParentId,`Limit`,`Version`,Description,GUID,`Date`,KeyName,eID1,eID2,tag1,tag2) values ('{0}',{1},'{2}','{3}','{4}','{5}','{6}','{7}','{8}',{9},{10},'{11}','{12}')", EscapeSql(family.Name), "?img", category.Guid.ToString(), nLimit, EscapeSql(family.Version), EscapeSql(family.Description), family.Guid.ToString(), family.Date.ToString("yyyy-MM-dd HH:mm:ss"), EscapeSql(category.KeyName), family.ExData.Eid1, family.ExData.Eid2, EscapeSql(family.ExData.Tag1), EscapeSql(family.ExData.Tag2));
                     // A null img (family without an image) is sent as SQL NULL, which the readers
                     // in DatatableToDbFamilyList cannot cast back to byte[].
                     MySqlParameter param = new MySqlParameter("?img", MySqlDbType.LongBlob);
@@ -164,7 +164,7 @@ namespace WeldeRex
                 {
                     
                     // Dates are written as "yyyy-MM-dd HH:mm:ss" so MySQL parses them regardless
-                    // of the machine's culture; Add uses the culture-dependent ToString() instead.
+                    // of the machine's culture, as in Add.
                     com.CommandText = string.Format("update FamilyTable set FamilyName='{0}',ParentId='{1}',`Limit`='{2}',`Version`='{3}',Description='{4}',FamilyImg={5},KeyName='{6}',eID1={7},eID2={8},tag1='{9}',tag2='{10}',`Date`='{11}',`Check`='{12}',`Count`='{13}',`UseDate`='{14}' where GUID='{15}'", 
                         EscapeSql(family.Name), 
                         family.ParentId.ToString(), 
