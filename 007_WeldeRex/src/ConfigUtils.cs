@@ -29,7 +29,7 @@ namespace WeldeRex
             // For example, C:\App\Bin\Lib.dll gives C:\App\Data\DbConfig.xml.
             String file = Assembly.GetExecutingAssembly().Location;
             // The first cut removes the assembly file name and the second cut removes its folder.
-            // The path must therefore have at least two backslashes.
+            // The path must therefore have at least two separators.
             int dotIndex = file.LastIndexOf(Path.DirectorySeparatorChar);
             file = file.Substring(0, dotIndex);
             int dotIndex1 = file.LastIndexOf(Path.DirectorySeparatorChar);
