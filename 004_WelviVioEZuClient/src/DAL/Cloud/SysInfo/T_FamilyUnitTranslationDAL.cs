@@ -1,5 +1,5 @@
 using WelviVio.EZu.Client.DAL.Interface.SysInfo;
-using WelviVio.EZu.Client.EZuService;
+using HYEZuWebServiceSoapClient = WelviVio.EZu.Client.EZuService.ElvaNixWebServiceSoapClient;
 using System.Collections;
 using System.Data;
 
