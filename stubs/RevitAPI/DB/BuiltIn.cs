@@ -217,5 +217,6 @@ namespace Autodesk.Revit.DB
         WALL_USER_HEIGHT_PARAM = -1000121,
         WINDOW_HEIGHT = -1000122,
         WINDOW_WIDTH = -1000123,
+        UNIFORMAT_CODE = -1000124,
     }
 }

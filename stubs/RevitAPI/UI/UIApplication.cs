@@ -129,6 +129,21 @@ namespace Autodesk.Revit.UI
         public Selection.Selection Selection { get; private set; }
         public UIApplication Application { get; internal set; }
 
+        /// <summary>Places the symbol at each picked point until the picks run out (Esc): then OperationCanceledException.</summary>
+        public void PromptForFamilyInstancePlacement(FamilySymbol familySymbol)
+        {
+            while (true)
+            {
+                var point = Selection.PickPoint();
+                using (var t = new Transaction(Document, "Place"))
+                {
+                    t.Start();
+                    Document.Create.NewFamilyInstance(point, familySymbol, DB.Structure.StructuralType.NonStructural);
+                    t.Commit();
+                }
+            }
+        }
+
         /// <summary>The active view: the one set last, else the first plan, else the first view of the document.</summary>
         public View ActiveView
         {
