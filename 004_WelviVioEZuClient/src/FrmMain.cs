@@ -510,11 +510,11 @@ namespace WelviVio.EZu.Client
             if ((_mFdbType == EZuData.FamilyDbType.Local) || (tabCon.SelectedIndex == 1))
             {
                 DataRow dr = bll.SelectById(nFamilyId);
-                dv = dr.Table.AsDataView();
+                dv = new DataView(dr.Table);
             }
             else
             {
-                dv = _mFamilyBll.dt.AsDataView();
+                dv = new DataView(_mFamilyBll.dt);
                 dv.RowFilter = "Id=" + nFamilyId;
             }
             int nDownloadValue = int.Parse(dv[0]["DownloadValue"].ToString());
@@ -1038,12 +1038,12 @@ namespace WelviVio.EZu.Client
                         tftBLL.InsertToLocal(nFamilyId);
                         int nCateId = _mFamilyBll.FcateId;
                         T_FamilyCategoryBLL catBLL = new T_FamilyCategoryBLL(EZuData.FamilyDbType.Local, m_Ticket);
-                        DataView dvCat = catBLL.SelectAll().AsDataView();
+                        DataView dvCat = new DataView(catBLL.SelectAll());
                         dvCat.RowFilter = "Id=" + nCateId;
                         if (dvCat.Count == 0)
                         {
                             T_FamilyCategoryBLL catbll = new T_FamilyCategoryBLL(EZuData.FamilyDbType.EZu, m_Ticket);
-                            DataView dvCatEZu = catbll.SelectAll().AsDataView();
+                            DataView dvCatEZu = new DataView(catbll.SelectAll());
                             dvCatEZu.RowFilter = "Id=" + nCateId;
                             if (dvCatEZu.Count > 0)
                             {

@@ -501,7 +501,7 @@ namespace WelviVio.EZu.Client.BLL.Publish
 
             if (m_dt != null)
             {
-                var dv = m_dt.AsDataView();
+                var dv = new DataView(m_dt);
                 // If familyId is not in m_dt the view is empty and dv[0] throws.
                 dv.RowFilter = "Id=" + familyId.ToString();
                 string path = string.Format("{0}\\{1}", m_FilePath, dv[0]["CategoryId"].ToString());
