@@ -1,10 +1,8 @@
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
+using View = Autodesk.Revit.DB.View;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
-using ZallaNo.EZu;
-using ZallaNo.EZu.Controls.CtrView;
-using ZallaNo.EZu.Tool;
 using WelviVio.Revit;
 using System;
 using System.Collections.Generic;
@@ -40,7 +38,7 @@ namespace BraleZa
                 Level curViewLevel = cmdData.Application.ActiveUIDocument.ActiveView.GenLevel;
                 FilteredElementCollector planColl = new FilteredElementCollector(doc);
 
-                List<ViewPlan> allFloorPlanList = planColl.OfClass(typeof(ViewPlan)).Cast<ViewPlan>().OrderByDescending<ViewPlan, Level>(c => c.GetHYLevel()).ToList();
+                List<ViewPlan> allFloorPlanList = planColl.OfClass(typeof(ViewPlan)).Cast<ViewPlan>().OrderByDescending<ViewPlan, double?>(c => c.GetHYLevel()?.Elevation).ToList();
 
                 //获得项目中所有的平面视图 “关联标高”\“视图名称”和当前视图一样。
                 List<ViewPlan> sameFloorPlanList = new List<ViewPlan>();

@@ -1,14 +1,12 @@
 using System;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
+using View = Autodesk.Revit.DB.View;
 using Autodesk.Revit.UI.Selection;
 using System.Windows.Forms;
 using Autodesk.Revit.DB.Mechanical;
-using ZallaNo.EZu.Controls.CtrView;
 using Autodesk.Revit.Attributes;
-using ZallaNo.EZu;
 using Assist;
-using HYLIB.EZu;
 
 namespace BraleZa
 {

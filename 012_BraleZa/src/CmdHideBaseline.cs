@@ -5,7 +5,6 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using System.Windows.Forms;
-using ZallaNo.EZu.Tool;
 using WelviVio.Revit;
 
 namespace BraleZa

@@ -2,11 +2,10 @@ using System;
 using System.Collections.Generic;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
+using View = Autodesk.Revit.DB.View;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
-using ZallaNo.EZu.Controls.CtrView;
 using System.Windows.Forms;
-using ZallaNo.EZu.Tool;
 using Assist;
 
 namespace BraleZa

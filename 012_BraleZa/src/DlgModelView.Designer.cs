@@ -50,7 +50,6 @@ namespace BraleZa
             this.tvByCategory.Size = new System.Drawing.Size(283, 583);
             this.tvByCategory.TabIndex = 0;
             this.tvByCategory.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.tvByCategory_AfterCheck);
-            this.tvByCategory.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.tvByCategory_AfterCheck);
             this.tvByCategory.NodeMouseDoubleClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.tvByCategory_NodeMouseDoubleClick);
             // 
             // tabControl1

@@ -195,10 +195,11 @@ namespace BraleZa {
             }
         }
         private void tvByCategory_AfterCheck(object sender, TreeViewEventArgs e) {
-
+            if (e.Action != TreeViewAction.Unknown) setNodeElementVisible(e.Node);
         }
 
         private void tvByLevel_AfterCheck(object sender, TreeViewEventArgs e) {
+            if (e.Action != TreeViewAction.Unknown) setNodeElementVisible(e.Node);
         }
 
         public void ShowByCategory() {
