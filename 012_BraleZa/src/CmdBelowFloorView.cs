@@ -40,16 +40,16 @@ namespace BraleZa
 
                 List<ViewPlan> allFloorPlanList = planColl.OfClass(typeof(ViewPlan)).Cast<ViewPlan>().OrderByDescending<ViewPlan, double?>(c => c.GetHYLevel()?.Elevation).ToList();
 
-                //获得项目中所有的平面视图 “关联标高”\“视图名称”和当前视图一样。
+                //获得项目中所有的平面视图 “关联标高”\“视图族”和当前视图一样。
                 List<ViewPlan> sameFloorPlanList = new List<ViewPlan>();
                 // A candidate must match the current view on both the PLAN_VIEW_LEVEL value and
-                // the view name to be kept.
+                // the view family (floor plan, ceiling plan, ...) to be kept.
                 foreach (ViewPlan fp in allFloorPlanList)
                 {
                     int r = curView.get_Parameter(BuiltInParameter.PLAN_VIEW_LEVEL).AsInteger();
                     int r1 = fp.get_Parameter(BuiltInParameter.PLAN_VIEW_LEVEL).AsInteger();
-                    string pn = curView.get_Parameter(BuiltInParameter.VIEW_NAME).AsString();
-                    string pn1 = fp.get_Parameter(BuiltInParameter.VIEW_NAME).AsString();
+                    string pn = curView.get_Parameter(BuiltInParameter.VIEW_FAMILY).AsString();
+                    string pn1 = fp.get_Parameter(BuiltInParameter.VIEW_FAMILY).AsString();
                     if (r == r1 && pn == pn1)
                         sameFloorPlanList.Add(fp);
                 }

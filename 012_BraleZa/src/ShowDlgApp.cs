@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 using Assist;
 using Autodesk.Revit.Attributes;
@@ -31,7 +32,8 @@ namespace BraleZa
             }
             else
             {
-                dlg.Show(_hWndRevit);
+                // A zero handle is no owner (Mono's Form.Show cannot take an unknown window).
+                dlg.Show(_hWndRevit.Handle == IntPtr.Zero ? null : _hWndRevit);
             }
             return Result.Succeeded;
         }

@@ -5,6 +5,7 @@
 //                   radio button, numeric box, list box "#i|#j" or texts, tree view "A/B",
 //                   list view "#i", tab control "#i", grid cell "grid[row,col]=value")
 //   name.check=v    check list box / tree view / list view items (same forms as above)
+//   name.uncheck=v  uncheck tree view items (a tree node is (un)checked as by a mouse click)
 //   name            click that button (or menu item, by name or text)
 //   =Result         close the form with that DialogResult (OK, Cancel, Yes, No, ...)
 // A message box with no entry is answered with its first button; any other modal form left
@@ -200,14 +201,14 @@ namespace RevitHost
             }
             var name = action.Substring(0, eq).Trim();
             var value = action.Substring(eq + 1).Trim();
-            bool check = name.EndsWith(".check");
-            if (check) name = name.Substring(0, name.Length - 6);
+            bool uncheck = name.EndsWith(".uncheck"), check = uncheck || name.EndsWith(".check");
+            if (check) name = name.Substring(0, name.LastIndexOf('.'));
             string cell = null;
             int bracket = name.IndexOf('[');
             if (bracket > 0) { cell = name.Substring(bracket + 1).TrimEnd(']'); name = name.Substring(0, bracket); }
             var control = Find(form, name);
             if (control == null) throw new ArgumentException("no control " + name);
-            Set(control, value, check, cell);
+            Set(control, value, check, cell, !uncheck);
         }
 
         private static IEnumerable<ToolStripItem> MenuItems(Form form)
@@ -241,7 +242,7 @@ namespace RevitHost
             }
         }
 
-        private static void Set(Control c, string value, bool check, string cell)
+        private static void Set(Control c, string value, bool check, string cell, bool state)
         {
             switch (c)
             {
@@ -281,7 +282,9 @@ namespace RevitHost
                     {
                         var node = Nodes(tv.Nodes).FirstOrDefault(n => n.FullPath == path.Replace("/", tv.PathSeparator)) ?? Nodes(tv.Nodes).FirstOrDefault(n => n.Text == path);
                         if (node == null) throw new ArgumentException("no node " + path);
-                        if (check) node.Checked = true; else tv.SelectedNode = node;
+                        // Mono hands a click's action to AfterCheck through the node's check_reason.
+                        if (check) typeof(TreeNode).GetField("check_reason", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(node, TreeViewAction.ByMouse);
+                        if (check) node.Checked = state; else tv.SelectedNode = node;
                     }
                     break;
                 case ListView lv:

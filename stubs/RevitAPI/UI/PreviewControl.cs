@@ -1,14 +1,18 @@
-// Stand-in for Revit's API preview control (Autodesk.Revit.UI.PreviewControl): the WPF control
-// that shows a view of a document. Mono has no WPF; the control keeps its document and view
-// and draws nothing.
+// Stand-in for Revit's API preview control (Autodesk.Revit.UI.PreviewControl), a WPF element that
+// shows a view of a document. WPF is not run here: it only keeps the view it shows.
 using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.UI
 {
-    public class PreviewControl : System.Windows.Controls.Control, System.IDisposable
+    public class PreviewControl : System.Windows.UIElement, System.IDisposable
     {
-        public PreviewControl(Document dbDocument, ElementId viewId) { UIView = new UIView((View)dbDocument.GetElement(viewId)); }
-        public UIView UIView { get; private set; }
+        public PreviewControl(Document document, ElementId viewId)
+        {
+            ViewId = viewId;
+        }
+
+        public ElementId ViewId { get; private set; }
+
         public void Dispose() { }
     }
 }
