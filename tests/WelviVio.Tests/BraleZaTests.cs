@@ -95,6 +95,58 @@ namespace WelviVio.Tests
             Assert.Single(new FilteredElementCollector(ui.ActiveUIDocument.Document).OfClass(typeof(View3D)));
         }
 
+        [Fact]
+        public void HideBaselineClearsTheUnderlayOfTheChosenPlansOnly()
+        {
+            var ui = Project();
+            var doc = ui.ActiveUIDocument.Document;
+            Func<int, Parameter> underlay = id => doc.GetElement(new ElementId(id)).get_Parameter(BuiltInParameter.PLAN_VIEW_UNDERLAY_ID);
+            using (var t = new Transaction(doc, "underlays"))
+            {
+                t.Start();
+                underlay(7).Set(new ElementId(5));
+                underlay(8).Set(new ElementId(4));
+                t.Commit();
+            }
+            // Listed from the lowest level up: 2F, then 3F.
+            Assert.Equal(Result.Succeeded, Run(ui, "CmdHideBaseline", "HideBaselineForm: clbViews.check=#1; btnOk"));
+            Assert.Equal(new[] { -1, 4 }, new[] { 7, 8 }.Select(id => underlay(id).AsElementId().IntegerValue));
+        }
+
+        [Fact]
+        public void ViewScopeCreationCropsTheViewToTheDraggedBox()
+        {
+            var ui = Project();
+            PickQueue.EnqueueBox(new XYZ(25, 12, 0), new XYZ(-5, -3, 0));
+            Run(ui, "CmdViewScopeCreation");
+            var view = ui.ActiveUIDocument.ActiveView;
+            Assert.True(view.CropBoxActive && view.CropBoxVisible);
+            Assert.Equal(new[] { -5, -3, 25, 12.0 }, new[] { view.CropBox.Min.X, view.CropBox.Min.Y, view.CropBox.Max.X, view.CropBox.Max.Y });
+        }
+
+        [Fact]
+        public void ModelBrowserShowsTheCheckedElementAndHidesNothingWhileBuilding()
+        {
+            // Wall 12 is hidden in the plan: the tree opens with it and its parents unchecked.
+            var host = new RevitHost.Host();
+            var ui = host.UIApplication;
+            ui.ActiveUIDocument = Project(Wall(12, 0, 5, 20, 5)).ActiveUIDocument;
+            var doc = ui.ActiveUIDocument.Document;
+            using (var t = new Transaction(doc, "hide"))
+            {
+                t.Start();
+                doc.ActiveView.HideElements(new[] { new ElementId(12) });
+                t.Commit();
+            }
+            var driver = TestEnv.Dialogs("DlgModelView: tvByCategory.check=" + doc.Title + "/Walls/1F/(id:12)");
+            Assert.Equal(Result.Succeeded, host.RunCommand(new ShowDlgApp()));
+            for (int i = 0; i < 100 && driver.Remaining > 0; i++) { host.Idle(); System.Threading.Thread.Sleep(20); }
+            for (int i = 0; i < 5; i++) host.Idle();
+            driver.Stop();
+            DlgModelView.GetInstance(ui).Close();
+            Assert.False(new[] { new ElementId(11), new ElementId(12) }.Any(id => doc.GetElement(id).IsHidden(doc.ActiveView)));
+        }
+
         class Tolerance : System.Collections.Generic.IEqualityComparer<double>
         {
             public bool Equals(double x, double y) { return Math.Abs(x - y) < 1e-6; }
