@@ -144,7 +144,7 @@ namespace WelviVio.Tests
             for (int i = 0; i < 5; i++) host.Idle();
             driver.Stop();
             DlgModelView.GetInstance(ui).Close();
-            Assert.False(new[] { new ElementId(11), new ElementId(12) }.Any(id => doc.GetElement(id).IsHidden(doc.ActiveView)));
+            Assert.DoesNotContain(new[] { 11, 12 }, id => doc.GetElement(new ElementId(id)).IsHidden(doc.ActiveView));
         }
 
         class Tolerance : System.Collections.Generic.IEqualityComparer<double>
