@@ -6,7 +6,7 @@ using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
-using MelsaNor.Assist;
+using Assist;
 using WelviVio.Revit;
 
 namespace MelsaNor

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.IO;
 using System.Windows.Forms;
-using MelsaNor.Assist;
+using Assist;
 
 namespace MelsaNor
 {

@@ -5,7 +5,6 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using System.Windows.Forms;
 using System.Linq;
-using MelsaNor.FileOper;
 using WelviVio.Revit;
 
 namespace MelsaNor.ExportNavisworks

@@ -134,6 +134,7 @@ namespace Autodesk.Revit.DB
         public void Save()
         {
             if (string.IsNullOrEmpty(PathName)) throw new Exceptions.InvalidOperationException("The document has never been saved.");
+            KeepBackup();
             DocumentFile.Save(this, PathName);
             IsModified = false;
             if (Application != null) Application.RaiseDocumentSaved(this);

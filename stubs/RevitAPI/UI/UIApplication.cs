@@ -52,7 +52,7 @@ namespace Autodesk.Revit.UI
 
         /// <summary>The applications that the host started (filled by the host).</summary>
         public static readonly List<IExternalApplication> StartedApplications = new List<IExternalApplication>();
-        public IList<IExternalApplication> LoadedApplications { get { return StartedApplications.ToList(); } }
+        public ExternalApplicationArray LoadedApplications { get { return new ExternalApplicationArray(StartedApplications); } }
 
         /// <summary>Commands posted to run after the current one; the host carries them out.</summary>
         public static readonly Queue<RevitCommandId> PostedCommands = new Queue<RevitCommandId>();
@@ -93,7 +93,7 @@ namespace Autodesk.Revit.UI
 
         public ApplicationServices.ControlledApplication ControlledApplication { get; private set; }
         public IntPtr MainWindowHandle { get; set; }
-        public IList<IExternalApplication> LoadedApplications { get { return UIApplication.StartedApplications.ToList(); } }
+        public ExternalApplicationArray LoadedApplications { get { return new ExternalApplicationArray(UIApplication.StartedApplications); } }
 
         public event EventHandler<IdlingEventArgs> Idling
         {
