@@ -22,7 +22,7 @@ namespace MelsaNor
         /// <summary>
         /// Revit主窗口
         /// </summary>
-        public static WindowHandle _hWndRevit;
+        public static Assist.WindowHandle _hWndRevit;
 
         internal static UIControlledApplication m_UICtrlApplication;
         [DllImport("user32.dll")]
@@ -89,7 +89,7 @@ namespace MelsaNor
             {
                 Process myProcess = Process.GetCurrentProcess();
                 IntPtr mainHwnd = myProcess.MainWindowHandle;
-                _hWndRevit = new WindowHandle(mainHwnd);
+                _hWndRevit = new Assist.WindowHandle(mainHwnd);
             }
             #endregion
 
@@ -336,14 +336,14 @@ namespace MelsaNor
 
         private String GetPath(String fileFillPath)
         {
-            int index = fileFillPath.LastIndexOf("\\");
+            int index = fileFillPath.LastIndexOfAny(new[] { '\\', '/' });
             // Keeps the trailing backslash so a name can be appended directly.
             return fileFillPath.Substring(0, index + 1);
         }
 
         private String GetFileName(String fileFillPath)
         {
-            int index = fileFillPath.LastIndexOf("\\");
+            int index = fileFillPath.LastIndexOfAny(new[] { '\\', '/' });
             return fileFillPath.Substring(index + 1, fileFillPath.Length - index - 1);
         }
 

@@ -568,7 +568,7 @@ namespace MelsaNor
         //根据文件的绝对路径得到文件的目录
         private string GetPath(string fileFillPath)
         {
-            int index = fileFillPath.LastIndexOf("\\");
+            int index = fileFillPath.LastIndexOfAny(new[] { '\\', '/' });
             string path = fileFillPath.Substring(0, index + 1);
             return path;
         }
@@ -577,7 +577,7 @@ namespace MelsaNor
         private string GetFileName(string fileFillPath)
         {
             //得到文件名
-            int index = fileFillPath.LastIndexOf("\\");
+            int index = fileFillPath.LastIndexOfAny(new[] { '\\', '/' });
             string filename = fileFillPath.Substring(index + 1, fileFillPath.Length - index - 1);
             return filename;
         }

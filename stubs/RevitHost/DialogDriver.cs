@@ -1,6 +1,7 @@
 // Part of the Revit host stand-in: stands in for the user at the add-ins' WinForms dialogs.
 // Each script entry "Target: action; action; ..." is applied, in order, to the open form whose
 // class name or caption is Target ("MessageBox" for message boxes). Actions:
+//   SelectedPath=p  the folder of a folder browser ("Browse For Folder"; then click OK)
 //   name=value      set a control (text box, combo box "#index" or item text, check box,
 //                   radio button, numeric box, list box "#i|#j" or texts, tree view "A/B",
 //                   list view "#i", tab control "#i", grid cell "grid[row,col]=value")
@@ -206,8 +207,20 @@ namespace RevitHost
             int bracket = name.IndexOf('[');
             if (bracket > 0) { cell = name.Substring(bracket + 1).TrimEnd(']'); name = name.Substring(0, bracket); }
             var control = Find(form, name);
+            if (control == null && name == "SelectedPath" && SetFolder(form, value)) return;
             if (control == null) throw new ArgumentException("no control " + name);
             Set(control, value, check, cell);
+        }
+
+        /// <summary>Mono's folder browser (a form with a FolderBrowserTreeView): the folder that its OK returns.</summary>
+        private static bool SetFolder(Form form, string path)
+        {
+            var tree = All(form).OfType<TreeView>().FirstOrDefault(c => c.GetType().Name == "FolderBrowserTreeView");
+            var dialog = tree == null ? null : tree.GetType().GetField("parentDialog", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tree) as FolderBrowserDialog;
+            if (dialog == null) return false;
+            dialog.SelectedPath = path;
+            tree.SelectedNode = null;
+            return true;
         }
 
         private static IEnumerable<ToolStripItem> MenuItems(Form form)

@@ -242,6 +242,8 @@ namespace RevitHost
                 result = Result.Failed;
             }
             Console.WriteLine("[command] " + cmd.GetType().FullName + " -> " + result + (string.IsNullOrEmpty(message) ? "" : " (" + message + ")"));
+            var selected = m_uiApp.ActiveUIDocument == null ? new List<ElementId>() : m_uiApp.ActiveUIDocument.Selection.GetElementIds();
+            if (selected.Count > 0) Console.WriteLine("[host] selection " + string.Join(",", selected));
             return result;
         }
 
