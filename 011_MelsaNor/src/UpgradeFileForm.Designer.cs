@@ -450,7 +450,7 @@ namespace MelsaNor
             //升级RVT文件
             if (chbRVT.Checked)
             {
-                FileInfo[] rvtFiles = dir.GetFiles("*.RVT");
+                FileInfo[] rvtFiles = Array.FindAll(dir.GetFiles(), f => f.Extension.ToUpper() == ".RVT");
                 foreach (var file in rvtFiles)
                 {
                     ret.Add(file.FullName);
@@ -459,7 +459,7 @@ namespace MelsaNor
             //升级RFA文件
             if (chkRFA.Checked)
             {
-                FileInfo[] rfaFiles = dir.GetFiles("*.RFA");
+                FileInfo[] rfaFiles = Array.FindAll(dir.GetFiles(), f => f.Extension.ToUpper() == ".RFA");
                 foreach (var file in rfaFiles)
                 {
                     ret.Add(file.FullName);
@@ -468,7 +468,7 @@ namespace MelsaNor
             //升级RTE文件
             if (chkRTE.Checked)
             {
-                FileInfo[] rteFiles = dir.GetFiles("*.RTE");
+                FileInfo[] rteFiles = Array.FindAll(dir.GetFiles(), f => f.Extension.ToUpper() == ".RTE");
                 foreach (var file in rteFiles)
                 {
                     ret.Add(file.FullName);
@@ -477,7 +477,7 @@ namespace MelsaNor
             //升级RFT文件
             if (chkRFT.Checked)
             {
-                FileInfo[] rftFiles = dir.GetFiles("*.RFT");
+                FileInfo[] rftFiles = Array.FindAll(dir.GetFiles(), f => f.Extension.ToUpper() == ".RFT");
                 foreach (var file in rftFiles)
                 {
                     ret.Add(file.FullName);
