@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.IO;
 using System.Windows.Forms;
-using MelsaNor.Assist;
+using Assist;
 
 namespace MelsaNor
 {
@@ -450,7 +450,7 @@ namespace MelsaNor
             //升级RVT文件
             if (chbRVT.Checked)
             {
-                FileInfo[] rvtFiles = dir.GetFiles("*.RVT");
+                FileInfo[] rvtFiles = Array.FindAll(dir.GetFiles(), f => f.Extension.ToUpper() == ".RVT");
                 foreach (var file in rvtFiles)
                 {
                     ret.Add(file.FullName);
@@ -459,7 +459,7 @@ namespace MelsaNor
             //升级RFA文件
             if (chkRFA.Checked)
             {
-                FileInfo[] rfaFiles = dir.GetFiles("*.RFA");
+                FileInfo[] rfaFiles = Array.FindAll(dir.GetFiles(), f => f.Extension.ToUpper() == ".RFA");
                 foreach (var file in rfaFiles)
                 {
                     ret.Add(file.FullName);
@@ -468,7 +468,7 @@ namespace MelsaNor
             //升级RTE文件
             if (chkRTE.Checked)
             {
-                FileInfo[] rteFiles = dir.GetFiles("*.RTE");
+                FileInfo[] rteFiles = Array.FindAll(dir.GetFiles(), f => f.Extension.ToUpper() == ".RTE");
                 foreach (var file in rteFiles)
                 {
                     ret.Add(file.FullName);
@@ -477,7 +477,7 @@ namespace MelsaNor
             //升级RFT文件
             if (chkRFT.Checked)
             {
-                FileInfo[] rftFiles = dir.GetFiles("*.RFT");
+                FileInfo[] rftFiles = Array.FindAll(dir.GetFiles(), f => f.Extension.ToUpper() == ".RFT");
                 foreach (var file in rftFiles)
                 {
                     ret.Add(file.FullName);
@@ -568,7 +568,7 @@ namespace MelsaNor
         //根据文件的绝对路径得到文件的目录
         private string GetPath(string fileFillPath)
         {
-            int index = fileFillPath.LastIndexOf("\\");
+            int index = fileFillPath.LastIndexOfAny(new[] { '\\', '/' });
             string path = fileFillPath.Substring(0, index + 1);
             return path;
         }
@@ -577,7 +577,7 @@ namespace MelsaNor
         private string GetFileName(string fileFillPath)
         {
             //得到文件名
-            int index = fileFillPath.LastIndexOf("\\");
+            int index = fileFillPath.LastIndexOfAny(new[] { '\\', '/' });
             string filename = fileFillPath.Substring(index + 1, fileFillPath.Length - index - 1);
             return filename;
         }
