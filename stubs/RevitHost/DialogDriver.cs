@@ -108,6 +108,9 @@ namespace RevitHost
         {
             Console.WriteLine("[dialog] " + f.GetType().Name + " -> " + result);
             f.DialogResult = result;
+            // Mono makes the active form a message box's Owner and never disposes the box: its
+            // finalizer at exit would lay out the owner with its font freed, and crash.
+            if (IsMessageBox(f)) f.Owner = null;
             if (!f.Modal) f.Close();
         }
 
