@@ -29,5 +29,7 @@ namespace WeldeRex
         bool Drop(DbFamily family, System.Data.Common.DbTransaction tr);
 
         void AddColumns(DbFamily family, List<DbParamDefinition> paramDefs, System.Data.Common.DbTransaction tr);
+
+        FamilySymbol CreateFamilySymbol(DbFamily dbFamily, string name, Document doc);
     }
 }

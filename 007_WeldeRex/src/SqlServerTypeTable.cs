@@ -162,6 +162,11 @@ namespace WeldeRex
         {
             throw new NotSupportedException();
         }
+        //未实现
+        FamilySymbol ITypeTable.CreateFamilySymbol(DbFamily dbFamily, string name, Document doc)
+        {
+            throw new NotSupportedException();
+        }
 
         //执行添加列
         public void AddColumns(DbFamily family, List<DbParamDefinition> paramDefs, System.Data.Common.DbTransaction tr)
