@@ -639,6 +639,7 @@ namespace WeldeRex
 
 					// NewType makes the new type current, so the Set calls below apply to it.
 					FamilyType fType = familyManager.NewType(name);
+					reLoad = true;
 
 					if(mDatabase.Connection.State == ConnectionState.Closed)
 						mDatabase.Connection.Open();

@@ -608,6 +608,7 @@ namespace WeldeRex
                         // NewType also becomes the current type, which is why the Set calls that
                         // follow apply to the new spec.
                         FamilyType fType = manager.NewType(name);
+                        reLoad = true;
                         DataTable dt = mDatabase.ExecQuery("select * from [" + dbFamily.Guid.ToString() + "] where [规格名]=\"" + name.Trim().Replace("\"", "\"\"") + "\"");
                         if (dt != null && dt.Rows.Count > 0)
                         {
