@@ -45,8 +45,7 @@ namespace LevelDatabase
             this.m_SubTypeInfoList = subTypeInfoList;
             this.mainProgressBar.Value = 0;
 
-            // The list needs at least one entry, or indexing throws.
-            this.subProgressBar.Maximum = subTypeInfoList[0].Key;
+            this.subProgressBar.Maximum = subTypeInfoList.Count > 0 ? subTypeInfoList[0].Key : 0;
             this.subProgressBar.Value = 0;
 
         }
