@@ -944,6 +944,7 @@ namespace WeldeRex
             {
                 FileInfo info = newDB.FamilyFileTable[family];
                 tagDB.FamilyFileTable.Replace(family, info);
+                info.Delete();
                 tagDB.FamilyTable.Update(family);
             }
             catch (Exception e)
