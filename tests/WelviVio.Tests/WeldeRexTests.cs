@@ -123,9 +123,9 @@ namespace WelviVio.Tests
             }
         }
 
-        static string Lamps(string connStr)
+        static string Lamps(string file)
         {
-            using (var db = new SqliteDatabase(connStr.Substring("Data Source=".Length)))
+            using (var db = new SqliteDatabase(file))
                 return string.Join(";", new[] { "Lamp", "UseFactor" }.SelectMany(t => db.ExecQuery("select * from " + t).Rows.Cast<DataRow>()).Select(r => string.Join(",", r.ItemArray)));
         }
 
@@ -143,18 +143,19 @@ namespace WelviVio.Tests
                 string empty = Temp(".db");
                 int count = 0;
                 Assert.True(source.Export(empty, ref count));
-                Assert.Equal("1,筒灯,RCR;70,50,20,1,1,0.8", Lamps("Data Source=" + empty));
+                Assert.Equal("1,筒灯,RCR;70,50,20,1,1,0.8", Lamps(empty));
 
                 var family = AddFamily(source, out var categories);
                 string file = Temp(".db");
                 Assert.True(source.Export(file, ref count));
+                Assert.Equal(1, count);
                 var copy = new SqliteDatabase(file);
                 var dlg = new DlgCompare(copy, server);
                 dlg.ShowDialog();
                 Assert.True(copy.Import(server, dlg.CategoryList, ref count));
                 Assert.Equal(Expected(family, categories), Stored(copy, family));
                 Assert.Equal(Expected(serverFamily, serverCategories), Stored(copy, serverFamily));
-                Assert.Equal(Lamps(source.ConnStr), Lamps(copy.ConnStr));
+                Assert.Equal(Lamps(source.Name), Lamps(file));
             }
             finally
             {
