@@ -35,7 +35,7 @@ namespace WelviVio.EZu.Tools
         /// <summary>
         /// Cached once per process and shared by every caller.
         /// </summary>
-        private static WindowHandle _hWndRevit;
+        private static Assist.WindowHandle _hWndRevit;
 
 
         [DllImport("user32.dll", EntryPoint = "SendMessageA")]
@@ -47,7 +47,7 @@ namespace WelviVio.EZu.Tools
         /// <summary>
         /// 获取RevitHwnd
         /// </summary>
-        public static WindowHandle HWndRevit
+        public static Assist.WindowHandle HWndRevit
         {
             get
             {
@@ -82,7 +82,7 @@ namespace WelviVio.EZu.Tools
                 Process curP = Process.GetCurrentProcess();
                 // Zero when the process has no main window yet, and that zero is then cached.
                 IntPtr h = curP.MainWindowHandle;
-                _hWndRevit = new WindowHandle(h);
+                _hWndRevit = new Assist.WindowHandle(h);
             }
         }
 

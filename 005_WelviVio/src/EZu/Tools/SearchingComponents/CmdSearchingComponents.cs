@@ -19,7 +19,7 @@ namespace WelviVio.EZu.Tools.SearchingComponents
         /// <summary>
         /// Cached across runs so later windows get the same owner handle.
         /// </summary>
-        static public WindowHandle _hWndRevit = null;
+        static public Assist.WindowHandle _hWndRevit = null;
         [DllImport("User32.dll", EntryPoint = "FindWindow")]
         static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
         /// <summary>
@@ -52,7 +52,7 @@ namespace WelviVio.EZu.Tools.SearchingComponents
                     // stays on top of it.
                     Process process = Process.GetCurrentProcess();
                     IntPtr intPtr1 = process.MainWindowHandle;
-                    _hWndRevit = new WindowHandle(intPtr1);
+                    _hWndRevit = new Assist.WindowHandle(intPtr1);
                 }
 
                 SearchingComponentsForm dlg = new SearchingComponentsForm(cmdData);

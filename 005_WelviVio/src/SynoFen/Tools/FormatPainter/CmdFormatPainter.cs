@@ -39,7 +39,7 @@ namespace WelviVio.SynoFen.Tools.FormatPainter
 
                     Process process = Process.GetCurrentProcess();
                     IntPtr pTmp = process.MainWindowHandle;
-                    FormatPainterManager._hWndRevit = new WindowHandle(pTmp);
+                    FormatPainterManager._hWndRevit = new Assist.WindowHandle(pTmp);
                 }
                 FormatPainterManager manager = new FormatPainterManager(cmdData);
                 Result res = manager.Do(ref msg);

@@ -17,7 +17,7 @@ namespace WelviVio.SynoFen.Tools.FormatPainter
         /// <summary>
         /// Revit 主窗口，格式刷窗口的所有者
         /// </summary>
-        public static WindowHandle _hWndRevit = null;
+        public static Assist.WindowHandle _hWndRevit = null;
 
         private UIDocument m_UIDoc;
 
