@@ -10,7 +10,8 @@
 //   name            click that button (or menu item, by name or text)
 //   =Result         close the form with that DialogResult (OK, Cancel, Yes, No, ...)
 // A message box with no entry is answered with its first button; any other modal form left
-// without an entry is printed with its controls and closed with Cancel.
+// without an entry is printed with its controls and closed with Cancel. While a command waits on
+// a pick, the entries given before that pick act on open modeless forms (ApplyBefore).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -28,6 +29,7 @@ namespace RevitHost
         private Form m_waitingForm;
         private bool m_pending;
         private int m_waitingTicks;
+        private int m_taken;
 
         public DialogDriver(IEnumerable<string> script)
         {
@@ -72,6 +74,7 @@ namespace RevitHost
                     // Acted on from the form's message loop, not inside this tick, so that a
                     // click that opens another dialog leaves the timer running for that one.
                     var entry = m_script.Dequeue();
+                    m_taken++;
                     m_pending = true;
                     form.BeginInvoke((Action)(() => { m_pending = false; Apply(form, entry); }));
                     m_waitingForm = null;
@@ -90,6 +93,19 @@ namespace RevitHost
             Print(top);
             Console.WriteLine("[dialog] no script entry for " + top.GetType().Name + ": closed with Cancel");
             Close(top, DialogResult.Cancel);
+        }
+
+        /// <summary>While a command waits on a pick: the entries given before that pick (the first count), in order, whose form is open and modeless.</summary>
+        public void ApplyBefore(int count)
+        {
+            while (m_taken < count && m_script.Count > 0)
+            {
+                var target = TargetOf(m_script.Peek());
+                var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !f.IsDisposed && !f.Modal && Matches(f, target));
+                if (form == null) return;
+                m_taken++;
+                Apply(form, m_script.Dequeue());
+            }
         }
 
         private static DialogResult FirstButton(Form box)

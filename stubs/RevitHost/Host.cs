@@ -10,6 +10,7 @@
 //             [--answer TaskDialogResult]... [--ui "Form: action; ..."]... [--run SECONDS]
 //             [--save FILE] [--ribbon]
 //   PICK: element:ID[@X,Y,Z] | elements:ID,ID,... | point:X,Y,Z | box:X,Y,Z:X,Y,Z  (feet)
+//   --ui entries given before a --pick that are for an open modeless window act before that pick.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -59,6 +60,7 @@ namespace RevitHost
             var addins = new List<string>();
             var commands = new List<string>();
             var ui = new List<string>();
+            var uiBefore = new Dictionary<QueuedPick, int>();
             string docFile = null, newKind = null, saveFile = null, viewId = null, selection = null;
             double runSeconds = 0;
             bool printRibbon = false;
@@ -75,7 +77,7 @@ namespace RevitHost
                     case "--select": selection = next(); break;
                     case "--cmd": commands.Add("cmd:" + next()); break;
                     case "--button": commands.Add("button:" + next()); break;
-                    case "--pick": PickQueue.Enqueue(ParsePick(next())); break;
+                    case "--pick": var pick = ParsePick(next()); uiBefore[pick] = ui.Count; PickQueue.Enqueue(pick); break;
                     case "--answer": TaskDialog.Answers.Enqueue((TaskDialogResult)Enum.Parse(typeof(TaskDialogResult), next(), true)); break;
                     case "--ui": ui.Add(next()); break;
                     case "--run": runSeconds = double.Parse(next(), CultureInfo.InvariantCulture); break;
@@ -89,6 +91,7 @@ namespace RevitHost
 
             WinForms.Application.EnableVisualStyles();
             var driver = new DialogDriver(ui);
+            PickQueue.Waiting = pick => driver.ApplyBefore(uiBefore[pick]);
             foreach (var addin in addins) StartAddIns(addin);
             if (printRibbon) PrintRibbon();
 

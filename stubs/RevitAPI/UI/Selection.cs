@@ -43,11 +43,14 @@ namespace Autodesk.Revit.UI.Selection
         public static void EnqueueBox(XYZ min, XYZ max) { Enqueue(new QueuedPick { BoxMin = min, BoxMax = max }); }
         public static void Clear() { s_picks.Clear(); }
         public static int Count { get { return s_picks.Count; } }
+        /// <summary>Called before each pick is taken: what the user does in open windows while Revit waits on a pick (the host's dialog driver).</summary>
+        public static Action<QueuedPick> Waiting;
 
         internal static QueuedPick Next(string prompt, Func<QueuedPick, bool> usable)
         {
             while (s_picks.Count > 0)
             {
+                if (Waiting != null) Waiting(s_picks.Peek());
                 var pick = s_picks.Dequeue();
                 if (usable(pick))
                 {
