@@ -464,8 +464,10 @@ namespace WelviVio.EZu.Tools.Bll
             // axis.
             this.xDiagonalPoint = new XYZ(newp.X, this.PointF.Y, newp.Z);
             this.yDiagonalPoint = new XYZ(this.PointF.X, newp.Y, newp.Z);
-            this.xLength = this.PointF.DistanceTo(this.xDiagonalPoint);
-            this.yLength = this.PointF.DistanceTo(this.yDiagonalPoint);
+            // Less a tolerance, so that the rounding of the summed spacings puts no point on the far
+            // edges.
+            this.xLength = this.PointF.DistanceTo(this.xDiagonalPoint) - 1e-9;
+            this.yLength = this.PointF.DistanceTo(this.yDiagonalPoint) - 1e-9;
             // xDist and yDist are fields that the builder methods advance in place. They must be
             // reset here before each build, or a second call would start where the last one
             // stopped.
