@@ -126,7 +126,8 @@ namespace WelviVio.EZu.Tools.Bll
             List<XYZ> points = new List<XYZ>();
             if (this.AlignWay == 0)
             {
-                double alllength = this.PointF.DistanceTo(this.PointS);
+                // Less a tolerance, so that the rounding of the summed steps puts no point on PointS.
+                double alllength = this.PointF.DistanceTo(this.PointS) - 1e-9;
                 // Distance and Fdis are divided by 1000 before UnitConvert.LengthToStd, so they
                 // are entered as thousandths of the unit that LengthToStd takes.
                 double foot = UnitConvert.LengthToStd(Convert.ToDouble(this.distance) / 1000);
