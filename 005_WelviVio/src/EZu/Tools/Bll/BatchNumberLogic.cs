@@ -411,9 +411,10 @@ namespace WelviVio.EZu.Tools.Bll
             // GetLocationPoint must return a point for every instance in the category, or creating
             // this object fails.
             XYZ point = helper.GetLocationPoint(Elem).Point;
-            PointX = point.X;
-            PointY = point.Y;
-            PointZ = point.Z;
+            // Rounded as placed points are matched (LayoutWay), so that points in one line compare equal.
+            PointX = UnitConvert.Fix(point.X, 3);
+            PointY = UnitConvert.Fix(point.Y, 3);
+            PointZ = UnitConvert.Fix(point.Z, 3);
         }
         /// <summary>
         /// 构件
@@ -462,8 +463,6 @@ namespace WelviVio.EZu.Tools.Bll
             int compRetult = -1;
             switch (firstNum)
             {
-                // Values are compared exactly with no tolerance, so points that differ by a tiny
-                // amount count as different.
                 case 0://X
                     if (fsElem.PointX < ssElem.PointX)
                     {
