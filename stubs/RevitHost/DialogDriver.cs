@@ -283,11 +283,13 @@ namespace RevitHost
                     {
                         var rc = cell.Split(',');
                         var target = grid.Rows[int.Parse(rc[0])].Cells[int.TryParse(rc[1], out int col) ? col : grid.Columns[rc[1]].Index];
+                        // An edit that validation refused is given up, as Esc does, before another cell is taken.
+                        if (grid.IsCurrentCellInEditMode && grid.CurrentCell != target) grid.CancelEdit();
                         grid.CurrentCell = target;
                         grid.BeginEdit(false);
-                        // Mono's EndEdit writes the editing control's text back into the cell.
+                        // Mono's EndEdit writes the editing control's text back into the cell, once validated.
                         if (grid.EditingControl != null) grid.EditingControl.Text = value;
-                        target.Value = target.ValueType == typeof(bool) || target is DataGridViewCheckBoxCell ? (object)bool.Parse(value) : value;
+                        else target.Value = target.ValueType == typeof(bool) || target is DataGridViewCheckBoxCell ? (object)bool.Parse(value) : value;
                         grid.EndEdit();
                     }
                     else
