@@ -6,7 +6,7 @@
 //                   radio button, numeric box, list box "#i|#j" or texts, tree view "A/B",
 //                   list view "#i", tab control "#i", grid cell "grid[row,col]=value")
 //   name.check=v    check list box / tree view / list view items (same forms as above)
-//   name.uncheck=v  uncheck tree view items (a tree node is (un)checked as by a mouse click)
+//   name.uncheck=v  uncheck tree view / list view items (a tree node is (un)checked as by a mouse click)
 //   name            click that button (or menu item, by name or text)
 //   =Result         close the form with that DialogResult (OK, Cancel, Yes, No, ...)
 // A message box with no entry is answered with its first button; any other modal form left
@@ -289,6 +289,7 @@ namespace RevitHost
                         grid.BeginEdit(false);
                         // Mono's EndEdit writes the editing control's text back into the cell, once validated.
                         if (grid.EditingControl != null) grid.EditingControl.Text = value;
+                        else if (target is IDataGridViewEditingCell edited) { edited.EditingCellFormattedValue = bool.Parse(value); grid.NotifyCurrentCellDirty(true); }
                         else target.Value = target.ValueType == typeof(bool) || target is DataGridViewCheckBoxCell ? (object)bool.Parse(value) : value;
                         grid.EndEdit();
                     }
@@ -324,7 +325,7 @@ namespace RevitHost
                 case ListView lv:
                     foreach (var i in Indexes(value, lv.Items.Cast<ListViewItem>().Select(x => x.Text).ToList()))
                     {
-                        if (check) lv.Items[i].Checked = true;
+                        if (check) lv.Items[i].Checked = state;
                         else { lv.Items[i].Selected = true; lv.Items[i].Focused = true; }
                     }
                     break;
