@@ -39,7 +39,7 @@ namespace RevitHost
             m_timer.Start();
         }
 
-        public int Remaining { get { return m_script.Count; } }
+        public int Remaining { get { return m_script.Count + (m_pending ? 1 : 0); } }
 
         public void Add(string entry) { m_script.Enqueue(entry); }
 

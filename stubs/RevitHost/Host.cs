@@ -121,6 +121,7 @@ namespace RevitHost
                 f.Close();
             }
             driver.Stop();
+            if (commands.Count > 0) PrintSelection();
 
             var uidoc = m_uiApp.ActiveUIDocument;
             if (saveFile != null && uidoc != null)
@@ -245,9 +246,14 @@ namespace RevitHost
                 result = Result.Failed;
             }
             Console.WriteLine("[command] " + cmd.GetType().FullName + " -> " + result + (string.IsNullOrEmpty(message) ? "" : " (" + message + ")"));
+            PrintSelection();
+            return result;
+        }
+
+        private void PrintSelection()
+        {
             var selected = m_uiApp.ActiveUIDocument == null ? new List<ElementId>() : m_uiApp.ActiveUIDocument.Selection.GetElementIds();
             if (selected.Count > 0) Console.WriteLine("[host] selection " + string.Join(",", selected));
-            return result;
         }
 
         /// <summary>What Revit does when idle: window messages, Idling, external events and posted commands.</summary>
