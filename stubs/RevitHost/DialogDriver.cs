@@ -290,7 +290,7 @@ namespace RevitHost
                         // Mono's EndEdit writes the editing control's text back into the cell, once validated.
                         if (grid.EditingControl != null) grid.EditingControl.Text = value;
                         else if (target is IDataGridViewEditingCell edited) { edited.EditingCellFormattedValue = bool.Parse(value); grid.NotifyCurrentCellDirty(true); }
-                        else target.Value = target.ValueType == typeof(bool) || target is DataGridViewCheckBoxCell ? (object)bool.Parse(value) : value;
+                        else target.Value = target.ValueType == typeof(bool) ? (object)bool.Parse(value) : value;
                         grid.EndEdit();
                     }
                     else
