@@ -6,11 +6,12 @@
 //                   radio button, numeric box, list box "#i|#j" or texts, tree view "A/B",
 //                   list view "#i", tab control "#i", grid cell "grid[row,col]=value")
 //   name.check=v    check list box / tree view / list view items (same forms as above)
-//   name.uncheck=v  uncheck tree view items (a tree node is (un)checked as by a mouse click)
+//   name.uncheck=v  uncheck tree view / list view items (a tree node is (un)checked as by a mouse click)
 //   name            click that button (or menu item, by name or text)
 //   =Result         close the form with that DialogResult (OK, Cancel, Yes, No, ...)
 // A message box with no entry is answered with its first button; any other modal form left
-// without an entry is printed with its controls and closed with Cancel.
+// without an entry is printed with its controls and closed with Cancel. While a command waits on
+// a pick, the entries given before that pick act on open modeless forms (ApplyBefore).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -28,6 +29,7 @@ namespace RevitHost
         private Form m_waitingForm;
         private bool m_pending;
         private int m_waitingTicks;
+        private int m_taken;
 
         public DialogDriver(IEnumerable<string> script)
         {
@@ -37,7 +39,7 @@ namespace RevitHost
             m_timer.Start();
         }
 
-        public int Remaining { get { return m_script.Count; } }
+        public int Remaining { get { return m_script.Count + (m_pending ? 1 : 0); } }
 
         public void Add(string entry) { m_script.Enqueue(entry); }
 
@@ -72,6 +74,7 @@ namespace RevitHost
                     // Acted on from the form's message loop, not inside this tick, so that a
                     // click that opens another dialog leaves the timer running for that one.
                     var entry = m_script.Dequeue();
+                    m_taken++;
                     m_pending = true;
                     form.BeginInvoke((Action)(() => { m_pending = false; Apply(form, entry); }));
                     m_waitingForm = null;
@@ -90,6 +93,19 @@ namespace RevitHost
             Print(top);
             Console.WriteLine("[dialog] no script entry for " + top.GetType().Name + ": closed with Cancel");
             Close(top, DialogResult.Cancel);
+        }
+
+        /// <summary>While a command waits on a pick: the entries given before that pick (the first count), in order, whose form is open and modeless.</summary>
+        public void ApplyBefore(int count)
+        {
+            while (m_taken < count && m_script.Count > 0)
+            {
+                var target = TargetOf(m_script.Peek());
+                var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !f.IsDisposed && !f.Modal && Matches(f, target));
+                if (form == null) return;
+                m_taken++;
+                Apply(form, m_script.Dequeue());
+            }
         }
 
         private static DialogResult FirstButton(Form box)
@@ -267,11 +283,14 @@ namespace RevitHost
                     {
                         var rc = cell.Split(',');
                         var target = grid.Rows[int.Parse(rc[0])].Cells[int.TryParse(rc[1], out int col) ? col : grid.Columns[rc[1]].Index];
+                        // An edit that validation refused is given up, as Esc does, before another cell is taken.
+                        if (grid.IsCurrentCellInEditMode && grid.CurrentCell != target) grid.CancelEdit();
                         grid.CurrentCell = target;
                         grid.BeginEdit(false);
-                        // Mono's EndEdit writes the editing control's text back into the cell.
+                        // Mono's EndEdit writes the editing control's text back into the cell, once validated.
                         if (grid.EditingControl != null) grid.EditingControl.Text = value;
-                        target.Value = target.ValueType == typeof(bool) || target is DataGridViewCheckBoxCell ? (object)bool.Parse(value) : value;
+                        else if (target is IDataGridViewEditingCell edited) { edited.EditingCellFormattedValue = bool.Parse(value); grid.NotifyCurrentCellDirty(true); }
+                        else target.Value = target.ValueType == typeof(bool) ? (object)bool.Parse(value) : value;
                         grid.EndEdit();
                     }
                     else
@@ -306,7 +325,7 @@ namespace RevitHost
                 case ListView lv:
                     foreach (var i in Indexes(value, lv.Items.Cast<ListViewItem>().Select(x => x.Text).ToList()))
                     {
-                        if (check) lv.Items[i].Checked = true;
+                        if (check) lv.Items[i].Checked = state;
                         else { lv.Items[i].Selected = true; lv.Items[i].Focused = true; }
                     }
                     break;

@@ -126,7 +126,8 @@ namespace WelviVio.EZu.Tools.Bll
             List<XYZ> points = new List<XYZ>();
             if (this.AlignWay == 0)
             {
-                double alllength = this.PointF.DistanceTo(this.PointS);
+                // Less a tolerance, so that the rounding of the summed steps puts no point on PointS.
+                double alllength = this.PointF.DistanceTo(this.PointS) - 1e-9;
                 // Distance and Fdis are divided by 1000 before UnitConvert.LengthToStd, so they
                 // are entered as thousandths of the unit that LengthToStd takes.
                 double foot = UnitConvert.LengthToStd(Convert.ToDouble(this.distance) / 1000);
@@ -464,8 +465,10 @@ namespace WelviVio.EZu.Tools.Bll
             // axis.
             this.xDiagonalPoint = new XYZ(newp.X, this.PointF.Y, newp.Z);
             this.yDiagonalPoint = new XYZ(this.PointF.X, newp.Y, newp.Z);
-            this.xLength = this.PointF.DistanceTo(this.xDiagonalPoint);
-            this.yLength = this.PointF.DistanceTo(this.yDiagonalPoint);
+            // Less a tolerance, so that the rounding of the summed spacings puts no point on the far
+            // edges.
+            this.xLength = this.PointF.DistanceTo(this.xDiagonalPoint) - 1e-9;
+            this.yLength = this.PointF.DistanceTo(this.yDiagonalPoint) - 1e-9;
             // xDist and yDist are fields that the builder methods advance in place. They must be
             // reset here before each build, or a second call would start where the last one
             // stopped.
