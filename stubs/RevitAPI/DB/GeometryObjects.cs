@@ -53,7 +53,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>A flat polygon face: its outer loop of points, its outward normal.</summary>
-    public class PlanarFace : Face
+    public partial class PlanarFace : Face
     {
         internal readonly List<XYZ> m_loop;
 
@@ -189,6 +189,7 @@ namespace Autodesk.Revit.DB
                 g.m_objects.Add(solid);
             }
             else if (m_location is LocationCurve lc) g.m_objects.Add(lc.Curve.Clone());
+            else if (this is FamilyInstance fi) g.m_objects.Add(new GeometryInstance(new GeometryElement(), fi.GetTransform()));
             return g.m_objects.Count == 0 ? null : g;
         }
     }
