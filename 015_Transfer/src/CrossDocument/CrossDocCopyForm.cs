@@ -10,6 +10,7 @@ using System.IO;
 using Autodesk.Revit;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
+using View = Autodesk.Revit.DB.View;
 
 using LevelDatabase;
 using PrisaLin;

@@ -9,8 +9,10 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
 using Transfer.CommonUnit;
+using Transfer.SingleFloor;
 using Transfer.Utils;
 using Assist;
+using Rectangle = System.Drawing.Rectangle;
 namespace Transfer.CrossFloor
 {
     /// <summary>

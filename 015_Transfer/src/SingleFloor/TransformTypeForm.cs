@@ -12,6 +12,7 @@ using Form = System.Windows.Forms.Form;
 using TextBox = System.Windows.Forms.TextBox;
 using ComboBox = System.Windows.Forms.ComboBox;
 using Point = System.Drawing.Point;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace Transfer.SingleFloor
 {
