@@ -79,14 +79,16 @@ namespace Autodesk.Revit.DB
             return new List<ElementId>();
         }
 
-        /// <summary>The elements with the ones they host (inserts go with their host).</summary>
-        static List<ElementId> WithHosted(Document doc, ICollection<ElementId> ids)
+        /// <summary>The elements with the ones they host: all of them move with their host, only its inserts (doors, windows, generic models, openings) are copied with it.</summary>
+        static List<ElementId> WithHosted(Document doc, ICollection<ElementId> ids, bool insertsOnly = false)
         {
             var all = ids.ToList();
             for (int i = 0; i < all.Count; i++)
-                all.AddRange(doc.AllElements().Where(e => e.GetData<ElementId>("HostId", null) == all[i] && !all.Contains(e.Id)).Select(e => e.Id));
+                all.AddRange(doc.AllElements().Where(e => e.GetData<ElementId>("HostId", null) == all[i] && !all.Contains(e.Id) && (!insertsOnly || IsInsert(e))).Select(e => e.Id));
             return all;
         }
+
+        static bool IsInsert(Element e) { return e is Opening || e.m_category == BuiltInCategory.OST_Doors || e.m_category == BuiltInCategory.OST_Windows || e.m_category == BuiltInCategory.OST_GenericModel; }
 
         static void Apply(Document doc, ICollection<ElementId> ids, Transform t)
         {
@@ -104,7 +106,7 @@ namespace Autodesk.Revit.DB
             dest.AssertModifiable();
             var map = new Dictionary<int, ElementId>();
             var copies = new List<Element>();
-            foreach (var id in WithHosted(source, ids))
+            foreach (var id in WithHosted(source, ids, true))
             {
                 var e = source.GetElement(id);
                 if (e == null) throw new Exceptions.ArgumentException("The element does not exist in the document.");
