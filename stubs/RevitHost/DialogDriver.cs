@@ -6,7 +6,7 @@
 //                   radio button, numeric box, list box "#i|#j" or texts, tree view "A/B",
 //                   list view "#i", tab control "#i", grid cell "grid[row,col]=value")
 //   name.check=v    check list box / tree view / list view items (same forms as above)
-//   name.uncheck=v  uncheck tree view items (a tree node is (un)checked as by a mouse click)
+//   name.uncheck=v  uncheck tree view and check list box items (each (un)checked as by a mouse click)
 //   name            click that button (or menu item, by name or text)
 //   =Result         close the form with that DialogResult (OK, Cancel, Yes, No, ...)
 // A message box with no entry is answered with its first button; any other modal form left
@@ -198,7 +198,7 @@ namespace RevitHost
                 var button = Find(form, action) as ButtonBase;
                 if (button == null && item != null) { item.PerformClick(); return; }
                 if (button == null) throw new ArgumentException("no button " + action);
-                if (button is Button b) b.PerformClick();
+                if (button is Button b) Click(form, b);
                 else if (button is CheckBox cb) cb.Checked = !cb.Checked;
                 else if (button is RadioButton rb) rb.Checked = true;
                 return;
@@ -237,6 +237,16 @@ namespace RevitHost
                 yield return item;
                 if (item is ToolStripDropDownItem d) foreach (ToolStripItem c in d.DropDownItems) stack.Push(c);
             }
+        }
+
+        /// <summary>A click as .NET makes it: the Click handlers run, then the button's DialogResult closes the form (Mono closes it first).</summary>
+        private static void Click(Form form, Button b)
+        {
+            var result = b.DialogResult;
+            b.DialogResult = DialogResult.None;
+            b.PerformClick();
+            b.DialogResult = result;
+            if (result != DialogResult.None && form.Visible && b.FindForm() == form) form.DialogResult = result;
         }
 
         private static Control Find(Control parent, string name)
@@ -281,7 +291,7 @@ namespace RevitHost
                     }
                     break;
                 case CheckedListBox clb when check:
-                    foreach (var i in Indexes(value, clb.Items.Cast<object>().Select(o => clb.GetItemText(o)).ToList())) clb.SetItemChecked(i, true);
+                    foreach (var i in Indexes(value, clb.Items.Cast<object>().Select(o => clb.GetItemText(o)).ToList())) { clb.SetItemChecked(i, state); clb.SelectedIndex = i; }
                     break;
                 case ListBox lb:
                     lb.ClearSelected();
