@@ -19,9 +19,16 @@ namespace Transfer.CrossDocument
         {
             ElementSelector selector = new ElementSelector(commandData);
             CrossDocCopyForm form = new CrossDocCopyForm(UiApp, selector);
+            string sourceFile = null;
+            // 源文件在对话框关闭时取：Mono 的树在对话框关闭后不再报告选中的节点
+            form.FormClosing += (sender, e) =>
+            {
+                if (!e.Cancel && form.DialogResult == DialogResult.OK)
+                    sourceFile = form.GetSourceFileName();
+            };
             if (form.ShowDialog() != DialogResult.OK)
                 return Result.Cancelled;
-            Document source = App.OpenDocumentFile(form.GetSourceFileName());
+            Document source = App.OpenDocumentFile(sourceFile);
             try
             {
                 XYZ insertPoint = Sel.PickPoint("请指定插入点");
