@@ -1,6 +1,6 @@
 // Stand-in for Revit's API extensible storage (Autodesk.Revit.DB.ExtensibleStorage.Schema,
 // SchemaBuilder, Field, Entity; Element.GetEntity/SetEntity). Schemas live for the session; an
-// element keeps each entity in its data as a map of field values (invariant text) that also
+// element keeps each entity in its data as a map of field values (invariant text, a point as x,y,z) that also
 // names the schema and its fields, so a document opened later brings its schemas back.
 using System;
 using System.Collections.Generic;
@@ -94,7 +94,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             string text;
             if (field == null || !m_values.TryGetValue(field.FieldName, out text)) return default(T);
             object value = typeof(T) == typeof(ElementId) ? new ElementId(int.Parse(text, CultureInfo.InvariantCulture))
-                : typeof(T) == typeof(Guid) ? (object)new Guid(text) : Convert.ChangeType(text, typeof(T), CultureInfo.InvariantCulture);
+                : typeof(T) == typeof(Guid) ? (object)new Guid(text) : typeof(T) == typeof(XYZ) ? ToXYZ(text, Factor(field, unit)) : Convert.ChangeType(text, typeof(T), CultureInfo.InvariantCulture);
             if (value is double d) value = d * Factor(field, unit);
             return (T)value;
         }
@@ -108,7 +108,15 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             if (field == null) throw new Exceptions.ArgumentException("The field is not in the schema.");
             object v = value;
             if (v is double d) v = d / Factor(field, unit);
+            if (v is XYZ p) v = string.Join(",", new[] { p.X, p.Y, p.Z }.Select(c => (c / Factor(field, unit)).ToString("R", CultureInfo.InvariantCulture)));
             m_values[field.FieldName] = v is ElementId id ? id.IntegerValue.ToString(CultureInfo.InvariantCulture) : Convert.ToString(v, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>A point stored as "x,y,z" in internal units, in the display unit.</summary>
+        static XYZ ToXYZ(string text, double factor)
+        {
+            var c = text.Split(',').Select(t => double.Parse(t, CultureInfo.InvariantCulture) * factor).ToArray();
+            return new XYZ(c[0], c[1], c[2]);
         }
 
         /// <summary>Display units per internal unit (feet, radians) for the field's unit type.</summary>
