@@ -169,12 +169,20 @@ namespace WelviVio.Tests
         [Fact]
         public void InsertCopiesTheCheckedCategoriesAndRehostsOnTheNearestWallWithinTolerance()
         {
-            // The room's lamp on wall 21 (x = 20) lands at x = 120: walls 0.3 ft and 0.5 ft beside that line, the nearer one takes it.
-            var source = Project(Instance(43, 35, "OST_LightingFixtures", 20, 7, 21, Math.PI / 2)).ActiveUIDocument.Document;
+            // The room's origin (10,0) marked on model line 44 goes to the insertion point (110,50). Its lamp on wall 21 (x = 20)
+            // lands at x = 120: walls 0.3 ft and 0.5 ft beside that line, the nearer one takes it.
+            var source = Project(Instance(43, 35, "OST_LightingFixtures", 20, 7, 21, Math.PI / 2)
+                + "<Element class='Autodesk.Revit.DB.ModelLine' id='44' category='OST_Lines'><LocationCurve><Curve kind='Line'><start x='10' y='0' z='0' /><end x='11' y='0' z='0' /></Curve></LocationCurve></Element>").ActiveUIDocument.Document;
+            using (var t = new Transaction(source, "mark"))
+            {
+                t.Start();
+                typeof(ElementSelector).Assembly.GetType("Transfer.CrossDocument.ExtensibleStorageManager").GetMethod("WriteOriginExtensibleStorageToCurve").Invoke(null, new object[] { source.GetElement(new ElementId(44)), new XYZ(10, 0, 0) });
+                t.Commit();
+            }
             var ui = Project(Wall(20, 100, 50, 120, 50) + Wall(22, 119.5, 50, 119.5, 65) + Wall(23, 120.3, 50, 120.3, 65), false);
             var doc = ui.ActiveUIDocument.Document;
             var selector = new ElementSelector(new ExternalCommandData(ui)) { CheckedCategoryNames = new List<string> { "Doors", "Furniture", "LightingFixtures" } };
-            CmdCrossDocCopy.Copy(new ExternalCommandData(ui), source, selector, new XYZ(100, 50, 0), 0, false);
+            CmdCrossDocCopy.Copy(new ExternalCommandData(ui), source, selector, new XYZ(110, 50, 0), 0, false);
 
             Assert.Equal(3, Placed(doc, BuiltInCategory.OST_Walls).Count);
             Assert.Equal(new[] { "108,56,0 L4" }, Placed(doc, BuiltInCategory.OST_Furniture));
@@ -183,7 +191,7 @@ namespace WelviVio.Tests
 
             // A wall 2 ft (610 mm) away is beyond the 500 mm searched: no lamp.
             ui = Project(Wall(22, 122, 50, 122, 65), false);
-            CmdCrossDocCopy.Copy(new ExternalCommandData(ui), source, new ElementSelector(new ExternalCommandData(ui)) { CheckedCategoryNames = new List<string> { "LightingFixtures" } }, new XYZ(100, 50, 0), 0, false);
+            CmdCrossDocCopy.Copy(new ExternalCommandData(ui), source, new ElementSelector(new ExternalCommandData(ui)) { CheckedCategoryNames = new List<string> { "LightingFixtures" } }, new XYZ(110, 50, 0), 0, false);
             Assert.Empty(Placed(ui.ActiveUIDocument.Document, BuiltInCategory.OST_LightingFixtures));
         }
     }
