@@ -13,6 +13,7 @@ using Transfer.SingleFloor;
 using Transfer.Utils;
 using Assist;
 using Rectangle = System.Drawing.Rectangle;
+using Form = System.Windows.Forms.Form;
 namespace Transfer.CrossFloor
 {
     /// <summary>
