@@ -9,8 +9,11 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
 using Transfer.CommonUnit;
+using Transfer.SingleFloor;
 using Transfer.Utils;
 using Assist;
+using Rectangle = System.Drawing.Rectangle;
+using Form = System.Windows.Forms.Form;
 namespace Transfer.CrossFloor
 {
     /// <summary>
