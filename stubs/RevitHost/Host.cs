@@ -53,6 +53,7 @@ namespace RevitHost
                 Console.WriteLine("[host] error: " + ex);
                 return 2;
             }
+            finally { ChildProcesses.Wait(); }
         }
 
         private int Run(string[] args)
