@@ -51,6 +51,9 @@ namespace RevitHost
             return colon < 0 ? entry.Trim() : entry.Substring(0, colon).Trim();
         }
 
+        /// <summary>Mono shows a form before its Load handlers end (they may pump messages): it is acted on once loaded.</summary>
+        private static bool Loaded(Form f) { return (bool?)typeof(Form).GetField("is_loaded", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) ?? true; }
+
         private static bool IsMessageBox(Form f) { return f.GetType().FullName == "System.Windows.Forms.MessageBox+MessageBoxForm"; }
 
         private static bool Matches(Form f, string target)
@@ -61,7 +64,7 @@ namespace RevitHost
 
         private void Step()
         {
-            var forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible && !f.IsDisposed).ToList();
+            var forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible && !f.IsDisposed && Loaded(f)).ToList();
             if (forms.Count == 0 || m_pending) return;
             // The form on top: the last modal one, else the last one shown.
             var top = forms.LastOrDefault(f => f.Modal) ?? forms.Last();

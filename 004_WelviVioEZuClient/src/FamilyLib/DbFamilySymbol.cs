@@ -50,7 +50,7 @@ namespace WelviVio.EZu.Client.FamilyLib
         }
 
         /// <summary>
-        /// 按布置方式布置族类型：单点布置逐点放置（Esc 结束），其余交给布置方式工厂
+        /// 按布置方式布置族类型：单点布置逐点放置（Esc 结束），其余激活类型后交给布置方式工厂
         /// </summary>
         public void Place(UIDocument uiDoc, Document doc, Selection sel, FamilyLayWays layWay)
         {
@@ -58,6 +58,12 @@ namespace WelviVio.EZu.Client.FamilyLib
             if (symbol == null) throw new Exception("族文件中没有类型：" + m_name);
             if (layWay != FamilyLayWays.OnePoint)
             {
+                using (Transaction t = new Transaction(doc, "激活族类型"))
+                {
+                    t.Start();
+                    global::Assist.RevitVersionFuncs.FamilySymbolActivate(symbol);
+                    t.Commit();
+                }
                 LayoutWayFactory.GetLayoutWay(sel, doc, symbol, layWay).CreateInstances();
                 return;
             }
