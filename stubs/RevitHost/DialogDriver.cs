@@ -54,6 +54,13 @@ namespace RevitHost
         /// <summary>Mono shows a form before its Load handlers end (they may pump messages): it is acted on once loaded.</summary>
         private static bool Loaded(Form f) { return (bool?)typeof(Form).GetField("is_loaded", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) ?? true; }
 
+        /// <summary>A closed dialog's modal loop still runs (Mono waits for its quit message) inside the handler that showed it: the user can't act yet.</summary>
+        private static bool Unwinding(List<Form> forms)
+        {
+            int loops = new System.Diagnostics.StackTrace().GetFrames().Count(f => f.GetMethod().Name == "ShowDialog" && f.GetMethod().DeclaringType == typeof(Form) && f.GetMethod().GetParameters().Length == 1);
+            return loops > forms.Count(f => f.Modal);
+        }
+
         private static bool IsMessageBox(Form f) { return f.GetType().FullName == "System.Windows.Forms.MessageBox+MessageBoxForm"; }
 
         private static bool Matches(Form f, string target)
@@ -65,7 +72,7 @@ namespace RevitHost
         private void Step()
         {
             var forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible && !f.IsDisposed && Loaded(f)).ToList();
-            if (forms.Count == 0 || m_pending) return;
+            if (forms.Count == 0 || m_pending || Unwinding(forms)) return;
             // The form on top: the last modal one, else the last one shown.
             var top = forms.LastOrDefault(f => f.Modal) ?? forms.Last();
             if (m_script.Count > 0)
