@@ -57,7 +57,7 @@ namespace RevitHost
         /// <summary>A closed dialog's modal loop still runs (Mono waits for its quit message) inside the handler that showed it: the user can't act yet.</summary>
         private static bool Unwinding(List<Form> forms)
         {
-            int loops = new System.Diagnostics.StackTrace().GetFrames().Count(f => f.GetMethod().Name == "ShowDialog" && f.GetMethod().DeclaringType == typeof(Form) && f.GetMethod().GetParameters().Length == 1);
+            int loops = new System.Diagnostics.StackTrace().GetFrames().Count(f => f.GetMethod()?.Name == "ShowDialog" && f.GetMethod().DeclaringType == typeof(Form) && f.GetMethod().GetParameters().Length == 1);
             return loops > forms.Count(f => f.Modal);
         }
 
