@@ -371,6 +371,7 @@ namespace DBService
             this.lbxProject.Size = new System.Drawing.Size(240, 210);
             this.lbxProject.TabIndex = 12;
             this.lbxProject.SelectedIndexChanged += new System.EventHandler(this.listBox1_SelectedIndexChanged);
+            this.lbxProject.DoubleClick += new System.EventHandler(this.button2_Click);
             // 
             // btnEdit
             // 

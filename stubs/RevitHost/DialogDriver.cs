@@ -8,6 +8,7 @@
 //   name.check=v    check list box / tree view / list view items (same forms as above)
 //   name.uncheck=v  uncheck tree view, list view and check list box items (each (un)checked as by a mouse click)
 //   name            click that button (or menu item, by name or text)
+//   name!Event      the control raises that event (e.g. list!DoubleClick)
 //   =Result         close the form with that DialogResult (OK, Cancel, Yes, No, ...)
 // A message box with no entry is answered with its first button; any other modal form left
 // without an entry is printed with its controls and closed with Cancel. While a command waits on
@@ -55,10 +56,10 @@ namespace RevitHost
         private static bool Loaded(Form f) { return (bool?)typeof(Form).GetField("is_loaded", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) ?? true; }
 
         /// <summary>A closed dialog's modal loop still runs (Mono waits for its quit message) inside the handler that showed it: the user can't act yet.</summary>
-        private static bool Unwinding(List<Form> forms)
+        private static bool Unwinding()
         {
             int loops = new System.Diagnostics.StackTrace().GetFrames().Count(f => f.GetMethod()?.Name == "ShowDialog" && f.GetMethod().DeclaringType == typeof(Form) && f.GetMethod().GetParameters().Length == 1);
-            return loops > forms.Count(f => f.Modal);
+            return loops > Application.OpenForms.Cast<Form>().Count(f => f.Visible && !f.IsDisposed && f.Modal);
         }
 
         private static bool IsMessageBox(Form f) { return f.GetType().FullName == "System.Windows.Forms.MessageBox+MessageBoxForm"; }
@@ -72,7 +73,7 @@ namespace RevitHost
         private void Step()
         {
             var forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible && !f.IsDisposed && Loaded(f)).ToList();
-            if (forms.Count == 0 || m_pending || Unwinding(forms)) return;
+            if (forms.Count == 0 || m_pending || Unwinding()) return;
             // The form on top: the last modal one, else the last one shown.
             var top = forms.LastOrDefault(f => f.Modal) ?? forms.Last();
             if (m_script.Count > 0)
@@ -218,6 +219,14 @@ namespace RevitHost
                 return;
             }
             int eq = action.IndexOf('=');
+            int bang = action.IndexOf('!');
+            if (eq < 0 && bang > 0)
+            {
+                // name!Event: the control raises that event as the user would (e.g. lbxProject!DoubleClick).
+                var target = Find(form, action.Substring(0, bang));
+                target.GetType().GetMethod("On" + action.Substring(bang + 1), BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(EventArgs) }, null).Invoke(target, new object[] { EventArgs.Empty });
+                return;
+            }
             if (eq < 0)
             {
                 var item = MenuItems(form).FirstOrDefault(i => i.Name == action || i.Text == action);
