@@ -6,7 +6,7 @@ namespace WeldeRex
 {
     /// <summary>
     /// One connection of a library; a command opens it when closed and leaves it as it is. A failed
-    /// command throws, a failed query gives null.
+    /// command throws, a failed query gives null (the commands and queries of 014's Database).
     /// </summary>
     public abstract class Database : IDisposable
     {
@@ -29,7 +29,7 @@ namespace WeldeRex
         /// </summary>
         public bool ExecParamCommand(string commandStr, DbTransaction tr, params object[] values)
         {
-            using (DbCommand comm = NewCommand(commandStr, tr, values))
+            using (DbCommand comm = LevelDatabase.Database.NewCommand(Connection, commandStr, tr, values))
             {
                 comm.ExecuteNonQuery();
             }
@@ -43,57 +43,12 @@ namespace WeldeRex
 
         public DataTable ExecParamQuery(string sqlStr, params object[] values)
         {
-            try
-            {
-                using (DbCommand comm = NewCommand(sqlStr, null, values))
-                using (DbDataReader reader = comm.ExecuteReader())
-                {
-                    DataTable table = new DataTable();
-                    for (int i = 0; i < reader.FieldCount; i++)
-                    {
-                        table.Columns.Add(reader.GetName(i), reader.GetFieldType(i));
-                    }
-                    while (reader.Read())
-                    {
-                        object[] row = new object[reader.FieldCount];
-                        reader.GetValues(row);
-                        table.Rows.Add(row);
-                    }
-                    return table;
-                }
-            }
-            catch
-            {
-                return null;
-            }
-        }
-
-        private DbCommand NewCommand(string sql, DbTransaction tr, object[] values)
-        {
-            if (Connection.State == ConnectionState.Closed)
-            {
-                Connection.Open();
-            }
-            DbCommand comm = Connection.CreateCommand();
-            comm.Transaction = tr;
-            comm.CommandText = sql;
-            for (int i = 0; values != null && i < values.Length; i++)
-            {
-                var p = comm.CreateParameter();
-                p.ParameterName = "@p" + i;
-                p.Value = values[i] ?? DBNull.Value;
-                comm.Parameters.Add(p);
-            }
-            return comm;
+            return LevelDatabase.Database.Query(Connection, sqlStr, null, values);
         }
 
         public DbTransaction StartTransaction()
         {
-            if (Connection.State == ConnectionState.Closed)
-            {
-                Connection.Open();
-            }
-            return Connection.BeginTransaction();
+            return LevelDatabase.Database.BeginTransaction(Connection);
         }
 
         public void CommitTransaction(DbTransaction tr)

@@ -55,9 +55,17 @@ namespace LevelDatabase
 
         private DataTable ExecQuery(string sqlStr, DbTransaction tr, object[] values)
         {
+            return Query(dbCon, sqlStr, tr, values);
+        }
+
+        /// <summary>
+        /// The rows of a query on the connection (007's libraries query the same way); null when it fails.
+        /// </summary>
+        public static DataTable Query(DbConnection con, string sqlStr, DbTransaction tr, object[] values)
+        {
             try
             {
-                using (DbCommand comm = NewCommand(sqlStr, tr, values))
+                using (DbCommand comm = NewCommand(con, sqlStr, tr, values))
                 using (DbDataReader reader = comm.ExecuteReader())
                 {
                     DataTable table = new DataTable();
@@ -82,11 +90,19 @@ namespace LevelDatabase
 
         private DbCommand NewCommand(string sql, DbTransaction tr, object[] values)
         {
-            if (dbCon.State == ConnectionState.Closed)
+            return NewCommand(dbCon, sql, tr, values);
+        }
+
+        /// <summary>
+        /// A command on the connection (opened when closed), its values bound in order as @p0, @p1, ...
+        /// </summary>
+        public static DbCommand NewCommand(DbConnection con, string sql, DbTransaction tr, object[] values)
+        {
+            if (con.State == ConnectionState.Closed)
             {
-                dbCon.Open();
+                con.Open();
             }
-            DbCommand comm = dbCon.CreateCommand();
+            DbCommand comm = con.CreateCommand();
             comm.Transaction = tr;
             comm.CommandText = sql;
             for (int i = 0; values != null && i < values.Length; i++)
@@ -101,11 +117,16 @@ namespace LevelDatabase
 
         public DbTransaction StartTransaction()
         {
-            if (dbCon.State == ConnectionState.Closed)
+            return BeginTransaction(dbCon);
+        }
+
+        public static DbTransaction BeginTransaction(DbConnection con)
+        {
+            if (con.State == ConnectionState.Closed)
             {
-                dbCon.Open();
+                con.Open();
             }
-            return dbCon.BeginTransaction();
+            return con.BeginTransaction();
         }
 
         public void CommitTransaction(DbTransaction tr)
