@@ -17,23 +17,7 @@ namespace WelviVio.Tests
         /// <summary>A project with level 1 at 10 ft and its floor plan (active), and the generic families F (type A) and H (type B) and the equipment family G (type C), each with an instance parameter named as the family, loaded from .rfa files.</summary>
         static Document Project()
         {
-            var file = TestEnv.TempFile(".rvt");
-            File.WriteAllText(file, "<RevitDocument kind='Project' activeView='2'><Element class='Autodesk.Revit.DB.Level' id='1' name='1F' category='OST_Levels'><Data key='Elevation' t='d' v='10' /></Element>"
-                + "<Element class='Autodesk.Revit.DB.ViewPlan' id='2' name='1F' category='OST_Views' level='1'><Data key='ViewType' t='i' v='1' /></Element></RevitDocument>");
-            var doc = new Application().OpenDocumentFile(file);
-            using (var t = new Transaction(doc, "load"))
-            {
-                t.Start();
-                foreach (var f in new[] { "F:OST_GenericModel:A", "H:OST_GenericModel:B", "G:OST_MechanicalEquipment:C" }.Select(s => s.Split(':')))
-                {
-                    var rfa = Path.Combine(Path.GetDirectoryName(file), f[0] + ".rfa");
-                    File.WriteAllText(rfa, "<RevitDocument kind='Family'><FamilyManager><FamilyParameter name='" + f[0] + "' storage='String' instance='true' /><FamilyType name='" + f[2] + "' /></FamilyManager><Element class='Autodesk.Revit.DB.Family' id='1' name='" + f[0] + "' category='" + f[1] + "'><Data key='Owner' t='b' v='true' /></Element></RevitDocument>");
-                    Assert.True(doc.LoadFamily(rfa));
-                }
-                foreach (var s in new FilteredElementCollector(doc).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>()) s.Activate();
-                t.Commit();
-            }
-            return doc;
+            return TestEnv.Project(10, null, "F:OST_GenericModel:A", "H:OST_GenericModel:B", "G:OST_MechanicalEquipment:C");
         }
 
         static FamilySymbol Symbol(Document doc, string name) { return new FilteredElementCollector(doc).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>().Single(s => s.Name == name); }

@@ -21,24 +21,7 @@ namespace WelviVio.Tests
         /// <summary>Level 1F at 0 with its plan (active); the families 灯具 (T1), 椅子 (A, B), 桌子 (A, C) with the instance texts 编号 and 颜色.</summary>
         static Document Project()
         {
-            var file = TestEnv.TempFile(".rvt");
-            File.WriteAllText(file, "<RevitDocument kind='Project' activeView='2'><Element class='Autodesk.Revit.DB.Level' id='1' name='1F' category='OST_Levels'><Data key='Elevation' t='d' v='0' /></Element>"
-                + "<Element class='Autodesk.Revit.DB.ViewPlan' id='2' name='1F' category='OST_Views' level='1'><Data key='ViewType' t='i' v='1' /></Element></RevitDocument>");
-            var doc = new Application().OpenDocumentFile(file);
-            using (var t = new Transaction(doc, "load"))
-            {
-                t.Start();
-                foreach (var f in new[] { "灯具:OST_LightingFixtures:T1", "椅子:OST_Furniture:A:B", "桌子:OST_Furniture:A:C" }.Select(s => s.Split(':')))
-                {
-                    var rfa = Path.Combine(Path.GetDirectoryName(file), f[0] + ".rfa");
-                    File.WriteAllText(rfa, "<RevitDocument kind='Family'><FamilyManager><FamilyParameter name='编号' storage='String' instance='true' /><FamilyParameter name='颜色' storage='String' instance='true' />"
-                        + string.Concat(f.Skip(2).Select(n => "<FamilyType name='" + n + "' />")) + "</FamilyManager><Element class='Autodesk.Revit.DB.Family' id='1' name='" + f[0] + "' category='" + f[1] + "'><Data key='Owner' t='b' v='true' /></Element></RevitDocument>");
-                    Assert.True(doc.LoadFamily(rfa));
-                }
-                foreach (var s in Symbols(doc)) s.Activate();
-                t.Commit();
-            }
-            return doc;
+            return TestEnv.Project(0, new[] { "编号", "颜色" }, "灯具:OST_LightingFixtures:T1", "椅子:OST_Furniture:A:B", "桌子:OST_Furniture:A:C");
         }
 
         static IEnumerable<FamilySymbol> Symbols(Document doc) { return new FilteredElementCollector(doc).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>(); }
