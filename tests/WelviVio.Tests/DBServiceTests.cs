@@ -12,21 +12,30 @@ namespace WelviVio.Tests
     /// <summary>002 on LorneRo (Data/DBService.sql, Data/Config.xml); each test removes the rows it makes.</summary>
     public class DBServiceTests
     {
-        static int Count(string sql)
+        /// <summary>Runs sql with its values as the parameters @p0, @p1, ...</summary>
+        static object Run(string sql, object[] values, bool scalar)
         {
             var db = BimServerDB.Default;
             db.Open();
-            try { return Convert.ToInt32(db.ExecQuery(sql).Rows[0][0]); }
+            try
+            {
+                var cmd = db.Connection.CreateCommand();
+                cmd.CommandText = sql;
+                for (int i = 0; i < values.Length; i++)
+                {
+                    var p = cmd.CreateParameter();
+                    p.ParameterName = "@p" + i;
+                    p.Value = values[i];
+                    cmd.Parameters.Add(p);
+                }
+                return scalar ? cmd.ExecuteScalar() : cmd.ExecuteNonQuery();
+            }
             finally { db.Close(); }
         }
 
-        static void Sql(params string[] commands)
-        {
-            var db = BimServerDB.Default;
-            db.Open();
-            try { foreach (var c in commands) db.ExecuteCommand(c); }
-            finally { db.Close(); }
-        }
+        static int Count(string sql, params object[] values) { return Convert.ToInt32(Run(sql, values, true)); }
+
+        static void Sql(string sql, params object[] values) { Run(sql, values, false); }
 
         static DbUser NewUser()
         {
@@ -44,7 +53,8 @@ namespace WelviVio.Tests
             var project = new DbProject("测试项目", "", path, "", "");
             project.AddToDb(BimServerDB.Default);
             int p = project.Id;
-            var rows = new[] { "tbproject WHERE Id=" + p, "tbwall WHERE ProjectId=" + p, "tbopening WHERE ProjectId=" + p, "tbelementforremove WHERE ProjectId=" + p };
+            var rows = new[] { "tbproject WHERE Id=@p0", "tbwall WHERE ProjectId=@p0", "tbopening WHERE ProjectId=@p0", "tbelementforremove WHERE ProjectId=@p0" }
+                .Select(r => (r, new object[] { p })).ToList();
             try
             {
                 var wall = new DbWall(p, 1, 2, XYZ.Zero, new XYZ(10, 0, 0), 0, 0.6, 10);
@@ -52,16 +62,18 @@ namespace WelviVio.Tests
                 var opening = new DbOpening(p, DbEdgeLoop.CreatetRectLoop(XYZ.Zero, 2, 3), 1, 2, OpeningType.Rst);
                 wall.AddOpening(opening);
                 new DbElementForRemove(p, 3, 4).AddToDb(project.Database);
-                rows = rows.Concat(new[] { "tbopeningofwall WHERE WallId=" + wall.Id, "tbedgeloop WHERE LoopId=" + opening.EdgeLoop.Id,
-                    "tbedge WHERE Id IN (" + string.Join(",", opening.EdgeLoop.Select(e => e.Id)) + ")" }).ToArray();
-                Assert.Equal(13, rows.Sum(r => Count("SELECT COUNT(*) FROM " + r)));
+                var edges = opening.EdgeLoop.Select(e => (object)e.Id).ToArray();
+                rows.Add(("tbopeningofwall WHERE WallId=@p0", new object[] { wall.Id }));
+                rows.Add(("tbedgeloop WHERE LoopId=@p0", new object[] { opening.EdgeLoop.Id }));
+                rows.Add(("tbedge WHERE Id IN (" + string.Join(",", edges.Select((e, i) => "@p" + i)) + ")", edges));
+                Assert.Equal(13, rows.Sum(r => Count("SELECT COUNT(*) FROM " + r.Item1, r.Item2)));
 
                 var found = DbProject.GetProjectByCurrentDoc(doc);
                 Assert.Equal(p, found.Id);
                 found.RemoveFromDb();
-                Assert.Equal(0, rows.Sum(r => Count("SELECT COUNT(*) FROM " + r)));
+                Assert.Equal(0, rows.Sum(r => Count("SELECT COUNT(*) FROM " + r.Item1, r.Item2)));
             }
-            finally { Sql(rows.Select(r => "DELETE FROM " + r).ToArray()); }
+            finally { foreach (var r in rows) Sql("DELETE FROM " + r.Item1, r.Item2); }
         }
 
         [Fact]
@@ -111,7 +123,7 @@ namespace WelviVio.Tests
             }
             finally
             {
-                Sql("DELETE FROM tbUserMessage WHERE ReceiverUid='" + user.Name + "'");
+                Sql("DELETE FROM tbUserMessage WHERE ReceiverUid=@p0", user.Name);
                 user.RemoveFromDb();
             }
         }

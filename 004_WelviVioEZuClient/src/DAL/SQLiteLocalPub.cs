@@ -119,13 +119,15 @@ namespace WelviVio.EZu.Client.DAL
         }
 
         /// <summary>
-        /// 执行SQL语句，返回DataSet
+        /// 执行SQL语句，返回DataSet；values 依次为参数 @p0, @p1, ...
         /// </summary>
-        public static DataSet ExecuteSQLToDataSet(string strSQL)
+        public static DataSet ExecuteSQLToDataSet(string strSQL, params object[] values)
         {
             using (var cn = GetConnection())
             using (var adapter = new SQLiteDataAdapter(strSQL, cn))
             {
+                for (int i = 0; i < values.Length; i++)
+                    adapter.SelectCommand.Parameters.AddWithValue("@p" + i, values[i]);
                 var ds = new DataSet("ds");
                 adapter.Fill(ds);
                 return ds;

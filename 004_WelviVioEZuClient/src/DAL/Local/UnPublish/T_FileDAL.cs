@@ -12,8 +12,8 @@ namespace WelviVio.EZu.Client.DAL.Local.UnPublish
 
         public DataTable SelectByFamilyId(int FamilyId)
         {
-            return SQLiteLocalPub.ExecuteSQLToDataSet(string.Format(
-                @"select * from {0}t_File where FamilyId={1}", mstrSysDBName, FamilyId)).Tables[0];
+            return SQLiteLocalPub.ExecuteSQLToDataSet(
+                "select * from " + mstrSysDBName + "t_File where FamilyId=@p0", FamilyId).Tables[0];
         }
 
         public byte[] GetRFAFileByFamilyId(int FamilyId)
