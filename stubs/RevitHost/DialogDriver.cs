@@ -4,17 +4,23 @@
 //   SelectedPath=p  the folder of a folder browser ("Browse For Folder"; then click OK)
 //   name=value      set a control (text box, combo box "#index" or item text, check box,
 //                   radio button, numeric box, list box "#i|#j" or texts, tree view "A/B",
-//                   list view "#i", tab control "#i", grid cell "grid[row,col]=value")
+//                   list view "#i", tab control "#i", grid cell "grid[row,col]=value",
+//                   property grid item "grid[label]=value", typed as in its editor)
 //   name.check=v    check list box / tree view / list view items (same forms as above)
 //   name.uncheck=v  uncheck tree view, list view and check list box items (each (un)checked as by a mouse click)
 //   name            click that button (or menu item, by name or text)
-//   name!Event      the control raises that event (e.g. list!DoubleClick)
+//   name!Event      the control raises that event (e.g. list!DoubleClick; tree!NodeMouseDoubleClick=A/B
+//                   gives its handler that node, else the selected one)
 //   =Result         close the form with that DialogResult (OK, Cancel, Yes, No, ...)
+// A button is clicked as by the mouse: the focus leaves the active field, whose validation may refuse
+// the click. While a handler that the driver started still runs, only a dialog that it opened (the
+// modal form on top) is acted on, as a user does not click a busy window.
 // A message box with no entry is answered with its first button; any other modal form left
 // without an entry is printed with its controls and closed with Cancel. While a command waits on
 // a pick, the entries given before that pick act on open modeless forms (ApplyBefore).
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -27,6 +33,7 @@ namespace RevitHost
         private readonly Queue<string> m_script = new Queue<string>();
         private readonly Timer m_timer;
         private readonly HashSet<Form> m_reported = new HashSet<Form>();
+        private readonly List<Form> m_busy = new List<Form>();
         private Form m_waitingForm;
         private bool m_pending;
         private int m_waitingTicks;
@@ -44,7 +51,11 @@ namespace RevitHost
 
         public void Add(string entry) { m_script.Enqueue(entry); }
 
-        public void Stop() { m_timer.Stop(); }
+        public void Stop()
+        {
+            m_timer.Stop();
+            foreach (var entry in m_script) Console.WriteLine("[dialog] not used (no such form open): " + entry);
+        }
 
         private static string TargetOf(string entry)
         {
@@ -76,6 +87,7 @@ namespace RevitHost
             if (forms.Count == 0 || m_pending || Unwinding()) return;
             // The form on top: the last modal one, else the last one shown.
             var top = forms.LastOrDefault(f => f.Modal) ?? forms.Last();
+            if (m_busy.Count > 0 && (!top.Modal || m_busy.Contains(top))) return;
             if (m_script.Count > 0)
             {
                 var target = TargetOf(m_script.Peek());
@@ -116,6 +128,8 @@ namespace RevitHost
                 if (form == null) return;
                 m_taken++;
                 Apply(form, m_script.Dequeue());
+                // The user then picks in the view: the window loses the activation.
+                if (!form.IsDisposed) Raise(form, "OnDeactivate", EventArgs.Empty);
             }
         }
 
@@ -140,7 +154,27 @@ namespace RevitHost
             // Mono makes the active form a message box's Owner and never disposes the box: its
             // finalizer at exit would lay out the owner with its font freed, and crash.
             if (IsMessageBox(f)) f.Owner = null;
-            if (!f.Modal) f.Close();
+            if (!f.Modal) CloseModeless(f);
+        }
+
+        /// <summary>A modeless form closed as .NET closes it: the focus leaves its active field first (Mono then validates it).</summary>
+        public static void CloseModeless(Form f)
+        {
+            var field = ActiveField(f);
+            if (field != null && !(field is ButtonBase)) Raise(field, "OnLeave", EventArgs.Empty);
+            f.Close();
+        }
+
+        private static Control ActiveField(ContainerControl c)
+        {
+            var active = c.ActiveControl;
+            while (active is ContainerControl inner && inner.ActiveControl != null) active = inner.ActiveControl;
+            return active;
+        }
+
+        private static void Raise(Control c, string method, EventArgs e)
+        {
+            c.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
         }
 
         /// <summary>Prints the form's caption and, for a message box, its text; else its controls.</summary>
@@ -170,6 +204,7 @@ namespace RevitHost
             if (c is ListView lv) return "[" + string.Join(" | ", lv.Items.Cast<ListViewItem>().Select(i => string.Join(",", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text)) + (i.Checked ? " (checked)" : ""))) + "]";
             if (c is DataGridView g) return g.Rows.Count + " rows: " + string.Join(" / ", g.Rows.Cast<DataGridViewRow>().Take(20).Select(r => string.Join(",", r.Cells.Cast<DataGridViewCell>().Select(x => Convert.ToString(x.Value, CultureInfo.InvariantCulture)))));
             if (c is NumericUpDown n) return n.Value.ToString(CultureInfo.InvariantCulture);
+            if (c is PropertyGrid pg) return "[" + string.Join(" | ", pg.SelectedObject == null ? new string[0] : TypeDescriptor.GetProperties(pg.SelectedObject).Cast<PropertyDescriptor>().Where(p => p.IsBrowsable).Select(p => p.DisplayName + "=" + p.GetValue(pg.SelectedObject))) + "]";
             return "\"" + c.Text + "\"";
         }
 
@@ -179,6 +214,22 @@ namespace RevitHost
             {
                 yield return n;
                 foreach (var c in Nodes(n.Nodes)) yield return c;
+            }
+        }
+
+        private static TreeNode Node(TreeView tv, string path)
+        {
+            var node = Nodes(tv.Nodes).FirstOrDefault(n => n.FullPath == path.Replace("/", tv.PathSeparator)) ?? Nodes(tv.Nodes).FirstOrDefault(n => n.Text == path);
+            if (node == null) throw new ArgumentException("no node " + path);
+            return node;
+        }
+
+        private static IEnumerable<GridItem> GridItems(GridItem parent)
+        {
+            foreach (GridItem i in parent.GridItems)
+            {
+                yield return i;
+                foreach (var c in GridItems(i)) yield return c;
             }
         }
 
@@ -196,19 +247,26 @@ namespace RevitHost
             int colon = entry.IndexOf(':');
             var actions = colon < 0 ? new string[0] : entry.Substring(colon + 1).Split(';').Select(a => a.Trim()).Where(a => a.Length > 0).ToArray();
             Print(form);
-            foreach (var action in actions)
+            // A message box's Owner, as when it is answered (see Close).
+            if (IsMessageBox(form)) form.Owner = null;
+            m_busy.Add(form);
+            try
             {
-                Console.WriteLine("[dialog]   do " + action);
-                try
+                foreach (var action in actions)
                 {
-                    if (form.IsDisposed) break;
-                    Do(form, action);
-                }
-                catch (Exception ex)
-                {
-                    Console.WriteLine("[dialog]   failed: " + ex.Message);
+                    Console.WriteLine("[dialog]   do " + action);
+                    try
+                    {
+                        if (form.IsDisposed) break;
+                        Do(form, action);
+                    }
+                    catch (Exception ex)
+                    {
+                        Console.WriteLine("[dialog]   failed: " + (ex.InnerException ?? ex).Message);
+                    }
                 }
             }
+            finally { m_busy.Remove(form); }
         }
 
         private static void Do(Form form, string action)
@@ -220,11 +278,21 @@ namespace RevitHost
             }
             int eq = action.IndexOf('=');
             int bang = action.IndexOf('!');
-            if (eq < 0 && bang > 0)
+            if (bang > 0 && (eq < 0 || bang < eq))
             {
-                // name!Event: the control raises that event as the user would (e.g. lbxProject!DoubleClick).
+                // name!Event[=node]: the control raises that event as the user would, with the arguments its handler takes.
                 var target = Find(form, action.Substring(0, bang));
-                target.GetType().GetMethod("On" + action.Substring(bang + 1), BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(EventArgs) }, null).Invoke(target, new object[] { EventArgs.Empty });
+                if (target == null) throw new ArgumentException("no control " + action.Substring(0, bang));
+                var ev = action.Substring(bang + 1, (eq < 0 ? action.Length : eq) - bang - 1);
+                var on = target.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance).First(m => m.Name == "On" + ev && m.GetParameters().Length == 1);
+                var type = on.GetParameters()[0].ParameterType;
+                var tv = target as TreeView;
+                var node = tv == null ? null : eq < 0 ? tv.SelectedNode : Node(tv, action.Substring(eq + 1).Trim());
+                int clicks = ev.Contains("DoubleClick") ? 2 : 1;
+                object args = type == typeof(TreeNodeMouseClickEventArgs) ? new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, clicks, 0, 0)
+                    : type == typeof(TreeViewEventArgs) ? new TreeViewEventArgs(node)
+                    : type == typeof(MouseEventArgs) ? new MouseEventArgs(MouseButtons.Left, clicks, 0, 0, 0) : (object)EventArgs.Empty;
+                on.Invoke(target, new[] { args });
                 return;
             }
             if (eq < 0)
@@ -274,14 +342,29 @@ namespace RevitHost
             }
         }
 
-        /// <summary>A click as .NET makes it: the Click handlers run, then the button's DialogResult closes the form (Mono closes it first).</summary>
+        private static readonly FieldInfo s_dialogResult = typeof(Form).GetField("dialog_result", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        /// <summary>A click as the mouse and .NET make it: the focus moves to the button, so the field it leaves is
+        /// validated and may refuse the click; the button's DialogResult is the form's before the Click handlers run
+        /// (they may set it back to None) and closes the form after them (Mono would close it before they run).</summary>
         private static void Click(Form form, Button b)
         {
+            var field = ActiveField(form);
+            if (field != null && field != b)
+            {
+                b.Focus();
+                if (ActiveField(form) != b)
+                {
+                    Console.WriteLine("[dialog]   " + b.Name + " not clicked: " + field.Name + " refused to lose the focus");
+                    return;
+                }
+            }
             var result = b.DialogResult;
             b.DialogResult = DialogResult.None;
-            b.PerformClick();
-            b.DialogResult = result;
-            if (result != DialogResult.None && form.Visible && b.FindForm() == form) form.DialogResult = result;
+            if (result != DialogResult.None) s_dialogResult.SetValue(form, result);
+            try { b.PerformClick(); }
+            finally { b.DialogResult = result; }
+            if (result != DialogResult.None && !form.IsDisposed && form.DialogResult != DialogResult.None) form.DialogResult = form.DialogResult;
         }
 
         private static Control Find(Control parent, string name)
@@ -339,13 +422,21 @@ namespace RevitHost
                     var texts = cmb.Items.Cast<object>().Select(o => cmb.GetItemText(o)).ToList();
                     if (value.StartsWith("#")) cmb.SelectedIndex = int.Parse(value.Substring(1));
                     else if (texts.Contains(value)) cmb.SelectedIndex = texts.IndexOf(value);
+                    else if (cmb.DropDownStyle == ComboBoxStyle.DropDownList) throw new ArgumentException("no item " + value);
                     else cmb.Text = value;
+                    break;
+                case PropertyGrid pg when cell != null:
+                    var item = GridItems((GridItem)typeof(PropertyGrid).GetProperty("RootGridItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pg)).FirstOrDefault(i => i.Label == cell);
+                    if (item == null) throw new ArgumentException("no property " + cell);
+                    // Mono's grid entry converts the text as its editor does, sets it and raises PropertyValueChanged.
+                    var typed = new object[] { value, null };
+                    if (!(bool)item.GetType().GetMethod("SetValue", new[] { typeof(object), typeof(string).MakeByRefType() }).Invoke(item, typed))
+                        throw new ArgumentException("property " + cell + " refused " + value + " " + typed[1]);
                     break;
                 case TreeView tv:
                     foreach (var path in value.Split('|'))
                     {
-                        var node = Nodes(tv.Nodes).FirstOrDefault(n => n.FullPath == path.Replace("/", tv.PathSeparator)) ?? Nodes(tv.Nodes).FirstOrDefault(n => n.Text == path);
-                        if (node == null) throw new ArgumentException("no node " + path);
+                        var node = Node(tv, path);
                         // Mono hands a click's action to AfterCheck through the node's check_reason.
                         if (check) typeof(TreeNode).GetField("check_reason", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(node, TreeViewAction.ByMouse);
                         if (check) node.Checked = state; else tv.SelectedNode = node;

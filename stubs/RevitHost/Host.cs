@@ -119,7 +119,7 @@ namespace RevitHost
             foreach (var f in OpenForms().ToList())
             {
                 Console.WriteLine("[host] closing " + f.GetType().Name);
-                f.Close();
+                DialogDriver.CloseModeless(f);
             }
             driver.Stop();
             if (commands.Count > 0) PrintSelection();

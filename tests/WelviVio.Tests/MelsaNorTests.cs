@@ -58,6 +58,25 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void AutoSaveSettingsRefuseAnIntervalThatIsNotPositive()
+        {
+            var settings = TestEnv.Data("AutoSaveSettingFile.xml");
+            var before = File.ReadAllBytes(settings);
+            var driver = TestEnv.Dialogs("AutoSaveForm: chkAutoSave=true; tbInterval=0; btnOk", "AutoSaveForm: =Cancel");
+            try
+            {
+                using (var form = new AutoSaveForm())
+                    Assert.Equal(System.Windows.Forms.DialogResult.Cancel, form.ShowDialog());
+                Assert.Equal(before, File.ReadAllBytes(settings));
+            }
+            finally
+            {
+                driver.Stop();
+                File.WriteAllBytes(settings, before);
+            }
+        }
+
+        [Fact]
         public void InvertSelectionTakesTheViewsOtherElementsButSystems()
         {
             // A 3D view that hides wall 14, four walls and a piping system.

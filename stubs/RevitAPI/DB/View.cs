@@ -67,13 +67,14 @@ namespace Autodesk.Revit.DB
 
         public bool IsElementVisibleInTemporaryViewMode(TemporaryViewMode mode, ElementId id) { return !HiddenIds.Contains(id); }
 
-        /// <summary>Whether the view shows the element: not hidden (nor its category for now), not a type, and on the plan's level for a plan.</summary>
+        /// <summary>Whether the view shows the element: not hidden (nor its category for now), not a type, and for a plan no level and only what is on its level.</summary>
         internal virtual bool Shows(Element e)
         {
             if (e is ElementType || e is View || HiddenIds.Contains(e.Id) || e.Category != null && TemporaryHiddenCategories.Contains(e.Category.Id)) return false;
             if (e.m_ownerViewId != ElementId.InvalidElementId) return e.m_ownerViewId.IntegerValue == m_id;
             if (e.Category == null) return false;
-            if (this is ViewPlan && e.m_levelId != ElementId.InvalidElementId && m_levelId != ElementId.InvalidElementId && !(e is Level))
+            if (this is ViewPlan && e is Level) return false;
+            if (this is ViewPlan && e.m_levelId != ElementId.InvalidElementId && m_levelId != ElementId.InvalidElementId)
                 return e.m_levelId == m_levelId;
             return true;
         }
