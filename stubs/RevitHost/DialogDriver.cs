@@ -247,7 +247,7 @@ namespace RevitHost
             int colon = entry.IndexOf(':');
             var actions = colon < 0 ? new string[0] : entry.Substring(colon + 1).Split(';').Select(a => a.Trim()).Where(a => a.Length > 0).ToArray();
             Print(form);
-            // A message box's Owner, as when it is answered (see Close).
+            // A message box answered by its own buttons also loses its Owner (see Close).
             if (IsMessageBox(form)) form.Owner = null;
             m_busy.Add(form);
             try
