@@ -54,7 +54,7 @@ namespace RevitHost
         public void Stop()
         {
             m_timer.Stop();
-            foreach (var entry in m_script) Console.WriteLine("[dialog] not used (no such form open): " + entry);
+            foreach (var entry in m_script) Console.WriteLine("[dialog] not used: " + entry);
         }
 
         private static string TargetOf(string entry)
