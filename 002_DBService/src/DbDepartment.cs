@@ -95,9 +95,13 @@ namespace DBService {
                     db.Connection.Open();
 
                 }
-                // The new row's Id is not read back, so mId keeps its old value after this insert.
+                // The new row's Id is read back on the same connection and stored in mId.
                 string commandText=string.Format("INSERT INTO tbDepartment (Name,Description,ParentId) VALUES ('{0}','{1}','{2}')",Escape(this.mName),Escape(this.description),this.parentId);
                 db.ExecuteCommand(commandText);
+                System.Data.DataTable idTable = db.ExecQuery("SELECT LAST_INSERT_ID()");
+                if (idTable != null && idTable.Rows.Count > 0) {
+                    this.mId = Convert.ToInt32(idTable.Rows[0][0]);
+                }
                 mDatabase = db;
                 if (db.Connection.State == System.Data.ConnectionState.Open) {
                     db.Connection.Close();
