@@ -156,7 +156,7 @@ namespace DBService
                 string selectCmd = string.Format("SELECT ProjectId,RoomId,StartPtX,StartPtY,StartPtZ,EndPtX,EndPtY,EndPtZ,SectionType,Parameter1,Parameter2 FROM tbditch WHERE ID={0}", id);
                 DataTable tbStuff = db.ExecQuery(selectCmd);
                 if (db.Connection.State == ConnectionState.Open) db.Connection.Close();
-                if (tbStuff == null) return null;
+                if (tbStuff == null || tbStuff.Rows.Count == 0) return null;
                 int projectId = Convert.ToInt32(tbStuff.Rows[0]["ProjectId"]);
                 int roomId = Convert.ToInt32(tbStuff.Rows[0]["RoomId"]);
 
