@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Data;
+using System.Globalization;
 using DataBase;
 using Autodesk.Revit.DB;
 namespace DBService
@@ -95,7 +96,7 @@ namespace DBService
             try
             {
                 if (db.Connection.State == ConnectionState.Closed) db.Connection.Open();
-                string insertCmd = string.Format("INSERT INTO tbedge (StartPtX, StartPtY,StartPtZ,EndPtX,EndPtY,EndPtZ,Bulge) VALUES ({0},{1},{2},{3},{4},{5},{6})"
+                string insertCmd = string.Format(CultureInfo.InvariantCulture, "INSERT INTO tbedge (StartPtX, StartPtY,StartPtZ,EndPtX,EndPtY,EndPtZ,Bulge) VALUES ({0},{1},{2},{3},{4},{5},{6})"
                    , this.mStartPt.X, this.mStartPt.Y, this.mStartPt.Z,this.mEndPt.X,this.mEndPt.Y,this.mEndPt.Z,this.mBulge);
                 db.ExecuteCommand(insertCmd);
                 this.mDatabase = db;
@@ -122,7 +123,7 @@ namespace DBService
             try
             {
                 if (Database.Connection.State == ConnectionState.Closed) Database.Connection.Open();
-                string cmd = string.Format("UPDATE tbedge SET StartPtX = {0},StartPtY={1},StartPtZ={2},EndPtX={3},EndPtY={4},EndPtZ={5},Bulge={6} WHERE Id ={7}",
+                string cmd = string.Format(CultureInfo.InvariantCulture, "UPDATE tbedge SET StartPtX = {0},StartPtY={1},StartPtZ={2},EndPtX={3},EndPtY={4},EndPtZ={5},Bulge={6} WHERE Id ={7}",
                     mStartPt.X, mStartPt.Y,mStartPt.Z, mEndPt.X,mEndPt.Y,mEndPt.Z,mBulge, this.Id);
                 Database.ExecuteCommand(cmd);
                 if (Database.Connection.State == ConnectionState.Open) Database.Connection.Close();
