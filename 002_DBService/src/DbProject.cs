@@ -599,9 +599,9 @@ namespace DBService
                                                 "VALUES ('{0}','{1}','{2}','{3}','{4}')",
                                                 EscapeSqlText(mName), EscapeSqlText(mInfomation), EscapeSqlText(racPath), EscapeSqlText(rstPath), EscapeSqlText(rmePath));
                 db.ExecuteCommand(inserCmd);
-                // The new Id is read as max(Id) on the same connection. An insert from another
-                // client between the two statements would give this object the wrong Id.
-                string queryCmd = string.Format("select max(Id) from tbproject");
+                // The new Id is read with LAST_INSERT_ID() on the same connection, so inserts
+                // from other clients do not affect it.
+                string queryCmd = string.Format("SELECT LAST_INSERT_ID()");
                 DataTable dt = db.ExecQuery(queryCmd);
                 // mId and mDatabase are set only after a successful insert. Later Update and
                 // Remove calls depend on both.
