@@ -7,6 +7,7 @@ using Autodesk.Revit.DB.Architecture;
 using System.Data.SqlClient;
 using System.ComponentModel;
 using System.Data.Common;
+using System.Globalization;
 
 namespace DBService
 {
@@ -165,7 +166,7 @@ namespace DBService
                 // Format puts the parameter names into the SQL text. Only the text columns and the
                 // Guid are bound as parameters; ProjectId, Height and RoomId are written as
                 // literals.
-                cmd.CommandText = String.Format("INSERT INTO tbroominfo (ProjectId,Name,Number,Height,[Function],Material,RoomId,Guid) VALUES ({0},{1},{2},{3},{4},{5},{6},{7})", mProjectId, "@name", "@number", mHeight, "@function", "@material", mRoomId, "@mID");
+                cmd.CommandText = String.Format(CultureInfo.InvariantCulture, "INSERT INTO tbroominfo (ProjectId,Name,Number,Height,[Function],Material,RoomId,Guid) VALUES ({0},{1},{2},{3},{4},{5},{6},{7})", mProjectId, "@name", "@number", mHeight, "@function", "@material", mRoomId, "@mID");
 
                 SqlParameter p = new SqlParameter("@mID", SqlDbType.UniqueIdentifier);
                 p.Value = Guid;
@@ -231,7 +232,7 @@ namespace DBService
             {
                 if (Database.Connection.State == ConnectionState.Closed) Database.Connection.Open();
                 DbCommand cmd = Database.Connection.CreateCommand();
-                cmd.CommandText = string.Format("UPDATE tbroominfo SET ProjectId = {0},Name={1},Number={2},Height={3},[Function]={4},Material={5},RoomId={6} WHERE Guid ={7}", mProjectId, "@name", "@number", mHeight, "@function", "@material", mRoomId, "@id");
+                cmd.CommandText = string.Format(CultureInfo.InvariantCulture, "UPDATE tbroominfo SET ProjectId = {0},Name={1},Number={2},Height={3},[Function]={4},Material={5},RoomId={6} WHERE Guid ={7}", mProjectId, "@name", "@number", mHeight, "@function", "@material", mRoomId, "@id");
 
                 SqlParameter p = new SqlParameter("@id", SqlDbType.UniqueIdentifier);
                 p.Value = Guid;
