@@ -352,9 +352,8 @@ namespace DBService
                     string str_slab = string.Format("DELETE FROM tbslab WHERE Id = {0}", Id);
                     Database.ExecuteCommand(str_slab, tr);
 
-                    // A null mEdgeLoop throws here, which rolls back the commands already run
-                    // under tr.
-                    mEdgeLoop.RemoveFromDb();
+                    // A slab without an edge loop has nothing to remove here.
+                    if (mEdgeLoop != null) mEdgeLoop.RemoveFromDb();
                     if (Database.Connection.State == ConnectionState.Closed) Database.Connection.Open();
                     string str_edgeloop = string.Format("DELETE FROM tbedgeloopofslab WHERE SlabId={0}", Id);
                     Database.ExecuteCommand(str_edgeloop, tr);
