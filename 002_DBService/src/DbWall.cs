@@ -5,6 +5,7 @@ using DataBase;
 using Autodesk.Revit.DB;
 using MySql.Data.MySqlClient;
 using System.ComponentModel;
+using System.Globalization;
 namespace DBService {
     /// <summary>
     /// Wall record in table tbwall, linked to one project and to one architectural (RacId) and one
@@ -286,15 +287,13 @@ namespace DBService {
                 if (db.Connection.State == System.Data.ConnectionState.Closed) {
                     db.Connection.Open();
                 }
-                // Numbers are formatted with the current culture, so on a system whose decimal
-                // separator is a comma the SQL would receive values like 12,5 and read them as
-                // extra columns.
-                string commandText = string.Format("INSERT INTO tbwall (Thickness,RacID,RstID,StartPtX,StartPtY,StartPtZ,EndPtX,EndPtY,EndPtZ,Bulge,ProjectId,Height) VALUES ({0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10},{11})",
+                // Numbers are formatted with the invariant culture, so the SQL always receives a
+                // dot as decimal separator.
+                string commandText = string.Format(CultureInfo.InvariantCulture, "INSERT INTO tbwall (Thickness,RacID,RstID,StartPtX,StartPtY,StartPtZ,EndPtX,EndPtY,EndPtZ,Bulge,ProjectId,Height) VALUES ({0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10},{11})",
                     mThick, mRacId, mRstId, mStartPt.X, mStartPt.Y,mStartPt.Z, mEndPt.X, mEndPt.Y,mEndPt.Z, mBulge, mProjectId,mHeight);
                 db.ExecuteCommand(commandText);
-                // The new Id is taken as the highest Id in the table, which matches this insert
-                // only while no other insert lands in between.
-                string commandText1 = string.Format("select max(Id) from tbwall");
+                // The new Id is taken as the last id generated on this connection.
+                string commandText1 = string.Format("select LAST_INSERT_ID()");
                 System.Data.DataTable dataTable = db.ExecQuery(commandText1);
                 this.mId = Convert.ToInt32(dataTable.Rows[0][0]);
                 this.mDatabase = db;
@@ -329,7 +328,7 @@ namespace DBService {
                 if (this.Database.Connection.State == System.Data.ConnectionState.Closed) {
                     this.Database.Connection.Open();
                 }
-                string commandText = string.Format("UPDATE tbwall SET "
+                string commandText = string.Format(CultureInfo.InvariantCulture, "UPDATE tbwall SET "
                   + "Thickness={0},RacID={1},RstID={2},StartPtX={3},StartPtY={4},StartPtZ={5},EndPtX={6},EndPtY={7},EndPtZ={8},Bulge={9},ProjectId={10},Height={11} WHERE Id ={12}",
                   mThick, mRacId, mRstId, mStartPt.X, mStartPt.Y, mStartPt.Z, mEndPt.X, mEndPt.Y, mEndPt.Z, mBulge, mProjectId, this.mHeight, Id);
                 this.Database.ExecuteCommand(commandText);
