@@ -688,8 +688,8 @@ namespace DBService
                 {
                     item.RemoveFromDb();
                 }
-                // Walls, like slabs, remove their openings, read with their Id; the openings of
-                // OpeningToModify carry no Id or database, so they come after the walls' are gone.
+                // Walls, like slabs, remove their openings, read with their Id; OpeningToModify
+                // then gives the openings of no wall or slab, also with their Id and database.
                 foreach (DbWall item in WallToModify())
                 {
                     item.RemoveFromDb();

@@ -256,9 +256,8 @@ namespace DBService
                     Database.ExecuteCommand(cmdDelete, dbTransaction);
                     foreach (DbOpening opening in this.OpeningList)
                     {
-                        // RemoveFromDb on the opening closes the connection when done, which is
-                        // why it is reopened before the next command.
-                        opening.RemoveFromDb();
+                        // Each opening itself is removed after the commit below, since its own
+                        // RemoveFromDb closes the connection when done.
 
                         if (Database.Connection.State == ConnectionState.Closed)
                             Database.Connection.Open();
@@ -291,6 +290,10 @@ namespace DBService
                         Database.Connection.Close();
                     throw ex;
                 }
+            }
+            foreach (DbOpening opening in this.OpeningList)
+            {
+                opening.RemoveFromDb();
             }
         }
 
@@ -531,11 +534,7 @@ namespace DBService
                 OpeningType opeType = (OpeningType)Convert.ToInt32(dt.Rows[0]["OpeningType"]);
 
                 DbOpening opening = new DbOpening( projectID, dpl, racId, modleId, opeType);
-                // The loop read here is added into the edge loop the constructor already received,
-                // so the loaded opening holds the stored loop's contents once as passed in and
-                // once more through AddLoop.
-                DbEdgeLoop et = DbEdgeLoop.GetFromDB(eTId, db);
-                opening.EdgeLoop.AddLoop(et);
+                // The loaded opening holds the stored loop as passed to the constructor.
                 opening.mId = id;
                 opening.mDatabase = db;
 
@@ -558,7 +557,7 @@ namespace DBService
                     project.Database.Connection.Open();
 
                 List<DbOpening> openingList = new List<DbOpening>();
-                string sqlstr = string.Format("SELECT ProjectId,RacId, ModelId,EdgeLoopId,OpeningType FROM tbopening WHERE ProjectId={0}", project.Id);
+                string sqlstr = string.Format("SELECT ProjectId,RacId, ModelId,EdgeLoopId,OpeningType,Id FROM tbopening WHERE ProjectId={0}", project.Id);
                 DataTable dt = project.Database.ExecQuery(sqlstr);
 
                 if (project.Database.Connection.State == ConnectionState.Open)
@@ -578,9 +577,11 @@ namespace DBService
                     DbEdgeLoop dpl = DbEdgeLoop.GetFromDB(eTId, project.Database);
                     OpeningType opeType = (OpeningType)Convert.ToInt32(dt.Rows[i]["OpeningType"]);
 
-                    // Openings built here are not given their Id or database, so members using
-                    // them, such as ArchPath or RemoveFromDb, depend on those being set elsewhere.
+                    // Openings built here are given their Id and database, which members such as
+                    // ArchPath or RemoveFromDb use.
                     DbOpening opening = new DbOpening(projectID, dpl, racId, modleId, opeType);
+                    opening.mId = Convert.ToInt32(dt.Rows[i]["Id"]);
+                    opening.mDatabase = project.Database;
 
                     openingList.Add(opening);
                 }
