@@ -402,7 +402,7 @@ namespace WelviVio.Public
             RibbonTab targetTab;
             foreach (var hyTabName in CmdTools.listTabName)
             {
-                targetTab = ComponentManager.Ribbon.Tabs.First(T => T.Title == hyTabName);
+                targetTab = ComponentManager.Ribbon.Tabs.FirstOrDefault(T => T.Title == hyTabName);
                 if (targetTab != null)
                 {
                     this.hyTabs.Add(targetTab);
