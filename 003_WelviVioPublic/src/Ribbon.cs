@@ -936,6 +936,9 @@ public class VerticalMenuCommandInfos
         return img;
     }
 
+    [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+    private static extern bool DeleteObject(IntPtr hObject);
+
     /// <summary>
     /// 将命令图片转换为列表菜单图片
     /// </summary>
@@ -945,12 +948,20 @@ public class VerticalMenuCommandInfos
     {
         try
         {
-            // GetHbitmap creates a GDI handle that is not released here. If the conversion fails,
-            // null is returned, and the Image then has no source.
-            return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                bmp.GetHbitmap(), IntPtr.Zero, System.Windows.Int32Rect.Empty,
-                System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions()
-                );
+            // GetHbitmap creates a GDI handle that is released once the conversion ends. If the
+            // conversion fails, null is returned, and the Image then has no source.
+            IntPtr hBitmap = bmp.GetHbitmap();
+            try
+            {
+                return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
+                    hBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty,
+                    System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions()
+                    );
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
         }
         catch
         {
