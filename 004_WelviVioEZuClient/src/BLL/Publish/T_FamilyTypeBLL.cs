@@ -139,8 +139,10 @@ namespace WelviVio.EZu.Client.BLL.Publish
 
                 if (dt.Rows.Count > 0)
                 {
+                    var localDt = bll.SelectByFamilyId(familyId);
                     for (var i = 0; i < dt.Rows.Count; i++)
                     {
+                        if (ContainsId(localDt, dt.Rows[i]["Id"].ToString())) continue;
                         var fv = new Hashtable {
                         {"Id", int.Parse(dt.Rows[i]["Id"].ToString())},
                         {"Name", dt.Rows[i]["Name"].ToString()},
@@ -159,6 +161,16 @@ namespace WelviVio.EZu.Client.BLL.Publish
 
             // Returns true even when the family has no types or no table came back.
             return true;
+        }
+
+        private static bool ContainsId(DataTable dt, string id)
+        {
+            if (dt == null) return false;
+            foreach (DataRow row in dt.Rows)
+            {
+                if (row["Id"].ToString() == id) return true;
+            }
+            return false;
         }
     }
 }
