@@ -125,6 +125,8 @@ namespace WelviVio.EZu.Client.BLL.UnPublish
                     try
                     {
                         var isOk = dal.UploadRFA(file, filename, revitVersion);
+                        if (!isOk)
+                            return false;
                     }
                     catch (Exception ex)
                     {
@@ -154,6 +156,8 @@ namespace WelviVio.EZu.Client.BLL.UnPublish
                     try
                     {
                         var isOk = dal.UploadThumbnail(file, filename);
+                        if (!isOk)
+                            return false;
                     }
                     catch (Exception ex)
                     {
@@ -183,6 +187,8 @@ namespace WelviVio.EZu.Client.BLL.UnPublish
                     try
                     {
                         var isOk = dal.UploadPic(file, filename);
+                        if (!isOk)
+                            return false;
                     }
                     catch (Exception ex)
                     {
@@ -212,6 +218,8 @@ namespace WelviVio.EZu.Client.BLL.UnPublish
                     try
                     {
                         var isOk = dal.UploadOther(file, filename);
+                        if (!isOk)
+                            return false;
                     }
                     catch (Exception ex)
                     {
