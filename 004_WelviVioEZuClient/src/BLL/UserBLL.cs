@@ -64,9 +64,10 @@ namespace WelviVio.EZu.Client.BLL
             if (name == "1")
             {
                 string url = FileAccess.ReadINI("AgentService", "URL", m_fileFullName);
-                if (url != "" && url.Substring(url.Length - 1) != "/")
+                if (url != "")
                 {
-                    agentPath = "/" + agentPath;
+                    if (url.Substring(url.Length - 1) != "/")
+                        agentPath = "/" + agentPath;
                     serviceUrl = url + agentPath;
                 }
             }
