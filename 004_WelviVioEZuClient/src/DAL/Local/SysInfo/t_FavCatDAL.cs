@@ -39,7 +39,7 @@ namespace WelviVio.EZu.Client.DAL.Local.SysInfo
         {
             // Single quotes are doubled so that a name containing an apostrophe stays inside the
             // literal. A null name is formatted as an empty string.
-            var strSQL = string.Format(@"select top 1 id from {0}t_FavCat where Name='{1}'", mstrSysDBName, name?.Replace("'", "''"));
+            var strSQL = string.Format(@"select id from {0}t_FavCat where Name='{1}' limit 1", mstrSysDBName, name?.Replace("'", "''"));
             return SQLiteLocalPub.ExecuteScalar(strSQL);
         }
 
@@ -80,7 +80,7 @@ namespace WelviVio.EZu.Client.DAL.Local.SysInfo
         public string GetNameById(int id)
         {
             string strSQL = string.Format($@"select Name from {mstrSysDBName}t_FavCat where Id={id}");
-            return SQLiteLocalPub.ExecuteScalar(strSQL).ToString();
+            return SQLiteLocalPub.ExecuteScalar(strSQL)?.ToString();
         }
 
         public int GetMaxId()
