@@ -326,8 +326,9 @@ namespace WelviVio.EZu.Tools.Bll
                             break;
                         }
                     }
-                    // If the element lacks this parameter, p stays null, the call throws, and the
-                    // catch rolls back the whole batch.
+                    // An element that lacks this parameter is left unnumbered.
+                    if (p == null)
+                        continue;
                     p.Set(s);
                 }
                 if (JS > 0)
@@ -459,8 +460,10 @@ namespace WelviVio.EZu.Tools.Bll
         /// <returns></returns>
         public int CompareRule(SortElement fsElem, SortElement ssElem, int firstNum, int secondNum)
         {
-            // For an axis code outside 0 to 2, the result is -1 for every pair.
+            // For an axis code outside 0 to 2, the result is -1 for every pair of distinct points.
             int compRetult = -1;
+            if (fsElem.PointX == ssElem.PointX && fsElem.PointY == ssElem.PointY && fsElem.PointZ == ssElem.PointZ)
+                return 0;
             switch (firstNum)
             {
                 case 0://X
@@ -489,8 +492,8 @@ namespace WelviVio.EZu.Tools.Bll
                                 }
                                 else
                                 {
-                                    // When all three coordinates are equal the result is 1, never
-                                    // 0, so Compare(a, b) and Compare(b, a) both return 1.
+                                    // All three coordinates equal already returned 0 above, so
+                                    // here the last coordinate differs.
                                     if (fsElem.PointZ < ssElem.PointZ)
                                     {
                                         compRetult = -1;
