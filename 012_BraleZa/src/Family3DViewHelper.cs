@@ -14,13 +14,14 @@ namespace WelviVio.EZu.Tools.Bll
         private void Update3DView(Autodesk.Revit.DB.Document subdoc, ElementHost elementHost)
         {
             PreviewControl control = elementHost.Child as PreviewControl;
-            // With no family document the old preview is disposed but stays set as Child.
+            // With no family document the old preview is disposed and taken off the host.
             if (subdoc == null)
             {
                 if (control != null)
                 {
                     control.Dispose();
                     control = null;
+                    elementHost.Child = null;
                 }
                 return;
             }
@@ -70,6 +71,7 @@ namespace WelviVio.EZu.Tools.Bll
                 {
                     control.Dispose();
                     control = null;
+                    elementHost.Child = null;
                 }
                 return;
             }
