@@ -134,7 +134,7 @@ namespace WelviVio.EZu.Tools.Bll
                 double fdistance = UnitConvert.LengthToStd(Convert.ToDouble(this.fdis) / 1000);
                 // The comparison is strict, so PointS itself is never added. For example, a length
                 // of 10 with Fdis 1 and step 3 gives points at 1, 4 and 7, but not at 10.
-                while (fdistance < alllength)
+                while (foot > 0 && fdistance < alllength)
                 {
                     // Each point is measured from PointF along the unit direction toward PointS,
                     // so the step does not add up drift along the line.
@@ -155,7 +155,7 @@ namespace WelviVio.EZu.Tools.Bll
                 points.Add(midp);
                 // The midpoint is added once, before the loop. A pair is added only while the step
                 // is strictly inside the half-length, so the two ends are never added.
-                while (step < alllength)
+                while (foot > 0 && step < alllength)
                 {
                     XYZ leftp = midp - step * (this.PointS - this.PointF).Normalize();
                     XYZ rightp = midp + step * (this.PointS - this.PointF).Normalize();
@@ -1240,12 +1240,12 @@ namespace WelviVio.EZu.Tools.Bll
                 // Column stagger builds rings instead of spokes. Each ring moves one radial step
                 // inward from the starting point.
                 XYZ basePt = this.maxBasePoint + this.rSpace * (this.Margin + i) * (this.centerPoint - this.maxBasePoint).Normalize();
-                // Ring i holds ColCount - i points and starts half an angular step further along
-                // per ring. For example, ColCount 4 gives rings of 4, 3, 2 and 1 points, and any
-                // ring from i = ColCount onward is empty.
-                for (int j = 0; j < this.ColCount - i; j++)
+                // Odd rings hold ColCount - 1 points and start half an angular step further along,
+                // so they sit between the points of the even rings. For example, ColCount 4 gives
+                // rings of 4, 3, 4, 3 points.
+                for (int j = 0; j < this.ColCount - i % 2; j++)
                 {
-                    XYZ p = LayoutRetangleHelper.RotateTo(basePt, this.centerPoint, XYZ.BasisZ, (this.Margin + 0.5 * i + j) * this.spaceAngle);
+                    XYZ p = LayoutRetangleHelper.RotateTo(basePt, this.centerPoint, XYZ.BasisZ, (this.Margin + 0.5 * (i % 2) + j) * this.spaceAngle);
                     lines.Add(p);
                 }
 
