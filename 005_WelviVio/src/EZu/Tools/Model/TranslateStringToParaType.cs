@@ -60,13 +60,13 @@ namespace WelviVio.EZu.Tools.Model
             {
                 //项目文档和族编辑器是两个不同的文档，不能混用
                 case "常规":
-#if RELEASE2017 || REALEASE2018
+#if RELEASE2017 || RELEASE2018
                     return BuiltInParameterGroup.PG_GENERAL;
 #else
                     return BuiltInParameterGroup.PG_IFC;
 #endif
                 default:
-#if RELEASE2017 || REALEASE2018
+#if RELEASE2017 || RELEASE2018
                     return BuiltInParameterGroup.PG_GENERAL;
 #else
                     return BuiltInParameterGroup.PG_IFC;
