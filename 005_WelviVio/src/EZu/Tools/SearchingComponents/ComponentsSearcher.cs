@@ -57,7 +57,7 @@ namespace WelviVio.EZu.Tools.SearchingComponents
                 Category theCategory = m_Doc.Settings.Categories.get_Item(strCategory);
                 if (null == theCategory)
                     return searchResult;
-                collection = collector.WhereElementIsNotElementType().OfCategory((BuiltInCategory)theCategory.Id.IntegerValue).ToElements();
+                collection = collector.WhereElementIsNotElementType().OfCategoryId(theCategory.Id).ToElements();
             }
             foreach (Element e in collection)
             {
@@ -218,9 +218,8 @@ namespace WelviVio.EZu.Tools.SearchingComponents
                 return familySymbolTypeName;
             }
             FilteredElementCollector collector = new FilteredElementCollector(m_Doc);
-            // Turns the category id into a built-in category; custom categories go through the
-            // same cast.
-            ICollection<Element> collection = collector.WhereElementIsElementType().OfCategory((BuiltInCategory)theCategory.Id.IntegerValue).ToElements();
+            // Filters on the category id itself, so custom categories are handled the same way.
+            ICollection<Element> collection = collector.WhereElementIsElementType().OfCategoryId(theCategory.Id).ToElements();
             foreach (Element e in collection)
             {
                 familySymbolTypeName.Add(e.Name);
