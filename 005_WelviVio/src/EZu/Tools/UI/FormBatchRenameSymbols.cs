@@ -125,6 +125,8 @@ namespace WelviVio.EZu.Tools.UI
         private void InitialDataGridView(List<RenameFamilySymbol> listSymbol)
         {
             ClearDataGridViewInfo();
+            currentRowIndex = 0;
+            currentColumnIndex = 0;
             dgvShowSymbols.AllowUserToAddRows = false;
             // A null or empty list leaves the grid cleared rather than keeping the old rows.
             if (listSymbol == null || listSymbol.Count < 1)
@@ -846,9 +848,26 @@ namespace WelviVio.EZu.Tools.UI
                 var cell = dr.Cells["ColNewName"];
                 var cellValue = cell.Value.ToString();
                 // string.Replace is ordinal and case-sensitive and replaces every occurrence. An
-                // empty replacement deletes the text. "A-01-A" with "A"→"B" becomes "B-01-B". The
-                // result is not validated.
-                cell.Value = cellValue.Replace(frontValue, backValue);
+                // empty replacement deletes the text. "A-01-A" with "A"→"B" becomes "B-01-B". Results
+                // that are empty, hold forbidden characters or repeat a name in the family are skipped.
+                var newValue = cellValue.Replace(frontValue, backValue);
+                if (string.IsNullOrEmpty(newValue))
+                {
+                    HYMessageBox.Information("单元格内容不能为空！");
+                    continue;
+                }
+                if (!CheckCellValueLegitimate(newValue))
+                {
+                    HYMessageBox.Information(GetInformations());
+                    continue;
+                }
+                var familyName = dr.Cells["ColFamilyName"].Value.ToString();
+                if (BeContainName(GetFamilySymbolNameOneFamily(familyName, dr.Index), newValue))
+                {
+                    HYMessageBox.Information("同一个族内，不能有重复族类型名称！");
+                    continue;
+                }
+                cell.Value = newValue;
             }
 
         }
