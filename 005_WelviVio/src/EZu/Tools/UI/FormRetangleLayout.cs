@@ -268,7 +268,8 @@ namespace WelviVio.EZu.Tools.UI
         private void FormRetangleLayout_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Settings are written before the ESC keystroke is sent. Each value is parsed from its
-            // text box, so every box must hold a parseable number at this point.
+            // text box, so the Deactivate checks run first to put parseable numbers back in the boxes.
+            FormRetangleLayout_Deactivate(sender, EventArgs.Empty);
             UserSettingWrite();
 
             //按ESC，主要强制退出回车执行命令的情况
