@@ -69,8 +69,9 @@ namespace WelviVio.EZu.Tools
         public static int SendMessageToWndRevit() 
         {
             int msg = 7;
-            // Reads the field directly, so HWndRevit must have been read or set first, or this
-            // throws NullReferenceException.
+            // Captures the handle first if it is not yet set; the field is read, since HWndRevit
+            // gives null for a zero handle.
+            NewRevitWnd();
             return SendMessage(_hWndRevit.Handle, msg, IntPtr.Zero, IntPtr.Zero);
         }
 
