@@ -27,7 +27,7 @@ namespace WelviVio.SynoFen.Tools.Bll
                 // Without an elevation parameter the instance is moved onto the active view's
                 // level, and the sill height below then gets the offset.
                 Parameter p = elem.GetParameter(BuiltInParameter.FAMILY_LEVEL_PARAM);
-                if (p != null)
+                if (p != null && doc.ActiveView.GenLevel != null)
                 {
                     p.Set(doc.ActiveView.GenLevel.Id);
                 }
@@ -40,7 +40,7 @@ namespace WelviVio.SynoFen.Tools.Bll
             }
             // Exact comparison: if the elevation was missing or read back different from what was
             // written, the sill height is tried instead.
-            if (offset2 != UnitConvert.CovertToAPI(offset * 1000, DisplayUnitType.DUT_MILLIMETERS))
+            if (para2 == null || offset2 != UnitConvert.CovertToAPI(offset * 1000, DisplayUnitType.DUT_MILLIMETERS))
             {
                 if (elem.GetParameter(BuiltInParameter.INSTANCE_SILL_HEIGHT_PARAM) != null)
                 {
