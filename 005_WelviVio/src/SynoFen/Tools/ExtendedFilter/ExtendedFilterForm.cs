@@ -597,6 +597,10 @@ namespace WelviVio.SynoFen.Tools.ExtendedFilter
 			{
 				item = m_CurrentSelectedItem.Parent;
 			}
+			if(null == item)
+			{
+				return;
+			}
 			ItemData itemData = GetItemDataByTreeNode(item);
 			FamilyItemData familyItemData = itemData as FamilyItemData;
 			// Grid rows are added in ThePropertyInfo order, so the row index is also the property
