@@ -128,6 +128,7 @@ namespace WelviVio.SynoFen.Tools.UI
         /// </summary>
         private void FormArcLineLayout_FormClosing(object sender, FormClosingEventArgs e)
         {
+            FormArcLineLayout_Deactivate(sender, e);
             UserSettingWrite();
             //模拟ESC键取消光标状态
             const Byte VK_ESCAPE = 0x1B;
