@@ -141,7 +141,8 @@ namespace WelviVio.SynoFen.Tools.UI
         private void FormRetangleAverageLayout_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Saving runs every getter. Convert throws a FormatException on empty or "." text, so
-            // the boxes must already hold parseable numbers here.
+            // the Deactivate checks run first to put parseable numbers back in the boxes.
+            this.FormRetangleAverageLayout_Deactivate(sender, e);
             this.UserSettingWrite();
             ///焦点回到主窗体
             const byte vkKey = 0x1B;
