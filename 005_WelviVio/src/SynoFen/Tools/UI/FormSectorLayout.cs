@@ -187,7 +187,8 @@ namespace WelviVio.SynoFen.Tools.UI
         private void FormSectorLayout_FormClosing(object sender, FormClosingEventArgs e)
         {
             // UserSettingWrite reads the numeric properties, which throw FormatException when a
-            // box holds blank or non-numeric text.
+            // box holds blank or non-numeric text, so the Deactivate checks run first.
+            FormSectorLayout_Deactivate(this, EventArgs.Empty);
             UserSettingWrite();
             const Byte VK_ESCAPE = 0x1B;
             // Sends an Escape press after the settings are saved; the second call, with the key-up
