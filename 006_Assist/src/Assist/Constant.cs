@@ -261,7 +261,7 @@ namespace Assist
                                     // The target parameter has passed the arc's end. The part not
                                     // yet walked carries over.
                                     flag = false;
-                                    aclength = celine.Length * (tp2 - p) / (tp2 - tp1);
+                                    aclength += celine.Length * (tp2 - np) / (tp2 - tp1);
                                     break;
                                 }
                             }
@@ -305,7 +305,7 @@ namespace Assist
 
 
                             ///若没有给的个数少，则加上曲线长度
-                            if (intersectionPointList.Count > 0)
+                            if (intersectionPointList.Count > 0 && lnpts.Any(lp => lp.IsAlmostEqualTo(intersectionPointList[intersectionPointList.Count - 1].Point)))
                             {
 
                                 IntersectionPoint intersectionPotion = intersectionPointList[intersectionPointList.Count - 1];
@@ -313,9 +313,8 @@ namespace Assist
                                 foreach (Autodesk.Revit.DB.XYZ pt in lnpts)
                                 {
 
-                                    // Matching is by position. If the last point lies on an
-                                    // earlier curve, nothing here matches and the carry for this
-                                    // curve stays unchanged.
+                                    // Matching is by position. A last point on an earlier curve
+                                    // goes to the else branch instead.
                                     if (pt.IsAlmostEqualTo(intersectionPotion.Point))
                                     {
                                         againCount = true;
@@ -586,7 +585,7 @@ namespace Assist
                                 {
 
                                     flag = false;
-                                    aclength = celine.Length * (tp2 - p) / (tp2 - tp1);
+                                    aclength += celine.Length * (tp2 - np) / (tp2 - tp1);
                                     break;
                                 }
                             }
@@ -627,7 +626,7 @@ namespace Assist
 
 
                             ///若没有给的个数少，则加上曲线长度
-                            if (intersectionPointList.Count > 0)
+                            if (intersectionPointList.Count > 0 && lnpts.Any(lp => lp.IsAlmostEqualTo(intersectionPointList[intersectionPointList.Count - 1].Point)))
                             {
 
                                 IntersectionPoint intersectionPotion = intersectionPointList[intersectionPointList.Count - 1];
@@ -948,12 +947,13 @@ namespace Assist
                 }
 
 
-                // If no curve ever connects to the last one, this loop never ends. Several matches
+                // If no curve connects to the last one, the list keeps its original order. Several matches
                 // in one pass can add more than one curve, or the same curve again.
                 while (striptList.Count < this.CurveList.Count)
                 {
 
                     Autodesk.Revit.DB.Curve curv = striptList[striptList.Count - 1];
+                    int countBefore = striptList.Count;
 
                     foreach (Autodesk.Revit.DB.Curve cur2 in this.CurveList)
                     {
@@ -979,6 +979,12 @@ namespace Assist
 
                             }
                         }
+                    }
+
+                    if (striptList.Count == countBefore)
+                    {
+                        striptList = this.CurveList;
+                        break;
                     }
 
                 }
