@@ -76,9 +76,9 @@ namespace Assist
             {
                 if (geomObjTemp is GeometryInstance)
                 {
-                    // The first nested instance ends the loop, so objects listed after it in this
-                    // level are not visited.
-                    return GetFaces(geomObjTemp, ref arFaces);
+                    // A nested instance is walked in place, and objects listed after it in this
+                    // level are still visited.
+                    GetFaces(geomObjTemp, ref arFaces);
                 }
                 else if (geomObjTemp is Solid)
                 {
