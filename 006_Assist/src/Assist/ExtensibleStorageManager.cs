@@ -38,7 +38,11 @@ namespace Assist
                     {
                         Type mType = propInfo.PropertyType;
 
-                        schemaBuilder.AddSimpleField(propInfo.Name, mType);
+                        FieldBuilder fieldBuilder = schemaBuilder.AddSimpleField(propInfo.Name, mType);
+                        if (mType == typeof(double))
+                        {
+                            fieldBuilder.SetUnitType(UnitType.UT_Number);
+                        }
                     }
 
                     schema = schemaBuilder.Finish();
@@ -97,7 +101,7 @@ namespace Assist
                         }
                         else if (mType.Name == "Double")
                         {
-                            ent.Set<double>(fld, (double)fieldValue);
+                            ent.Set<double>(fld, (double)fieldValue, DisplayUnitType.DUT_GENERAL);
                         }
                         else if (mType.Name == "Boolean")
                         {
@@ -163,7 +167,7 @@ namespace Assist
                             }
                             else if (propertyType.Name == "Double")
                             {
-                                var fieldValue = ent.Get<double>(fld);
+                                var fieldValue = ent.Get<double>(fld, DisplayUnitType.DUT_GENERAL);
                                 propInfo.SetValue(obj, fieldValue, null);
                             }
                             else if (propertyType.Name == "Boolean")
