@@ -426,7 +426,7 @@ namespace Assist
 			arPts[k] = tmp;
 
 			// Selection sort by polar angle around the pivot; collinear points keep the nearer one
-			// first. The list is only reordered, no points are removed.
+			// first. The scan after the sort removes the points that are not on the hull.
 			for (i = 1; i < n - 1; i++)
 			{
 				k = i;
@@ -444,6 +444,17 @@ namespace Assist
 				arPts[i] = arPts[k];
 				arPts[k] = tmp;
 			}
+
+			int top = 0;
+			for (i = 1; i < n; i++)
+			{
+				while (top > 0 && multiply(arPts[i], arPts[top], arPts[top - 1]) >= 0)
+				{
+					top--;
+				}
+				arPts[++top] = arPts[i];
+			}
+			arPts.RemoveRange(top + 1, n - top - 1);
 		}
 		#endregion
 
@@ -481,9 +492,8 @@ namespace Assist
 			area = atmp / 2;
 			if (atmp != 0)
 			{
-				// The centroid coordinates are truncated to whole numbers by the int cast, e.g.
-				// 2.9 becomes 2; Z is kept from the incoming Center or set to 0.
-				Center = new XYZ((int)(xtmp / (3 * atmp)), (int)(ytmp / (3 * atmp)), Center == null ? 0 : Center.Z);
+				// Z is kept from the incoming Center or set to 0.
+				Center = new XYZ(xtmp / (3 * atmp), ytmp / (3 * atmp), Center == null ? 0 : Center.Z);
 				length = ltmp;
 				// The area is made positive so either winding gives the same result; the centroid
 				// formula already cancels the sign.
