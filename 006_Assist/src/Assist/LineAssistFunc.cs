@@ -115,7 +115,7 @@ namespace Assist
             // always true.
             if (ptStart.DistanceTo(start) < precision)
             {
-                var diff = ptEnd.DistanceTo(end);
+                var diff = (end - ptEnd).DotProduct(lineCurve.Direction);
                 // This treats parameters as lengths. For example, end parameter 10 with ptEnd 3
                 // away from end gives a new end parameter of 7.
                 endPara = (double)(endPara - diff);
@@ -123,17 +123,17 @@ namespace Assist
             else if (ptEnd.DistanceTo(start) < precision)
             {
                 // The points were passed in reverse order, so ptStart is measured against end.
-                var diff = ptStart.DistanceTo(end);
+                var diff = (end - ptStart).DotProduct(lineCurve.Direction);
                 endPara = (double)(endPara - diff);
             }
             else if (ptStart.DistanceTo(end) < precision)
             {
-                var diff = ptEnd.DistanceTo(start);
+                var diff = (ptEnd - start).DotProduct(lineCurve.Direction);
                 startPara = (double)(startPara + diff);
             }
             else if (ptEnd.DistanceTo(end) < precision)
             {
-                var diff = ptStart.DistanceTo(start);
+                var diff = (ptStart - start).DotProduct(lineCurve.Direction);
                 startPara = (double)(startPara + diff);
             }
             // MakeBound changes the passed line in place.
