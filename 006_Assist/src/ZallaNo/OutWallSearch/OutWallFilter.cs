@@ -179,7 +179,10 @@ namespace ZallaNo.OutWallSearch
                 if (wall != null)
                 {
                     WallData wallData = GetWallData(wall);
-                    wallDataList.Add(wallData);
+                    if (wallData != null)
+                    {
+                        wallDataList.Add(wallData);
+                    }
                 }
             }
 
@@ -832,14 +835,15 @@ namespace ZallaNo.OutWallSearch
 
                 if (m_FindedPositive)
                 {
-                    // For arcs, the radial direction at the positive face's start is used. It
-                    // points away from the center when the positive face has the room, and toward
-                    // it otherwise.
-                    orientation = (m_PositiveLine.StartPoint - center).Normalize();
+                    // For arcs, the radial direction between the face midpoints is used. It
+                    // points from the face that has the room toward the other face.
+                    orientation = (Geometry.CalculatMidPoint(m_NegativeLine.StartPoint, m_NegativeLine.EndPoint, center, ccw)
+                        - Geometry.CalculatMidPoint(m_PositiveLine.StartPoint, m_PositiveLine.EndPoint, center, ccw)).Normalize();
                 }
                 else if (m_FindedNegative)
                 {
-                    orientation = (center - m_PositiveLine.StartPoint).Normalize();
+                    orientation = (Geometry.CalculatMidPoint(m_PositiveLine.StartPoint, m_PositiveLine.EndPoint, center, ccw)
+                        - Geometry.CalculatMidPoint(m_NegativeLine.StartPoint, m_NegativeLine.EndPoint, center, ccw)).Normalize();
                 }
                 else
                 {
