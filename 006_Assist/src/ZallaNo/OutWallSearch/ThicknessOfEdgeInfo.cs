@@ -389,12 +389,12 @@ namespace ZallaNo.OutWallSearch
 				{
 					isBulgeclockwise = false;
 				}
-				// Offset always changes the radius, so the sign is flipped for a negative bulge to
-				// keep each named line on the same side of the direction of travel. The two lines
-				// lie a full thickness apart.
-				double bulgeDir = -1;
+				// Offset always changes the radius, so the sign is flipped for a positive bulge
+				// (centre on the left) to keep each named line on the same side of the direction of
+				// travel as for a straight edge. The two lines lie a full thickness apart.
+				double bulgeDir = 1;
 				if ( isBulgeclockwise )
-					bulgeDir = 1;
+					bulgeDir = -1;
 				negativeLine = Offset( this , -m_Thickness / 2.0 * bulgeDir );
 				positiveLine = Offset( this , m_Thickness / 2.0 * bulgeDir );
 			}
