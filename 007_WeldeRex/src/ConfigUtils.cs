@@ -468,9 +468,9 @@ namespace WeldeRex
                 else if (typeStr.Equals("LocalProject"))
                 {
                     XmlNode dataNode = revitNode.ChildNodes[5];
-                    // The LocalProject path is read from node 5 but is returned as a LocalDbData,
-                    // so its DatabaseType reports Local.
-                    return new LocalDbData(dataNode.Attributes["族库路径"].Value);
+                    // The LocalProject path is read from node 5 and is returned as a
+                    // LocalProjectDbData, so its DatabaseType reports LocalProject.
+                    return new LocalProjectDbData(dataNode.Attributes["族库路径"].Value);
                 }
                 else
                 {
@@ -637,8 +637,7 @@ namespace WeldeRex
     }
 
     /// <summary>
-    /// This holds the folder path for the local library (node 1). It is also returned for the
-    /// LocalProject setting.
+    /// This holds the folder path for the local library (node 1).
     /// </summary>
     public class LocalDbData : DbData
     {
