@@ -272,8 +272,8 @@ namespace WeldeRex
 
         /// <summary>
         /// Returns the single library of subject st, or null when the type is not recognised or an
-        /// exception occurs. User mode opens the file from the configured path, not from
-        /// DatabasePath; server mode uses SQL Server here while GetDbs uses MySQL.
+        /// exception occurs. User mode opens the file from DatabasePath; server mode uses SQL
+        /// Server here while GetDbs uses MySQL.
         /// </summary>
         public static FamilyLibDatabase GetDb(string version, SubjectType st)
         {
@@ -287,7 +287,7 @@ namespace WeldeRex
                 }
                 else if (dbData is UserDbData)
                 {
-                    db = FamilyLibDatabase.GetSqliteDB(st,version);
+                    db = FamilyLibDatabase.GetSqliteDB((dbData as UserDbData).DatabasePath, st, version);
                 }
                 else if (dbData is ServerDbData)
                 {
@@ -717,6 +717,7 @@ namespace WeldeRex
                 #region 写文件
 
                 var info = new FileInfo(fileName);
+                bool created = !info.Exists;
                 // An existing file is reused as the target, so exporting onto an earlier export
                 // merges into it instead of overwriting.
                 if (!info.Exists)
@@ -739,14 +740,14 @@ namespace WeldeRex
                     otherDb.Dispose();
 
                     var s = new FileInfo(fileName);
-                    s.Delete();
+                    if (created) s.Delete();
                     return false;
                 }
                 else
                 {
                     otherDb.Dispose();
                     var s = new FileInfo(fileName);
-                    s.Delete();
+                    if (created) s.Delete();
 
                     MessageBox.Show("导出被取消。");
                     return false;
