@@ -68,13 +68,18 @@ namespace WeldeRex
             using (MySqlCommand cmd = con.CreateCommand())
             {
                 cmd.Transaction = tr as MySqlTransaction;
-                // Each Add call inserts a new row, so calling AddLargeImg and then Add2DImg for
-                // one family gives two rows; the getters read only the first one.
-                cmd.CommandText = string.Format("insert into FamilyImgTable (FamilyGUID,TwoDImg) values('{0}',{1})", family.Guid.ToString(), "?img");
+                // An existing row for the family receives the 2D image; a new row is inserted
+                // only when the family has no row yet.
+                cmd.CommandText = "update FamilyImgTable set TwoDImg=?img where FamilyGUID=?guid";
                 MySqlParameter parameter1 = new MySqlParameter("?img", MySqlDbType.Blob);
                 parameter1.Value = b2DImg;
                 cmd.Parameters.Add(parameter1);
-                cmd.ExecuteNonQuery();
+                cmd.Parameters.AddWithValue("?guid", family.Guid.ToString());
+                if (cmd.ExecuteNonQuery() == 0)
+                {
+                    cmd.CommandText = string.Format("insert into FamilyImgTable (FamilyGUID,TwoDImg) values('{0}',{1})", family.Guid.ToString(), "?img");
+                    cmd.ExecuteNonQuery();
+                }
             }
             return true;
         }
