@@ -58,11 +58,9 @@ namespace WeldeRex
                     }
                     else if (paramDef.ParamDefinitionType == ParamDefinitionType.InstanceParam)//判断是否是实例族参数
                     {
-                        // Instance parameters are stored without DisplayUnitType, so that column
-                        // keeps its default and the readers' Enum.Parse on it can fail for these
-                        // rows.
-                        this.mDatabase.ExecuteCommand(string.Format("insert into FamilyParamTable(FamilyGUID,ParamName,ParamId,CustomName,ParamOrder,Unit,`Limit`,ParamType,BuiltInParameterGroup,Description) values ('{0}','{1}','{2}','{3}','{4}','{5}',{6},'{7}','{8}','{9}')",
-                            family.Guid.ToString(), Escape(paramDef.Name), "2", Escape(paramDef.CustomName), paramDef.Order, Escape(paramDef.Unit), limit, paramDef.ParameterType, paramDef.BuiltInParameterGroup, Escape(paramDef.Description)), tr);
+                        // Instance parameters are stored with DisplayUnitType like the other kinds.
+                        this.mDatabase.ExecuteCommand(string.Format("insert into FamilyParamTable(FamilyGUID,ParamName,ParamId,CustomName,ParamOrder,Unit,`Limit`,ParamType,BuiltInParameterGroup,DisplayUnitType,Description) values ('{0}','{1}','{2}','{3}','{4}','{5}',{6},'{7}','{8}','{9}','{10}')",
+                            family.Guid.ToString(), Escape(paramDef.Name), "2", Escape(paramDef.CustomName), paramDef.Order, Escape(paramDef.Unit), limit, paramDef.ParameterType, paramDef.BuiltInParameterGroup, paramDef.DisplayUnitType, Escape(paramDef.Description)), tr);
                     }
                 }
                 return true;
