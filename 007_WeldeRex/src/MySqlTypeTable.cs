@@ -511,11 +511,10 @@ namespace WeldeRex
 						{
 							FamilyParameter fm = manager.AddParameter("GUID", BuiltInParameterGroup.PG_TEXT, ParameterType.Text, false);
 							manager.Set(fm, dbFamily.Guid.ToString());
-							// The commit only happens when the GUID parameter is newly added. In
-							// other cases the started transaction is left uncommitted.
-							ct.Commit();
 						}
 					}
+					// The transaction is committed whether or not the GUID parameter was added.
+					ct.Commit();
 				}
 				catch
 				{
