@@ -60,15 +60,15 @@ namespace WeldeRex
             dict_Structure.Add("线弹性系数", ParameterType.LinearForcePerLength);
             dict_Structure.Add("面弹性系数", ParameterType.AreaForcePerLength);
             dict_Structure.Add("弹性转动线刚度", ParameterType.Stress);
-            dict_Structure.Add("位移/偏移", ParameterType.NumberOfPoles);
+            dict_Structure.Add("位移/偏移", ParameterType.DisplacementDeflection);
             dict_Structure.Add("旋转", ParameterType.Rotation);
             dict_Structure.Add("周期", ParameterType.Period);
-            dict_Structure.Add("频率", ParameterType.ForcePerLength);
-            dict_Structure.Add("角频率", ParameterType.ForceLengthPerAngle);
+            dict_Structure.Add("频率", ParameterType.StructuralFrequency);
+            dict_Structure.Add("角频率", ParameterType.Pulsation);
             dict_Structure.Add("速度", ParameterType.StructuralVelocity);
             dict_Structure.Add("加速度", ParameterType.Acceleration);
             dict_Structure.Add("能量", ParameterType.Energy);
-            dict_Structure.Add("钢筋体积", ParameterType.ReinforcementArea);
+            dict_Structure.Add("钢筋体积", ParameterType.ReinforcementVolume);
             dict_Structure.Add("钢筋长度", ParameterType.ReinforcementLength);
             dict_Structure.Add("钢筋面积", ParameterType.ReinforcementArea);
             dict_Structure.Add("钢筋面积/单位长度", ParameterType.ReinforcementAreaPerUnitLength);
@@ -84,7 +84,7 @@ namespace WeldeRex
             dict_Structure.Add("翘曲常数", ParameterType.WarpingConstant);
             dict_Structure.Add("质量/单位长度", ParameterType.MassPerUnitLength);
             dict_Structure.Add("重量/单位长度", ParameterType.WeightPerUnitLength);
-            dict_Structure.Add("表面积/单位长度", ParameterType.MassPerUnitArea);
+            dict_Structure.Add("表面积/单位长度", ParameterType.SurfaceArea);
 
             Map.Add("结构", dict_Structure);
 
@@ -118,7 +118,7 @@ namespace WeldeRex
             dict_HVAC.Add("面积除以热负荷", ParameterType.HVACAreaDividedByHeatingLoad);
             // 坡度 appears under 公共, HVAC and 管道, each with its own slope type.
             dict_HVAC.Add("坡度", ParameterType.HVACSlope);
-            dict_HVAC.Add("系数", ParameterType.HVACCoefficientOfHeatTransfer);
+            dict_HVAC.Add("系数", ParameterType.HVACFactor);
             dict_HVAC.Add("风管隔热层厚度", ParameterType.HVACDuctInsulationThickness);
             dict_HVAC.Add("风管内衬厚度", ParameterType.HVACDuctLiningThickness);
 
@@ -168,7 +168,7 @@ namespace WeldeRex
             dict_Pipe.Add("体积", ParameterType.PipingVolume);
             dict_Pipe.Add("坡度", ParameterType.PipingSlope);
             dict_Pipe.Add("管道隔热层厚度", ParameterType.PipeInsulationThickness);
-            dict_Pipe.Add("卫浴装置当量", ParameterType.PipingVelocity);
+            dict_Pipe.Add("卫浴装置当量", ParameterType.FixtureUnit);
 
             Map.Add("管道", dict_Pipe);
 
