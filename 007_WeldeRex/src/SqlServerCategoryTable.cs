@@ -65,8 +65,8 @@ namespace WeldeRex
                     com.Parameters.AddWithValue("@name", category.Name ?? string.Empty);
                     com.Parameters.AddWithValue("@keyName", category.KeyName ?? string.Empty);
 
-                    System.Data.SqlClient.SqlParameter par = new System.Data.SqlClient.SqlParameter("@img", System.Data.DbType.Binary);
-                    par.Value = Image_Binary;
+                    System.Data.SqlClient.SqlParameter par = new System.Data.SqlClient.SqlParameter("@img", System.Data.SqlDbType.VarBinary);
+                    par.Value = (object)Image_Binary ?? DBNull.Value;
                     com.Parameters.Add(par);
                     com.ExecuteNonQuery();
                     // The category is bound to this database only after the row insert succeeds,
@@ -114,10 +114,9 @@ namespace WeldeRex
                     com.Parameters.AddWithValue("@name", category.Name ?? string.Empty);
                     com.Parameters.AddWithValue("@keyName", category.KeyName ?? string.Empty);
 
-                    // This parameter is declared as DbType.Byte, not Binary, and its Value stays
-                    // unset when there is no picture. An unset parameter is not sent as NULL by
-                    // SqlClient, so the insert fails for a category without an image.
-                    System.Data.SqlClient.SqlParameter par = new System.Data.SqlClient.SqlParameter("@img", System.Data.DbType.Byte);
+                    // The parameter starts as DBNull, so a category without an image stores NULL.
+                    System.Data.SqlClient.SqlParameter par = new System.Data.SqlClient.SqlParameter("@img", System.Data.SqlDbType.VarBinary);
+                    par.Value = DBNull.Value;
                     byte[] bytes = null;
                     if (category.Image != null)
                     {
@@ -187,10 +186,11 @@ namespace WeldeRex
                     com.Parameters.AddWithValue("@version", (object)category.Version ?? string.Empty);
                     com.Parameters.AddWithValue("@description", category.Description ?? string.Empty);
                     com.Parameters.AddWithValue("@keyName", category.KeyName ?? string.Empty);
-                    System.Data.SqlClient.SqlParameter par = new System.Data.SqlClient.SqlParameter("@img", System.Data.DbType.Binary);
+                    System.Data.SqlClient.SqlParameter par = new System.Data.SqlClient.SqlParameter("@img", System.Data.SqlDbType.VarBinary);
+                    par.Value = DBNull.Value;
                     byte[] bytes = null;
-                    // With no picture, par.Value is never assigned, and the same unset-parameter
-                    // behaviour as in the parent-based Add applies.
+                    // With no picture, par.Value stays DBNull and the IMG column is set to NULL,
+                    // as in the parent-based Add.
                     if (category.Image != null)
                     {
                         System.IO.MemoryStream mStream = new System.IO.MemoryStream();
