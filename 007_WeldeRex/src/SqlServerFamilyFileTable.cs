@@ -111,8 +111,8 @@ namespace WeldeRex
         /// <param name="fi">所要替换的构件文件</param>
         public bool Replace(DbFamily family, FileInfo fi)
         {
-            // Uses its own transaction. An exception is rethrown without rollback, so the
-            // transaction is ended only when it is disposed or the connection is closed.
+            // Uses its own transaction. An exception rolls the transaction back and is then
+            // rethrown.
             DbTransaction tr = mDatabase.StartTransaction();
             try
             {
@@ -134,7 +134,7 @@ namespace WeldeRex
             }
             catch (Exception ex)
             {
-
+                tr.Rollback();
                 throw ex;
             }
         }
@@ -198,6 +198,7 @@ namespace WeldeRex
             }
             catch (Exception ex)
             {
+                tr.Rollback();
                 throw ex;
             }
 
