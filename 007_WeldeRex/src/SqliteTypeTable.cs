@@ -460,7 +460,7 @@ namespace WeldeRex
                 try
                 {
                     // reLoad is set before any change is known to have committed. When GUID
-                    // already exists the transaction is neither committed nor rolled back.
+                    // already exists only its value is written.
                     if (familyDoc.IsFamilyDocument)
                     {
                         reLoad = true;//设置族需要重新导入项目，才能生效。
@@ -481,6 +481,11 @@ namespace WeldeRex
                         {
                             Autodesk.Revit.DB.FamilyParameter paraGUID = manager.AddParameter("GUID", BuiltInParameterGroup.PG_TEXT, ParameterType.Text, false);
                             manager.Set(paraGUID, dbFamily.Guid.ToString());//设置Guid参数的值
+                            trans.Commit();
+                        }
+                        else
+                        {
+                            manager.Set(para, dbFamily.Guid.ToString());//设置Guid参数的值
                             trans.Commit();
                         }
                     }
@@ -670,7 +675,9 @@ namespace WeldeRex
                                                     // Default parameters that the family doesn't have
                                                     // are created as text, and the value is filled in
                                                     // for the new type only.
-                                                    FamilyParameter thisParam = manager.AddParameter(p.ParamDefinition.Name, BuiltInParameterGroup.PG_TEXT, ParameterType.Text, false);
+                                                    FamilyParameter thisParam = manager.get_Parameter(p.ParamDefinition.Name);
+                                                    if (thisParam == null)
+                                                        thisParam = manager.AddParameter(p.ParamDefinition.Name, BuiltInParameterGroup.PG_TEXT, ParameterType.Text, false);
                                                     if (thisParam != null && !thisParam.IsReadOnly)
                                                     {
                                                         switch (thisParam.StorageType)
