@@ -38,8 +38,8 @@ namespace WeldeRex
                 com.Transaction = (SqlTransaction)tr;
                 com.CommandText = string.Format("insert into FamilyImgTable (FamilyGUID,LargeImg) values('{0}',{1})",
                     family.Guid.ToString(), "@img");
-                SqlParameter par = new SqlParameter("@img", DbType.Binary);
-                par.Value = image_binary;
+                SqlParameter par = new SqlParameter("@img", SqlDbType.VarBinary);
+                par.Value = (object)image_binary ?? DBNull.Value;
                 com.Parameters.Add(par);
                 com.ExecuteNonQuery();
             }
@@ -60,8 +60,8 @@ namespace WeldeRex
                 com.Transaction = (SqlTransaction)tr;
                 com.CommandText = string.Format("insert into FamilyImgTable (FamilyGUID,TwoDImg) values('{0}',{1})",
                     family.Guid.ToString(), "@img");
-                SqlParameter par = new SqlParameter("@img", DbType.Binary);
-                par.Value = image_binary;
+                SqlParameter par = new SqlParameter("@img", SqlDbType.VarBinary);
+                par.Value = (object)image_binary ?? DBNull.Value;
                 com.Parameters.Add(par);
                 com.ExecuteNonQuery();
             }
@@ -95,11 +95,11 @@ namespace WeldeRex
                 com.Transaction = (SqlTransaction)tr;
                 com.CommandText = string.Format("insert into [FamilyImgTable] (FamilyGUID,LargeImg,TwoDImg) values('{0}',{1},{2})",
                     family.Guid.ToString(), "@largeImg", "@twoDImg");
-                SqlParameter parLarge = new SqlParameter("@largeImg", DbType.Binary);
-                parLarge.Value = large_image_binary;
+                SqlParameter parLarge = new SqlParameter("@largeImg", SqlDbType.VarBinary);
+                parLarge.Value = (object)large_image_binary ?? DBNull.Value;
                 com.Parameters.Add(parLarge);
-                SqlParameter parTwoD = new SqlParameter("@twoDImg", DbType.Binary);
-                parTwoD.Value = twoD_image_binary;
+                SqlParameter parTwoD = new SqlParameter("@twoDImg", SqlDbType.VarBinary);
+                parTwoD.Value = (object)twoD_image_binary ?? DBNull.Value;
                 com.Parameters.Add(parTwoD);
                 com.ExecuteNonQuery();
             }
@@ -150,7 +150,7 @@ namespace WeldeRex
             using (SqlCommand com = coon.CreateCommand())
             {
                 com.CommandText = string.Format("update [FamilyImgTable] set [LargeImg]={0} where [FamilyGUID]='{1}'", "@img", family.Guid.ToString());
-                SqlParameter par = new SqlParameter("@img", DbType.Binary);
+                SqlParameter par = new SqlParameter("@img", SqlDbType.VarBinary);
                 byte[] bytes = null;
                 if (img != null)
                 {
@@ -159,7 +159,7 @@ namespace WeldeRex
                     bytes = mStream.ToArray();
                 }
                 // A null image clears the column to NULL.
-                par.Value = bytes;
+                par.Value = (object)bytes ?? DBNull.Value;
                 com.Parameters.Add(par);
                 if (com.ExecuteNonQuery() != -1)
                 {
@@ -180,7 +180,7 @@ namespace WeldeRex
             using (SqlCommand com = coon.CreateCommand())
             {
                 com.CommandText = string.Format("update [FamilyImgTable] set [SmallImg]={0} where [FamilyGUID]='{1}'", "@img", family.Guid.ToString());
-                SqlParameter par = new SqlParameter("@img", DbType.Binary);
+                SqlParameter par = new SqlParameter("@img", SqlDbType.VarBinary);
                 byte[] bytes = null;
                 if (img != null)
                 {
@@ -188,7 +188,7 @@ namespace WeldeRex
                     img.Save(mStream, ImageFormat.Jpeg);
                     bytes = mStream.ToArray();
                 }
-                par.Value = bytes;
+                par.Value = (object)bytes ?? DBNull.Value;
                 com.Parameters.Add(par);
                 if (com.ExecuteNonQuery() != -1)
                 {
@@ -206,7 +206,7 @@ namespace WeldeRex
             using (SqlCommand com = coon.CreateCommand())
             {
                 com.CommandText = string.Format("update [FamilyImgTable] set [TwoDImg]={0} where [FamilyGUID]='{1}'", "@img", family.Guid.ToString());
-                SqlParameter par = new SqlParameter("@img", DbType.Binary);
+                SqlParameter par = new SqlParameter("@img", SqlDbType.VarBinary);
                 byte[] bytes = null;
                 if (img != null)
                 {
@@ -214,7 +214,7 @@ namespace WeldeRex
                     img.Save(mStream, ImageFormat.Jpeg);
                     bytes = mStream.ToArray();
                 }
-                par.Value = bytes;
+                par.Value = (object)bytes ?? DBNull.Value;
                 com.Parameters.Add(par);
                 if (com.ExecuteNonQuery() != -1)
                 {
