@@ -74,8 +74,8 @@ namespace WelviVio.LIB
         /// <param name="dataSource">数据文件路径</param>
         public static void SetDataSource(String dataSource)
         {
-            // The same path string keeps the current connection; any other string reopens it.
-            if (dataSource == m_DataSource)
+            // The same path string keeps the current connection while it is open; otherwise it is reopened.
+            if (dataSource == m_DataSource && (m_Connection == null || m_Connection.State == ConnectionState.Open))
             {
                 return;
             }
