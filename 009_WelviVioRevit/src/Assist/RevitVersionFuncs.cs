@@ -244,7 +244,7 @@ namespace Assist
               .ToElements();
             
             var viewFamilyTypeList = views.Select(elem => new { elem = elem, theViewFamilyType = elem as ViewFamilyType }).Where(c => c.theViewFamilyType.ViewFamily == ViewFamily.ThreeDimensional).Select(c => c.theViewFamilyType);
-            if (viewFamilyTypeList.First() == null)
+            if (viewFamilyTypeList.FirstOrDefault() == null)
             {
                 return null;
             }
@@ -639,9 +639,9 @@ namespace Assist
         {
             if(xyzList.Count > 2)
             {
-                // Strips the interior vertices by removing index 1 once per interior point. With 5
-                // points, index 1 is removed 3 times.
-                for(int i=1;i<=xyzList.Count-2;i++)
+                // Strips the interior vertices by removing index 1 once per interior vertex of the
+                // wire. With 5 vertices, index 1 is removed 3 times.
+                for(int i=wire.NumberOfVertices-2;i>=1;i--)
                 {
                     wire.RemoveVertex(1);
                 }
