@@ -77,14 +77,13 @@ namespace WelviVio.Revit
                 {
                     // A level at the same elevation is kept as a fallback. This is how the caller
                     // detects that bLevel is the topmost level.
-                    if (bLevel.Elevation == l1.Elevation)
+                    if (bLevel.Elevation == l1.Elevation && (null == level || level.Elevation <= bLevel.Elevation))
                     {
                         level = l1;
                     }
-                    if (bLevel.Elevation < l1.Elevation)
+                    if (bLevel.Elevation < l1.Elevation && (null == level || level.Elevation <= bLevel.Elevation || l1.Elevation < level.Elevation))
                     {
                         level = l1;
-                        break;
                     }
                 }
             }
