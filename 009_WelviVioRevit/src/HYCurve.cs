@@ -191,12 +191,12 @@ namespace WelviVio.Revit
                        globalPoint.DistanceTo(xyzList[(int)num - 1]))
                     {
                         // The index is rounded by adding 0.5. For example, 10 points and radio 0.3
-                        // give index 3. A radio near 1 pushes the index past Count - 1.
-                        xyzs.Add(xyzList[(int)(xyzList.Count * radio + 0.5)]);
+                        // give index 3. A radio near 1 is held at Count - 1.
+                        xyzs.Add(xyzList[Math.Min((int)(xyzList.Count * radio + 0.5), xyzList.Count - 1)]);
                     }
                     else
                     {
-                        xyzs.Add(xyzList[(int)(xyzList.Count * (1 - radio) + 0.5)]);
+                        xyzs.Add(xyzList[Math.Min((int)(xyzList.Count * (1 - radio) + 0.5), xyzList.Count - 1)]);
                     }
                 }
                
@@ -220,6 +220,7 @@ namespace WelviVio.Revit
                         startIndex = (int)Math.Floor(pointSpacing * (i + radio));
                         endIndex = (int)Math.Ceiling(pointSpacing * (i + radio));
                         indexRadio = pointSpacing * (i + radio) - startIndex;
+                        endIndex = Math.Min(endIndex, (int)num - 1);
                         startPoint = xyzList[startIndex];
                         endPoint = xyzList[endIndex];
                         var xyzSubctra = endPoint - startPoint;
