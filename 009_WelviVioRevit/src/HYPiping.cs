@@ -433,6 +433,10 @@ namespace WelviVio.Revit
             HYPiping<T> coPiping = new HYPiping<T>(pipingOther);
             HYLine coPipingLine = coPiping.GetXYProject();
             HYLine orginPipingLine = GetXYProject();
+            if (coPipingLine == null || orginPipingLine == null)
+            {
+                return xyz;
+            }
             // Intersects the two XY projections, then accepts the result only when the start Z
             // values differ by at most deviation. The returned point takes this piping's start Z.
             // A riser has a null XY projection.
@@ -1744,7 +1748,7 @@ namespace WelviVio.Revit
             {
                 connectInformation = ((piping as Pipe).PipeType).get_Parameter(BuiltInParameter.RBS_PIPE_TEE_STYLE_PARAM);
             }
-            if (connectInformation != null && connectInformation.Definition.Name == fsName)
+            if (connectInformation != null && piping.Document.GetElement(connectInformation.AsElementId()) != null && piping.Document.GetElement(connectInformation.AsElementId()).Name == fsName)
             {
                 rslt = true;
             }
@@ -1766,7 +1770,7 @@ namespace WelviVio.Revit
             {
                 connectInformation = ((piping as Pipe).PipeType).get_Parameter(BuiltInParameter.RBS_PIPE_TEE_STYLE_PARAM);
             }
-            if (connectInformation != null && connectInformation.Definition.Name != "")
+            if (connectInformation != null && connectInformation.AsElementId() != ElementId.InvalidElementId)
             {
                 rslt = true;
             }
@@ -1796,15 +1800,15 @@ namespace WelviVio.Revit
             Parameter connectInformation = null;
             if (piping is Duct)
             {
-                // Ducts return the extension's answer directly. Pipes compare against the
-                // parameter's definition name.
+                // Ducts return the extension's answer directly. Pipes compare against the name
+                // of the fitting that the type's parameter holds.
                 return (piping as Duct).CheckDuctSetFittingElbow(fsName);  
             }
             else if (piping is Pipe)
             {
                 connectInformation = ((piping as Pipe).PipeType).get_Parameter(BuiltInParameter.RBS_PIPE_ELBOW_STYLE_PARAM);
             }
-            if (connectInformation != null && connectInformation.Definition.Name == fsName)
+            if (connectInformation != null && piping.Document.GetElement(connectInformation.AsElementId()) != null && piping.Document.GetElement(connectInformation.AsElementId()).Name == fsName)
             {
                 rslt = true;
             }
@@ -1826,7 +1830,7 @@ namespace WelviVio.Revit
                 connectInformation = ((piping as Pipe).PipeType).get_Parameter(BuiltInParameter.RBS_PIPE_ELBOW_STYLE_PARAM);
             }
 
-            if (connectInformation != null && connectInformation.Definition.Name != "")
+            if (connectInformation != null && connectInformation.AsElementId() != ElementId.InvalidElementId)
             {
                 rslt = true;
             }
@@ -1862,7 +1866,7 @@ namespace WelviVio.Revit
             {
                 connectInformation = ((piping as Pipe).PipeType).get_Parameter(BuiltInParameter.RBS_PIPE_CROSS_STYLE_PARAM);
             }
-            if (connectInformation != null && connectInformation.Definition.Name == fsName)
+            if (connectInformation != null && piping.Document.GetElement(connectInformation.AsElementId()) != null && piping.Document.GetElement(connectInformation.AsElementId()).Name == fsName)
             {
                 rslt = true;
             }
@@ -1883,7 +1887,7 @@ namespace WelviVio.Revit
             {
                 connectInformation = ((piping as Pipe).PipeType).get_Parameter(BuiltInParameter.RBS_PIPE_CROSS_STYLE_PARAM);
             }
-            if (connectInformation != null && connectInformation.Definition.Name != "")
+            if (connectInformation != null && connectInformation.AsElementId() != ElementId.InvalidElementId)
             {
                 rslt = true;
             }
@@ -1919,7 +1923,7 @@ namespace WelviVio.Revit
             {
                 connectInformation = ((piping as Pipe).PipeType).get_Parameter(BuiltInParameter.RBS_PIPE_TRANSITION_STYLE_PARAM);
             }
-            if (connectInformation != null && connectInformation.Definition.Name == fsName)
+            if (connectInformation != null && piping.Document.GetElement(connectInformation.AsElementId()) != null && piping.Document.GetElement(connectInformation.AsElementId()).Name == fsName)
             {
                 rslt = true;
             }
@@ -1940,7 +1944,7 @@ namespace WelviVio.Revit
             {
                 connectInformation = ((piping as Pipe).PipeType).get_Parameter(BuiltInParameter.RBS_PIPE_TRANSITION_STYLE_PARAM);
             }
-            if (connectInformation != null && connectInformation.Definition.Name != "")
+            if (connectInformation != null && connectInformation.AsElementId() != ElementId.InvalidElementId)
             {
                 rslt = true;
             }
@@ -1976,7 +1980,7 @@ namespace WelviVio.Revit
             {
                 connectInformation = ((piping as Pipe).PipeType).get_Parameter(BuiltInParameter.RBS_PIPE_TAKEOFF_STYLE_PARAM);
             }
-            if (connectInformation != null && connectInformation.Definition.Name == fsName)
+            if (connectInformation != null && piping.Document.GetElement(connectInformation.AsElementId()) != null && piping.Document.GetElement(connectInformation.AsElementId()).Name == fsName)
             {
                 rslt = true;
             }
@@ -1997,7 +2001,7 @@ namespace WelviVio.Revit
             {
                 connectInformation = ((piping as Pipe).PipeType).get_Parameter(BuiltInParameter.RBS_PIPE_TAKEOFF_STYLE_PARAM);
             }
-            if (connectInformation != null && connectInformation.Definition.Name != "")
+            if (connectInformation != null && connectInformation.AsElementId() != ElementId.InvalidElementId)
             {
                 rslt = true;
             }
