@@ -439,9 +439,8 @@ namespace WelviVio.Revit
             XYZ pntOne = new XYZ(startPnt.X,startPnt.Y,0);
             XYZ pntTwo = new XYZ(endPnt.X, endPnt.Y, 0);
             double totalDis = pntOne.DistanceTo(pntTwo);
-            // 3D distance to the start flattened to Z 0, so the intersection's own height enters
-            // it.
-            double intersectDis = intersectionPnt.DistanceTo(pntOne);
+            // Plan distance from the intersection to the start, both flattened to Z 0.
+            double intersectDis = new XYZ(intersectionPnt.X, intersectionPnt.Y, 0).DistanceTo(pntOne);
             double totalZ = intersectionPnt.Z - startPnt.Z;
             // Carries the slope through the intersection on to the end. Example: start (0,0,-1),
             // end (10,0,?), intersection (4,0,0) gives 1 * 10 / 4 = 2.5, so end Z = 1.5. An
@@ -464,7 +463,7 @@ namespace WelviVio.Revit
             XYZ pntOne = new XYZ(startPnt.X, startPnt.Y, 0);
             XYZ pntTwo = new XYZ(endPnt.X, endPnt.Y, 0);
             double totalDis = pntOne.DistanceTo(pntTwo);
-            double intersectDis = intersectionPnt.DistanceTo(pntOne);
+            double intersectDis = new XYZ(intersectionPnt.X, intersectionPnt.Y, 0).DistanceTo(pntOne);
             double totalZ = endPnt.Z - startPnt.Z;
             // Rise reached at the intersection distance. Example: start Z 0, end Z 2, 10 apart in
             // plan, intersection 4 away gives 0.8. Zero plan length divides by zero.
