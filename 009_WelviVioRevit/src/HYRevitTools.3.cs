@@ -411,9 +411,9 @@ namespace WelviVio.Revit
             UV uv = new UV();
 
 
-            // Only the transform's origin is added, so the room point is shifted but not rotated
-            // into the host model. A rotated link would place the space wrongly.
-            XYZ xyzPos = lp.Point + tsForm.Origin;
+            // The full link transform is applied, so the room point is shifted and rotated into
+            // the host model.
+            XYZ xyzPos = lp != null ? tsForm.OfPoint(lp.Point) : XYZ.Zero;
 
             uv = new UV(xyzPos.X, xyzPos.Y);
 
