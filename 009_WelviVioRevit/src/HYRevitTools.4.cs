@@ -1072,9 +1072,12 @@ namespace WelviVio.Revit
             Connector conn = null;
             if (elem is FamilyInstance)
             {
-                // MEPModel is read without a null check, so a family instance that has no MEP data
-                // throws here.
+                // A family instance that has no MEP data returns null instead of throwing.
                 MEPModel mepModel = (elem as FamilyInstance).MEPModel;
+                if (mepModel == null || mepModel.ConnectorManager == null)
+                {
+                    return conn;
+                }
                 csi = mepModel.ConnectorManager.Connectors.ForwardIterator();
                 // Returns the first connector the iterator yields, which is not tied to flow
                 // direction, domain or connection state; callers that need a specific end should
