@@ -221,6 +221,7 @@ namespace WelviVio.Revit
                 if (null == definition)
                 {
                     UnifiedModified.GetDefinition(defGroup, paraName, ParameterType.Text, visible);//定义参数定义
+                    definition = defGroup.Definitions[paraName];
                 }
                 // Parameters are bound as instance parameters for the single category built above.
                 IsSueess = uiApp.ActiveUIDocument.Document.ParameterBindings.Insert(definition, instanceBinding);//绑定参数与族外参数绑定
@@ -266,6 +267,7 @@ namespace WelviVio.Revit
             if (null == definition)
             {
                 UnifiedModified.GetDefinition(defGroup, paraName, ParameterType.Text, visible);//定义参数定义
+                definition = defGroup.Definitions[paraName];
             }
             IsSueess = uiApp.ActiveUIDocument.Document.ParameterBindings.Insert(definition, instanceBinding);//绑定参数与族外参数绑定
 
@@ -368,6 +370,7 @@ namespace WelviVio.Revit
                 if (null == definition)
                 {
                     UnifiedModified.GetDefinition(defGroup, paraName, ParameterType.Text, true);//定义参数定义
+                    definition = defGroup.Definitions[paraName];
                 }
                 // Each parameter is bound under the given parameter group with the caller's
                 // binding, which may be a type or an instance binding.
@@ -397,45 +400,65 @@ namespace WelviVio.Revit
 
             IList<IList<BoundarySegment>> spaceBs = space.GetBoundarySegments(new SpatialElementBoundaryOptions());
             IList<IList<BoundarySegment>> roomBs = room.GetBoundarySegments(new SpatialElementBoundaryOptions());
-            Curve spaceBoundaryCurve = null;
-            // Each pass overwrites the curve, so after the loops only the last segment of the last
-            // loop is compared.
+            List<Curve> spaceCurves = new List<Curve>();
+            // Every segment of every boundary loop is collected for both elements.
             foreach (IList<BoundarySegment> bss in spaceBs)
             {
                 foreach (BoundarySegment bs in bss)
                 {
-                    spaceBoundaryCurve = UnifiedModified.GetBoundarySegmentCurve(bs);
+                    spaceCurves.Add(UnifiedModified.GetBoundarySegmentCurve(bs));
                 }
             }
-            Curve roomBoundary = null;
+            List<Curve> roomCurves = new List<Curve>();
             foreach (IList<BoundarySegment> bss in roomBs)
             {
                 foreach (BoundarySegment bs in bss)
                 {
-                    roomBoundary = UnifiedModified.GetBoundarySegmentCurve(bs);
+                    roomCurves.Add(UnifiedModified.GetBoundarySegmentCurve(bs));
                 }
             }
 
             result = false;
-            // The two curves count as equal when their endpoints match in the same order or in
-            // reverse order, so direction does not matter.
-            if (spaceBoundaryCurve.GetHYEndPoint(0).IsAlmostEqualTo(roomBoundary.GetHYEndPoint(0)))
+            if (spaceCurves.Count == 0 || spaceCurves.Count != roomCurves.Count)
             {
-                if (spaceBoundaryCurve.GetHYEndPoint(1).IsAlmostEqualTo(roomBoundary.GetHYEndPoint(1)))
-                {
-                    result = true;
-                }
+                return result;
             }
-            else
+            // Each space segment must match some room segment. Two curves count as equal when
+            // their endpoints match in the same order or in reverse order, so direction does not
+            // matter.
+            foreach (Curve spaceBoundaryCurve in spaceCurves)
             {
-                if (spaceBoundaryCurve.GetHYEndPoint(0).IsAlmostEqualTo(roomBoundary.GetHYEndPoint(1)))
+                bool matched = false;
+                foreach (Curve roomBoundary in roomCurves)
                 {
-                    if (spaceBoundaryCurve.GetHYEndPoint(1).IsAlmostEqualTo(roomBoundary.GetHYEndPoint(0)))
+                    if (spaceBoundaryCurve.GetHYEndPoint(0).IsAlmostEqualTo(roomBoundary.GetHYEndPoint(0)))
                     {
-                        result = true;
+                        if (spaceBoundaryCurve.GetHYEndPoint(1).IsAlmostEqualTo(roomBoundary.GetHYEndPoint(1)))
+                        {
+                            matched = true;
+                        }
+                    }
+                    else
+                    {
+                        if (spaceBoundaryCurve.GetHYEndPoint(0).IsAlmostEqualTo(roomBoundary.GetHYEndPoint(1)))
+                        {
+                            if (spaceBoundaryCurve.GetHYEndPoint(1).IsAlmostEqualTo(roomBoundary.GetHYEndPoint(0)))
+                            {
+                                matched = true;
+                            }
+                        }
+                    }
+                    if (matched)
+                    {
+                        break;
                     }
                 }
+                if (!matched)
+                {
+                    return result;
+                }
             }
+            result = true;
             return result;
         }
         /// <summary>
@@ -509,9 +532,9 @@ namespace WelviVio.Revit
             foreach (Element ele in detailGroupElements)
             {
                 string paraValue = para.AsString();
-                // This uses a substring test on the raw text, not the '*' split, so id 12 also
-                // matches a value that contains 123.
-                if (paraValue != null && paraValue.Contains(ele.Id.ToString()))
+                // The value is split on '*' and each piece is compared as a whole string with the
+                // group's id, so id 12 does not match 123.
+                if (paraValue != null && paraValue.Split('*').Contains(ele.Id.ToString()))
                 {
                     doc.DeleteElement(ele);
                 }
@@ -556,10 +579,10 @@ namespace WelviVio.Revit
                 {
                     Instance instance = ele as Instance;
                     RevitLinkType rlt = hydoc.GetElement(instance.GetTypeId()) as RevitLinkType;
-                    Parameter lb = rlt.get_Parameter(BuiltInParameter.WALL_LOCATION_LINE);
+                    Parameter lb = rlt.get_Parameter(BuiltInParameter.WALL_ATTR_ROOM_BOUNDING);
                     // Every Revit link type in the document gets this parameter set to 1. The
                     // method always returns false.
-                    lb.Set(1);//中心线
+                    lb.Set(1);//房间边界
                 }
                 else { break; }
             }
