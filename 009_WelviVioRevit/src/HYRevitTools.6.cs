@@ -129,7 +129,7 @@ namespace WelviVio.Revit
             bool issuccess = false;
 
             Parameter p = fi.GetParameter("公称半径");
-            if (!p.IsReadOnly)
+            if (p != null && !p.IsReadOnly)
             {
                 // A family driven by radius gets half the diameter; both values are converted from
                 // millimetres to feet. If the radius parameter is read-only, the diameter
@@ -140,7 +140,7 @@ namespace WelviVio.Revit
             else
             {
                 p = fi.GetParameter("公称直径");
-                if (!p.IsReadOnly)
+                if (p != null && !p.IsReadOnly)
                 {
                     p.Set(NumbericTools.mmToFeet(diameter));
                     issuccess = true;
@@ -387,12 +387,35 @@ namespace WelviVio.Revit
             {
                 boundarySegments = (room as Space).GetBoundarySegments(new SpatialElementBoundaryOptions());
             }
-            // Every boundary loop is flattened into one curve array, so inner loops (holes) are
-            // added to the outer loop in the shoelace sum rather than being subtracted separately.
-            foreach (Curve item in boundarySegments.SelectMany(item => item.Select(roomBS =>
-                                     UnifiedModified.GetBoundarySegmentCurve(roomBS))))
+            // Every boundary loop is added to one curve array; each later loop is joined to the
+            // first loop's start by a pair of opposite bridge lines, which cancel in the shoelace
+            // sum, so every loop is closed on its own.
+            XYZ firstStart = null;
+            foreach (IList<BoundarySegment> loop in boundarySegments)
             {
-                curveArray.Append(item);
+                List<Curve> loopCurves = loop.Select(roomBS =>
+                                     (Curve)UnifiedModified.GetBoundarySegmentCurve(roomBS)).ToList();
+                if (loopCurves.Count == 0)
+                {
+                    continue;
+                }
+                XYZ loopStart = loopCurves[0].GetEndPoint(0);
+                if (firstStart != null)
+                {
+                    curveArray.Append(Line.CreateBound(firstStart, loopStart));
+                }
+                foreach (Curve item in loopCurves)
+                {
+                    curveArray.Append(item);
+                }
+                if (firstStart != null)
+                {
+                    curveArray.Append(Line.CreateBound(loopStart, firstStart));
+                }
+                else
+                {
+                    firstStart = loopStart;
+                }
             }
 
             XYZ point = Centroid(curveArray);
@@ -508,7 +531,11 @@ namespace WelviVio.Revit
                 // Candidates come only from boxes that intersect the bounding box of each boundary
                 // element in the active view, so doors and windows in hosts not on the boundary
                 // are never examined.
-                BoundingBoxXYZ bb = dw.get_BoundingBox(spaceOrRoom.Document.ActiveView);
+                BoundingBoxXYZ bb = dw.get_BoundingBox(spaceOrRoom.Document.ActiveView) ?? dw.get_BoundingBox(null);
+                if (bb == null)
+                {
+                    continue;
+                }
                 Outline myOutLn = new Outline(bb.Min, bb.Max);
                 // 创建过滤器 
                 BoundingBoxIntersectsFilter filter = new BoundingBoxIntersectsFilter(myOutLn);
@@ -518,7 +545,14 @@ namespace WelviVio.Revit
                 IList<Element> roomL = collector2.OfCategory(doorOrwindowBuiltInCategory).WherePasses(filter).ToElements();
                 foreach (Element elem in roomL)
                 {
-                    double elemWidth = elem.get_Parameter(BuiltInParameter.DOOR_WIDTH).AsDouble();
+                    BuiltInParameter widthBip = doorOrwindowBuiltInCategory == BuiltInCategory.OST_Windows
+                        ? BuiltInParameter.WINDOW_WIDTH : BuiltInParameter.DOOR_WIDTH;
+                    Parameter widthParam = elem.get_Parameter(widthBip);
+                    if (widthParam == null && elem is FamilyInstance)
+                    {
+                        widthParam = (elem as FamilyInstance).Symbol.get_Parameter(widthBip);
+                    }
+                    double elemWidth = widthParam != null ? widthParam.AsDouble() : 0;
                     // Search radius is the diagonal of the element's width and 300 mm (300 / 304.8
                     // converts it to feet). A door or window whose location projects closer than
                     // this to any room boundary curve counts as belonging to the room.
