@@ -47,7 +47,7 @@ namespace WelviVio.Revit
                 // one. If both ends are equally far, the result runs from end 0 to end 1.
                 theXYZ = theLine.GetHYEndPoint(0).DistanceTo(xyz) > theLine.GetHYEndPoint(1).DistanceTo(xyz)? (theXYZ1-theXYZ2) : (theXYZ2-theXYZ1) ;
             }
-            return theXYZ.Normalize();
+            return theXYZ == null ? null : theXYZ.Normalize();
         }
         /// <summary>
         /// 获取带特定参数的风管管段
@@ -79,6 +79,10 @@ namespace WelviVio.Revit
                     e = edge;
                     break;
                 }
+            }
+            if (e == null)
+            {
+                return list;
             }
             var lenght = e.ApproximateLength;
 
@@ -259,10 +263,10 @@ namespace WelviVio.Revit
         /// <returns></returns>
         public static bool BeSlopePipe(Pipe pipe)
         {
-            // Any nonzero start offset, compared exactly, counts as sloped. The end offset is not
-            // read.
+            // The pipe counts as sloped when its start and end offsets differ, compared exactly.
             double rlevelStart = pipe.get_Parameter(BuiltInParameter.RBS_START_OFFSET_PARAM).AsDouble();
-            if (rlevelStart != 0)
+            double rlevelEnd = pipe.get_Parameter(BuiltInParameter.RBS_END_OFFSET_PARAM).AsDouble();
+            if (rlevelStart != rlevelEnd)
             {
                 return true;
             }
