@@ -47,9 +47,9 @@ namespace WelviVio.Revit
         /// <returns></returns>
         public XYZ GetPointInDocument(XYZ ptOnInstance)
         {
-            // Only the translation of the link transform is used. With origin (10,0,0), point
-            // (12,3,0) becomes (2,3,0); rotation is not applied.
-            return ptOnInstance - Transform.Origin;
+            // Applies the inverse of the full link transform, rotation included, so a host point
+            // lands in the link: with origin (10,0,0), point (12,3,0) becomes (2,3,0).
+            return Transform.Inverse.OfPoint(ptOnInstance);
         }
 
 
@@ -60,8 +60,9 @@ namespace WelviVio.Revit
         /// <returns></returns>
         public XYZ GetPointInLinkDocument(XYZ ptOnInstance)
         {
-            // The inverse of GetPointInDocument: (2,3,0) with origin (10,0,0) becomes (12,3,0).
-            return ptOnInstance + Transform.Origin;
+            // The inverse of GetPointInDocument: the full link transform, rotation included,
+            // takes a link point into the host: (2,3,0) with origin (10,0,0) becomes (12,3,0).
+            return Transform.OfPoint(ptOnInstance);
         }
 
         /// <summary>
@@ -90,7 +91,10 @@ namespace WelviVio.Revit
         /// <returns></returns>
         public bool ContainsPoint(XYZ point)
         {
-            return !RevitUtility.IsBiggerThan(BoundingBox.Min, point) && !RevitUtility.IsLessThan(BoundingBox.Max, point);
+            var box = BoundingBox;
+            if (box == null)
+                return false;
+            return !RevitUtility.IsBiggerThan(box.Min, point) && !RevitUtility.IsLessThan(box.Max, point);
         }
 
         public bool IsIntersectWithBox(XYZ bottomLeft, XYZ topRight)
