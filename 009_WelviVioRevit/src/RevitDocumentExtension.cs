@@ -168,9 +168,11 @@ namespace WelviVio.Revit
         {
             ModelLine modeLine = null;
             Line line = CreatHYLine(revDoc, sPnt, ePnt, true);
-            // The sketch plane has an X normal through sPnt. Both points must therefore share the
-            // same X, or the curve does not lie on the plane.
-            Plane plane = new Plane(new XYZ(1, 0, 0), sPnt);
+            // The sketch plane passes through sPnt and contains the line. Its normal is horizontal
+            // and at right angles to the line, or the X axis when the line is vertical.
+            XYZ normal = (ePnt - sPnt).CrossProduct(XYZ.BasisZ);
+            normal = normal.IsZeroLength() ? new XYZ(1, 0, 0) : normal.Normalize();
+            Plane plane = new Plane(normal, sPnt);
              SketchPlane sketch = SketchPlane.Create(revDoc, plane);
 
             modeLine = revDoc.Create.NewModelCurve(line, sketch) as ModelLine;
@@ -873,10 +875,10 @@ namespace WelviVio.Revit
             }
 
             Bitmap img = null;
-            // The element's type must be an ImageType. Any other type makes the cast produce null
-            // before GetImage is called.
-            ImageType type = GetElementById(doc, elemImg.GetTypeId()) as ImageType;
-            img = type.GetImage();
+            // The element is either an ImageType itself or an element whose type is an ImageType.
+            // Anything else returns null.
+            ImageType type = elemImg as ImageType ?? GetElementById(doc, elemImg.GetTypeId()) as ImageType;
+            img = type != null ? type.GetImage() : null;
             return img;
         }
 
@@ -930,9 +932,14 @@ namespace WelviVio.Revit
         public static ModelLine CreateModelLine(this Document document, XYZ p1, XYZ p2)
         {
             // If the end points differ in height by more than 0.01 ft, the sketch plane is
-            // vertical with an X normal. Otherwise it is horizontal with a Z normal. The line has
-            // to lie in the plane, so a sloped line must keep a constant X.
-            XYZ normal = Math.Abs(p1.Z - p2.Z) > 0.01 ? new XYZ(1, 0, 0) : new XYZ(0, 0, 1);
+            // vertical and contains the line, with an X normal for a vertical line. Otherwise it
+            // is horizontal with a Z normal.
+            XYZ normal = new XYZ(0, 0, 1);
+            if (Math.Abs(p1.Z - p2.Z) > 0.01)
+            {
+                normal = (p2 - p1).CrossProduct(XYZ.BasisZ);
+                normal = normal.IsZeroLength() ? new XYZ(1, 0, 0) : normal.Normalize();
+            }
 
             Autodesk.Revit.DB.Plane plane = document.Application.Create.NewPlane(normal, p1);
             SketchPlane sketch = SketchPlane.Create(document, plane);
@@ -1056,9 +1063,9 @@ namespace WelviVio.Revit
             if (instances == null || !instances.Any())
                 return null;
 
-            // Every link instance yields a document, so a file placed several times appears
-            // several times.
-            return instances.Select(ins => ins.GetLinkDocument());
+            // Every loaded link instance yields a document, so a file placed several times appears
+            // several times. Unloaded links are skipped.
+            return instances.Select(ins => ins.GetLinkDocument()).Where(linkDoc => linkDoc != null);
         }
         /// <summary>
         /// 得到文档对象的连接Revit文档对象
@@ -1110,9 +1117,10 @@ namespace WelviVio.Revit
                 return document.GetElementById(reference.ElementId);
             }
 
-            // The linked document is found only by the element id, because the link instance named
-            // by the reference is not used.
-            var linkDocument = document.GetLinkDocument(linkId);
+            // The linked document is taken from the link instance named by the reference, and
+            // found by the element id only when that instance is not available.
+            var linkInstance = document.GetElementById(reference.ElementId) as RevitLinkInstance;
+            var linkDocument = linkInstance != null ? linkInstance.GetLinkDocument() : document.GetLinkDocument(linkId);
 
             if (linkDocument != null)
             {
