@@ -329,7 +329,7 @@ namespace WelviVio.Revit
         {
             if (connector != null)
             {
-                return connector.MEPSystem.Name;
+                return connector.MEPSystem != null ? connector.MEPSystem.Name : "";
             }
             return "";
         }
@@ -706,19 +706,19 @@ namespace WelviVio.Revit
         public static bool IsDuctReturnSystem(this Element elem)
         {
             // Looks up the element the system-type parameter points to; false whenever it is
-            // missing or not a MechanicalSystem.
+            // missing or not a MechanicalSystemType.
             var parameter = elem.get_Parameter(BuiltInParameter.RBS_DUCT_SYSTEM_TYPE_PARAM);
             if (parameter == null)
             {
                 return false;
             }
             ElementId sysId = parameter.AsElementId();
-            var system = elem.Document.GetElementById(sysId) as MechanicalSystem;
+            var system = elem.Document.GetElementById(sysId) as MechanicalSystemType;
             if (system == null)
             {
                 return false;
             }
-            return system.SystemType == DuctSystemType.ReturnAir;
+            return system.SystemClassification == MEPSystemClassification.ReturnAir;
         }
 
         #endregion
@@ -962,8 +962,12 @@ namespace WelviVio.Revit
         public static LeaderArray HyGetLeaders(this AnnotationSymbol symbol)
         {
             LeaderArray leaders = null;
-            // The as-cast gives null when the returned leaders are not a LeaderArray.
-            leaders = symbol.GetLeaders() as LeaderArray;
+            leaders = new LeaderArray();
+
+            foreach (Leader leader in symbol.GetLeaders())
+            {
+                leaders.Append(leader);
+            }
 
             return leaders;
         }

@@ -10,7 +10,7 @@ namespace Autodesk.Revit.DB
 {
     public partial class MEPSystemType
     {
-        internal MEPSystemClassification SystemClassification
+        public MEPSystemClassification SystemClassification
         {
             get { return (MEPSystemClassification)GetData("Classification", 0); }
         }
