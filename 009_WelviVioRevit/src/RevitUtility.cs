@@ -36,13 +36,14 @@ namespace WelviVio.Revit
             {
                 SelectedElement selectedElem;
 
-                // Repeats until the pick yields a non-null result; a null result shows a prompt
-                // and asks again. Only an exception leaves the loop early: cancellation returns
-                // null, and anything else is logged and returns null.
+                // Repeats until the pick yields an element; a result without an element shows a
+                // prompt and asks again. A null result (cancellation) returns null, and any
+                // exception is logged and returns null.
                 while (true)
                 {
                     selectedElem = uiDocument.PickElementsByPoint<MEPCurve>(prompt);
-                    if(null != selectedElem) { break; }
+                    if(null == selectedElem) { return null; }
+                    if(null != selectedElem.Element) { break; }
 
                      TaskDialog.Show("鸿业提示", "没有选择实体或者选择实体不合适，请重新选择!");
                 }
@@ -89,7 +90,7 @@ namespace WelviVio.Revit
                     Element = elem is T ? elem : uiDocument.Document.GetElements<T>(pickedPoint, searchLength).FirstOrNull()
                 } : new LinkedDocument(linkedDoc).GetSelectedElement<T>(pickedPoint, searchLength);    
             }
-            catch (OperationCanceledException ex)
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException ex)
             {
                 ex.ToString();
                 // Cancellation is reported as null, which callers treat as "no pick".
