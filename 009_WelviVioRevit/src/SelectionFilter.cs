@@ -28,7 +28,7 @@ namespace WelviVio.Revit
             Autodesk.Revit.DB.Category category = elem.Category;
             // Throws for an element without a category.
             Autodesk.Revit.DB.BuiltInCategory bic = (Autodesk.Revit.DB.BuiltInCategory)category.Id.IntegerValue;
-            if (category.Id.IntegerValue == -2000055 || bic == Autodesk.Revit.DB.BuiltInCategory.OST_CLines)
+            if (bic == Autodesk.Revit.DB.BuiltInCategory.OST_Ceilings || bic == Autodesk.Revit.DB.BuiltInCategory.OST_CLines)
             {
                 return true;
             }
