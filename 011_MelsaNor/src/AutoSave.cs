@@ -236,8 +236,8 @@ namespace MelsaNor
                 TimeSpan diffTime = TimeSpan.MaxValue;
                 List<string> dirFiles = new List<string>();
 
-                // Finds the other file in the same folder with the same extension whose path
-                // contains pureName and whose last write time is latest. The smallest signed
+                // Finds the other file in the same folder with the same extension whose file name
+                // starts with pureName followed by "." or "_HY" and whose last write time is latest. The smallest signed
                 // difference from the saved file's time wins.
                 dirFiles = GetAllFile(filePath, expandedName);
                 int diffIndex = 0;
@@ -245,7 +245,8 @@ namespace MelsaNor
                 for (; diffIndex < dirFiles.Count; diffIndex++)
                 {
                     string str = dirFiles[diffIndex];
-                    if ((str.IndexOf(pureName) != -1) && (str.CompareTo(fullFilePath) != 0))
+                    string strName = Path.GetFileName(str);
+                    if ((strName.StartsWith(pureName + ".", StringComparison.Ordinal) || strName.StartsWith(pureName + "_HY", StringComparison.Ordinal)) && (str.CompareTo(fullFilePath) != 0))
                     {
                         FileInfo fileInfo = new FileInfo(str);
                         DateTime lastWirteTime = fileInfo.LastWriteTime;
