@@ -375,6 +375,7 @@ namespace MelsaNor
                 catch (Exception er)
                 {
                     string messageStr = er.Message;
+                    outputString += GetFileName(fileFillPathList[i]) + "保存失败:" + messageStr + "\r\n";
                 }
 
             }
