@@ -15,7 +15,7 @@ namespace BraleZa
             Selection selection = cmdData.Application.ActiveUIDocument.Selection;
             // If the crop-visibility parameter is read-only, this view cannot be cropped, so the
             // command stops before the pick.
-            if ((cmdData.Application.ActiveUIDocument.ActiveView.get_Parameter(BuiltInParameter.VIEWER_CROP_REGION_VISIBLE) as Parameter).IsReadOnly)
+            if ((cmdData.Application.ActiveUIDocument.ActiveView.get_Parameter(BuiltInParameter.VIEWER_CROP_REGION_VISIBLE) as Parameter)?.IsReadOnly != false)
             {
                 System.Windows.Forms.MessageBox.Show("当前视图不可以设置视图范围。", "鸿业提示");
                 return Result.Cancelled;
