@@ -305,6 +305,8 @@ namespace BraleZa {
             SearchDocumentByLevel(allDict, doc, typeof(CableTray));
             SearchDocumentByLevel(allDict, doc, typeof(Duct));
             SearchDocumentByLevel(allDict, doc, typeof(FootPrintRoof));
+            SearchDocumentByLevel(allDict, doc, typeof(Pipe));
+            SearchDocumentByLevel(allDict, doc, typeof(Conduit));
             SearchDocumentByLevel(allDict, doc, typeof(Railing));
             SearchDocumentByLevel(allDict, doc, typeof(CeilingAndFloor));
             SearchDocumentByLevel(allDict, doc, RevitVersionFuncs.GetWallFoundation());
