@@ -62,6 +62,23 @@ namespace LampUseFactorManager
         }
 
 
+        private static void ExecParamCommand(System.Data.Common.DbTransaction tr, string sql, params object[] values)
+        {
+            using (System.Data.Common.DbCommand cmd = Database.dbCon.CreateCommand())
+            {
+                cmd.Transaction = tr;
+                cmd.CommandText = sql;
+                for (int i = 0; i < values.Length; i++)
+                {
+                    System.Data.Common.DbParameter p = cmd.CreateParameter();
+                    p.ParameterName = "@p" + i;
+                    p.Value = values[i];
+                    cmd.Parameters.Add(p);
+                }
+                cmd.ExecuteNonQuery();
+            }
+        }
+
         public static string GetLampIdByLampName(string lampName)
         {
             SqLiteHelper.SqlLiteDatabase();
@@ -189,6 +206,7 @@ namespace LampUseFactorManager
         public static bool SaveLampTableData(ListBox lb, List<DataListLamp> dll)
         {
             System.Data.Common.DbTransaction tr=null;
+            List<DataListLamp> savedLamps = new List<DataListLamp>();
 
             try
             {
@@ -196,17 +214,15 @@ namespace LampUseFactorManager
                 {
                       SqLiteHelper.SqlLiteDatabase();
                       tr = Database.dbCon.BeginTransaction();
-                      // On SQLite this delete runs without tr; the later commands also run without
-                      // tr.
+                      // On SQLite this delete runs without tr.
                       Database.ExecuteCommand("delete from Lamp");
                 }
                 else
                 {
                      SqlServerHelper.SqlServerDatabsehelper();
                      tr = Database.dbCon.BeginTransaction();
-                     // On SQL Server the truncate is bound to tr, but tr is never committed or
-                     // rolled back in this method.
-                     Database.ExecuteCommand(string.Format("truncate table Lamp"), tr);                    
+                     // On SQL Server the truncate is bound to tr, like the later commands.
+                     ExecParamCommand(tr, string.Format("truncate table Lamp"));                    
                 }
                 
                 for (int i = 0; i < lb.Items.Count; i++)//每遍历一个灯具
@@ -214,11 +230,11 @@ namespace LampUseFactorManager
                     if (lb.Items[i] is DataListLamp)
                     {
                         DataListLamp ldata = lb.Items[i] as DataListLamp;
-                        Database.ExecuteParamCommand(
+                        ExecParamCommand(tr,
                             "insert into [Lamp] ([ID],[LampName],[UseFactorType]) values (@p0,@p1,@p2)", ldata.EditId, ldata.LampName, ldata.RCR_RI);
                         if (ldata.IsEdit == EditType.Edit || ldata.IsEdit == EditType.Add)
                         {
-                            Database.ExecuteCommand(
+                            ExecParamCommand(tr,
                                 string.Format("delete from [UseFactor] where [LampID] ='{0}'",
                                 ldata.EditId));
                             List<DataUtilizationStruct> dusList =ldata.UtilizationList;
@@ -226,7 +242,7 @@ namespace LampUseFactorManager
                             for (int j = 0; j < dusList.Count; j++)
                             {
                                 DataGroup dg = dusList[j].DataGroupValue;
-                                Database.ExecuteParamCommand(
+                                ExecParamCommand(tr,
                                         "insert into [UseFactor] ([CeilingRef],[WallRef],[FloorRef],[LampID],[RCR_RI],[UseFactor]) values(@p0,@p1,@p2,@p3,@p4,@p5)",
                                         dg.CeiRef,
                                         dg.WallRef,
@@ -235,9 +251,9 @@ namespace LampUseFactorManager
                                         dusList[j].RCR_RI,
                                         dusList[j].Value);
                             }
-                            // Reset only after all its rows are written, so a failed save leaves
+                            // Reset only after the whole save commits, so a failed save leaves
                             // the lamp marked for the next save.
-                            ldata.IsEdit = EditType.None;
+                            savedLamps.Add(ldata);
                         }
                     }
                 }
@@ -246,7 +262,7 @@ namespace LampUseFactorManager
                 // rewrite above, so only factor rows remain to delete.
                 for (int j = 0; j < dll.Count; j++)
                 {
-                    Database.ExecuteCommand(
+                    ExecParamCommand(tr,
                         string.Format("delete from [UseFactor] where [LampID] ='{0}'",
                         dll[j].EditId));
                 }
@@ -254,22 +270,23 @@ namespace LampUseFactorManager
             }
             catch
             {
-                // Only the SQLite path rolls back; on SQL Server the method just returns false.
-                if (UtilizationFactor.DatabaseType == DatabaseType.Local || UtilizationFactor.DatabaseType == DatabaseType.User)
+                // Both database types roll back before the method returns false.
+                if (tr != null)
                 {
-                    if (tr != null)
-                    {
-                        tr.Rollback();//抛出异常，则事物回滚
-                    }
+                    tr.Rollback();//抛出异常，则事物回滚
                 }
                 
                 return false;
             }
 
             //工作全部完成才提交
-            if (UtilizationFactor.DatabaseType == DatabaseType.Local || UtilizationFactor.DatabaseType == DatabaseType.User)
+            if (tr != null)
             {
                 tr.Commit();//提交
+            }
+            foreach (DataListLamp saved in savedLamps)
+            {
+                saved.IsEdit = EditType.None;
             }
 
             if (Database.dbCon != null)
@@ -312,16 +329,19 @@ namespace LampUseFactorManager
 
                 DataTable FactorDt = Database.ExecQuery(string.Format("select * from [UseFactor]"));
 
+                if (LampDt == null || FactorDt == null)
+                    return false;
+
                 if (ServerDbType == DatabaseType.Server)
                 {
                     UtilizationFactor.ConnStr = serverDataConStr;
                     SqlServerHelper.SqlServerDatabsehelper();                                                                              
 
                     tr = Database.dbCon.BeginTransaction();
-                    Database.ExecuteCommand(
-                                string.Format("truncate table Lamp"),tr);
-                    Database.ExecuteCommand(
-                                string.Format("truncate table UseFactor"),tr);
+                    ExecParamCommand(tr,
+                                string.Format("truncate table Lamp"));
+                    ExecParamCommand(tr,
+                                string.Format("truncate table UseFactor"));
                     
                 }
                 else
@@ -340,8 +360,8 @@ namespace LampUseFactorManager
                  
                     
 
-                // If the Lamp read failed, nothing is inserted, and the target stays emptied;
-                // factor rows are copied only when lamps were read.
+                // Both reads succeeded above, so the target is only emptied when its data
+                // can be copied.
                 if (LampDt != null)
                 {
 
@@ -349,7 +369,7 @@ namespace LampUseFactorManager
                     {
                         DataRow dr = LampDt.Rows[i];
                         // Values go in as text; the target column types decide the conversion.
-                        Database.ExecuteParamCommand(
+                        ExecParamCommand(tr,
                             "insert into [Lamp] ([ID],[LampName],[UseFactorType]) values (@p0,@p1,@p2)", dr["id"].ToString(), dr["LampName"].ToString(), dr["UseFactorType"].ToString());
 
                     }
@@ -358,7 +378,7 @@ namespace LampUseFactorManager
                         for (int i = 0; i < FactorDt.Rows.Count; i++)
                         {
                             DataRow dr = FactorDt.Rows[i];
-                            Database.ExecuteParamCommand(
+                            ExecParamCommand(tr,
                                     "insert into [UseFactor] ([CeilingRef],[WallRef],[FloorRef],[LampID],[RCR_RI],[UseFactor]) values(@p0,@p1,@p2,@p3,@p4,@p5)",
                                     dr["CeilingRef"].ToString(),
                                     dr["WallRef"].ToString(),
@@ -374,9 +394,9 @@ namespace LampUseFactorManager
             }
             catch (Exception ex)
             {
-                // Rollback and Commit only run when the target is SQLite, mirroring
+                // Rollback and Commit run for either target, mirroring
                 // SaveLampTableData.
-                if (ServerDbType != DatabaseType.Server && tr != null)
+                if (tr != null)
                 {
                     tr.Rollback();//抛出异常，则事物回滚
                 }
@@ -385,7 +405,7 @@ namespace LampUseFactorManager
             }
 
             //工作全部完成才提交
-            if (ServerDbType != DatabaseType.Server)
+            if (tr != null)
             {
                 tr.Commit();//提交
             }
