@@ -36,12 +36,12 @@ namespace LampUseFactorManager
         {
             string path;
             Microsoft.Win32.RegistryKey aimpath = Microsoft.Win32.Registry.LocalMachine;
-            // Each subkey is opened writable. The value read is Location under
+            // Each subkey is opened read-only. The value read is Location under
             // SOFTWARE\Welvivio\GalvoDor\<version>.
-            Microsoft.Win32.RegistryKey aim = aimpath.OpenSubKey("SOFTWARE", true);
-            Microsoft.Win32.RegistryKey aim2 = aim.OpenSubKey("Welvivio", true);
-            Microsoft.Win32.RegistryKey aim3 = aim2.OpenSubKey("GalvoDor", true);
-            Microsoft.Win32.RegistryKey aim4 = aim3.OpenSubKey(version, true);
+            Microsoft.Win32.RegistryKey aim = aimpath.OpenSubKey("SOFTWARE", false);
+            Microsoft.Win32.RegistryKey aim2 = aim.OpenSubKey("Welvivio", false);
+            Microsoft.Win32.RegistryKey aim3 = aim2.OpenSubKey("GalvoDor", false);
+            Microsoft.Win32.RegistryKey aim4 = aim3.OpenSubKey(version, false);
             path = aim4.GetValue("Location").ToString();
             return path;
         }
