@@ -224,15 +224,16 @@ namespace LevelDatabase
                 // is opened as is and merged into.
                 tt = Resource1.ResourceManager.GetObject("BaseDb") as byte[];
                 FileInfo info = new FileInfo(fileName);
-                if (!info.Exists)
+                bool existed = info.Exists;
+                if (!existed)
                 {
                     WriteFile(tt, fileName);
                 }
                 SqliteDatabase exportSqlite = new SqliteDatabase(fileName);
 
                 DlgCompare dlgCompare = new DlgCompare(exportSqlite, this);
-                // On cancel or failed import the export file is deleted, including a file that
-                // already existed before the call.
+                // On cancel or failed import only a newly created export file is deleted; a file
+                // that already existed before the call is kept.
                 if (dlgCompare.ShowDialog() == DialogResult.OK)
                 {
                     if (exportSqlite.Import(this, dlgCompare.CategoryList) == true)
@@ -243,7 +244,8 @@ namespace LevelDatabase
                     {
                         exportSqlite.Dispose();
                         FileInfo file = new FileInfo(fileName);
-                        file.Delete();
+                        if (!existed)
+                            file.Delete();
                         return false;
                     }
 
@@ -252,7 +254,8 @@ namespace LevelDatabase
                 {
                     exportSqlite.Dispose();
                     FileInfo file1 = new FileInfo(fileName);
-                    file1.Delete();
+                    if (!existed)
+                        file1.Delete();
                     MessageBox.Show("导出被取消。");
                     return false;
                 }
