@@ -73,9 +73,9 @@ namespace LevelDatabase
                     // A null name is stored as an empty string.
                     tCmd.Parameters.AddWithValue("@name", category.Name ?? string.Empty);
 
-                    SqlParameter param = new SqlParameter("@img", DbType.Binary);
-                    // When the category has no image, the parameter value stays null.
-                    param.Value = imgArr;
+                    SqlParameter param = new SqlParameter("@img", SqlDbType.VarBinary);
+                    // When the category has no image, the parameter value is DBNull.
+                    param.Value = (object)imgArr ?? DBNull.Value;
                     tCmd.Parameters.Add(param);
                     tCmd.ExecuteNonQuery();
 
@@ -129,7 +129,7 @@ namespace LevelDatabase
 
                     tCmd.Parameters.AddWithValue("@name", category.Name ?? string.Empty);
 
-                    SqlParameter param = new SqlParameter("@img", DbType.Byte);
+                    SqlParameter param = new SqlParameter("@img", SqlDbType.VarBinary) { Value = DBNull.Value };
 
                     byte[] imgArr = null;
 
@@ -213,7 +213,7 @@ namespace LevelDatabase
                     tCmd.Parameters.AddWithValue("@version", (object)category.Version ?? string.Empty);
                     tCmd.Parameters.AddWithValue("@description", (object)category.Description ?? string.Empty);
 
-                    SqlParameter param = new SqlParameter("@img", DbType.Binary);
+                    SqlParameter param = new SqlParameter("@img", SqlDbType.VarBinary) { Value = DBNull.Value };
 
                     byte[] imgArr = null;
 
