@@ -81,8 +81,8 @@ namespace LevelDatabase
                         , EscapeSql(dbObject.Name), "@img", category.Guid.ToString(), limitnum, EscapeSql(dbObject.Version), EscapeSql(dbObject.Description), dbObject.Guid.ToString(), dbObject.Date.ToString(),
                         dbObject.ExData.Eid1,dbObject.ExData.Eid2,EscapeSql(dbObject.ExData.Tag1),EscapeSql(dbObject.ExData.Tag2));
 
-                    SqlParameter p = new SqlParameter("@img", System.Data.DbType.Binary);
-                    p.Value = imgBytes;
+                    SqlParameter p = new SqlParameter("@img", System.Data.SqlDbType.VarBinary);
+                    p.Value = (object)imgBytes ?? DBNull.Value;
 
                     com.Parameters.Add(p);
                     com.ExecuteNonQuery();
@@ -137,7 +137,7 @@ namespace LevelDatabase
                 // matched by GUID and ParentId can move the item to another category.
                 com.CommandText = string.Format("update [ObjectTable] set [Name]='{0}',[ParentId]='{1}',[Limit]='{2}',[Version]='{3}',[Description]='{4}',[Img]={5},[eID1]={6},[eID2]={7},[tag1]='{8}',[tag2]='{9}' where [GUID]='{10}'", EscapeSql(family.Name),
                     family.ParentId.ToString(), limitnum, EscapeSql(family.Version), EscapeSql(family.Description),"@img",family.ExData.Eid1,family.ExData.Eid2,EscapeSql(family.ExData.Tag1),EscapeSql(family.ExData.Tag2), family.Guid.ToString());
-                SqlParameter p = new SqlParameter("@img", System.Data.DbType.Binary);
+                SqlParameter p = new SqlParameter("@img", System.Data.SqlDbType.VarBinary);
 
                 // 初始化
                 byte[] imgArr = null;
@@ -149,7 +149,7 @@ namespace LevelDatabase
                     imgArr = ms.ToArray();
                 }
 
-                p.Value = imgArr;
+                p.Value = (object)imgArr ?? DBNull.Value;
                 com.Parameters.Add(p);
 
                 // ExecuteNonQuery returns the affected row count, so an update that matches no row
