@@ -181,12 +181,12 @@ namespace LevelDatabase
                 DataTable table = mDatabase.ExecQuery("select [Img],[Limit],[Name],[ParentId],[Version],[Date],[Description],[GUID],[eID1],[eID2],[tag1],[tag2] from [ObjectTable] where [GUID]='" + id.ToString() + "'");
                 if (table != null&&table.Rows.Count>0)
                 {
-                    // The cast needs Img to hold a blob. A row stored with a NULL image reads as
-                    // DBNull here and throws.
-                    byte[] img = (byte[])table.Rows[0]["Img"];
+                    // Img holds a blob. A row stored with a NULL image reads as DBNull here and
+                    // gives an item with no image.
+                    byte[] img = table.Rows[0]["Img"] as byte[];
                     // The MemoryStream is not disposed, because a Bitmap needs its source stream
                     // to stay open for as long as the bitmap is used.
-                    System.Drawing.Image r = new Bitmap(new MemoryStream(img));
+                    System.Drawing.Image r = img == null ? null : new Bitmap(new MemoryStream(img));
 
 
                     DbObject family = new DbObject(table.Rows[0]["Name"].ToString().Trim(), r,new Guid(table.Rows[0]["GUID"].ToString()));
@@ -229,8 +229,8 @@ namespace LevelDatabase
                 DataTable table = mDatabase.ExecQuery("select [Img],[Limit],[Name],[ParentId],[Version],[Date],[Description],[GUID],[eID1],[eID2],[tag1],[tag2] from [ObjectTable] where [Name]='" + EscapeText(name) + "'");
                 if (table != null && table.Rows.Count > 0)
                 {
-                    byte[] img = (byte[])table.Rows[0]["Img"];
-                    System.Drawing.Image r = new Bitmap(new MemoryStream(img));
+                    byte[] img = table.Rows[0]["Img"] as byte[];
+                    System.Drawing.Image r = img == null ? null : new Bitmap(new MemoryStream(img));
 
 
                     DbObject family = new DbObject(table.Rows[0]["Name"].ToString().Trim(), r,new Guid(table.Rows[0]["GUID"].ToString()));
@@ -270,8 +270,8 @@ namespace LevelDatabase
                 {
                     for (int i = 0; i < table.Rows.Count; i++)
                     {
-                        byte[] img = (byte[])table.Rows[i]["Img"];
-                        System.Drawing.Image r = new Bitmap(new MemoryStream(img));
+                        byte[] img = table.Rows[i]["Img"] as byte[];
+                        System.Drawing.Image r = img == null ? null : new Bitmap(new MemoryStream(img));
 
 
                         DbObject family = new DbObject(table.Rows[i]["Name"].ToString().Trim(), r,new Guid(table.Rows[i]["GUID"].ToString()));
@@ -311,8 +311,8 @@ namespace LevelDatabase
                 {
                     for (int i = 0; i < table.Rows.Count; i++)
                     {
-                        byte[] img = (byte[])table.Rows[i]["Img"];
-                        System.Drawing.Image r = new Bitmap(new MemoryStream(img));
+                        byte[] img = table.Rows[i]["Img"] as byte[];
+                        System.Drawing.Image r = img == null ? null : new Bitmap(new MemoryStream(img));
 
 
                         DbObject family = new DbObject(table.Rows[i]["Name"].ToString().Trim(), r,new Guid(table.Rows[i]["GUID"].ToString()));
@@ -347,8 +347,8 @@ namespace LevelDatabase
             {
                 for (int i = 0; i < table.Rows.Count; i++)
                 {
-                    byte[] img = (byte[])table.Rows[i]["Img"];
-                    System.Drawing.Image r = new Bitmap(new MemoryStream(img));
+                    byte[] img = table.Rows[i]["Img"] as byte[];
+                    System.Drawing.Image r = img == null ? null : new Bitmap(new MemoryStream(img));
 
 
                     // GetAll and the searches trim GUID and ParentId before parsing them. The
@@ -397,8 +397,9 @@ namespace LevelDatabase
         public List<DbObject> SearchFamily(string familyName,int start,int end)
         {
             List<DbObject> list = new List<DbObject>();
-            // The transaction opened here is never committed or disposed within this method.
+            // The transaction opened here is disposed, without a commit, when the search ends.
             DbTransaction tr = mDatabase.StartTransaction();
+            using (tr)
             try
             {
                 // Substring match, with the name placed between % signs. Quotes are escaped, but %
@@ -409,8 +410,8 @@ namespace LevelDatabase
                 {
                     for (int i = 0; i < table.Rows.Count; i++)
                     {
-                        byte[] img = (byte[])table.Rows[i]["Img"];
-                        System.Drawing.Image r = new Bitmap(new MemoryStream(img));
+                        byte[] img = table.Rows[i]["Img"] as byte[];
+                        System.Drawing.Image r = img == null ? null : new Bitmap(new MemoryStream(img));
 
                         DbObject family = new DbObject(table.Rows[i]["Name"].ToString().Trim(), r,new Guid( table.Rows[i]["GUID"].ToString().Trim()));
                         family.Limit = Convert.ToBoolean(table.Rows[i]["Limit"].ToString());
@@ -445,6 +446,7 @@ namespace LevelDatabase
         {
             List<DbObject> list = new List<DbObject>();
             DbTransaction tr = mDatabase.StartTransaction();
+            using (tr)
             try
             {
                 DataTable table = mDatabase.ExecQuery("select [Img],[Limit],[Name],[ParentId],[Version],[Date],[Description],[GUID],[eID1],[eID2],[tag1],[tag2] from [ObjectTable] where [Name] like'%" + EscapeText(familyName) + "%'", tr);
@@ -452,8 +454,8 @@ namespace LevelDatabase
                 {
                     for (int i = 0; i < table.Rows.Count; i++)
                     {
-                        byte[] img = (byte[])table.Rows[i]["Img"];
-                        System.Drawing.Image r = new Bitmap(new MemoryStream(img));
+                        byte[] img = table.Rows[i]["Img"] as byte[];
+                        System.Drawing.Image r = img == null ? null : new Bitmap(new MemoryStream(img));
 
                         DbObject family = new DbObject(table.Rows[i]["Name"].ToString().Trim(), r,new Guid( table.Rows[i]["GUID"].ToString().Trim()));
                         family.Limit = Convert.ToBoolean(table.Rows[i]["Limit"].ToString());
@@ -492,6 +494,7 @@ namespace LevelDatabase
             List<DbObject> list = new List<DbObject>();
             DbTransaction tr = mDatabase.StartTransaction();
             int result = 0;
+            using (tr)
             try
             {
                 DataTable table = mDatabase.ExecQuery("select [Img],[Limit],[Name],[ParentId],[Version],[Date],[Description],[GUID],[KeyName],[eID1],[eID2],[tag1],[tag2] from [ObjectTable] where [Name] like'%" + EscapeText(familyName) + "%'", tr);
@@ -511,6 +514,7 @@ namespace LevelDatabase
         {
             List<DbObject> list = new List<DbObject>();
             DbTransaction tr = mDatabase.StartTransaction();
+            using (tr)
             try
             {
                 // The dates are compared as yyyy-MM-dd text. A Date stored as 2024-03-05 14:07:09
@@ -520,8 +524,8 @@ namespace LevelDatabase
                 {
                     for (int i = 0; i < table.Rows.Count; i++)
                     {
-                        byte[] img = (byte[])table.Rows[i]["Img"];
-                        System.Drawing.Image r = new Bitmap(new MemoryStream(img));
+                        byte[] img = table.Rows[i]["Img"] as byte[];
+                        System.Drawing.Image r = img == null ? null : new Bitmap(new MemoryStream(img));
 
                         DbObject family = new DbObject(table.Rows[i]["Name"].ToString().Trim(), r,new Guid( table.Rows[i]["GUID"].ToString().Trim()));
                         family.Limit = Convert.ToBoolean(table.Rows[i]["Limit"].ToString());
@@ -556,6 +560,7 @@ namespace LevelDatabase
         {
             List<DbObject> list = new List<DbObject>();
             DbTransaction tr = mDatabase.StartTransaction();
+            using (tr)
             try
             {
                 DataTable table = mDatabase.ExecQuery(string.Format("select [Img],[Limit],[Name],[ParentId],[Version],[Date],[Description],[GUID],[eID1],[eID2],[tag1],[tag2] from [ObjectTable] where [Date] BETWEEN '{0}' AND '{1}'", startTime.ToString("yyyy-MM-dd"),endTime.ToString("yyyy-MM-dd")), tr);
@@ -563,8 +568,8 @@ namespace LevelDatabase
                 {
                     for (int i = 0; i < table.Rows.Count; i++)
                     {
-                        byte[] img = (byte[])table.Rows[i]["Img"];
-                        System.Drawing.Image r = new Bitmap(new MemoryStream(img));
+                        byte[] img = table.Rows[i]["Img"] as byte[];
+                        System.Drawing.Image r = img == null ? null : new Bitmap(new MemoryStream(img));
 
                         DbObject family = new DbObject(table.Rows[i]["Name"].ToString().Trim(), r,new Guid( table.Rows[i]["GUID"].ToString().Trim()));
                         family.Limit = Convert.ToBoolean(table.Rows[i]["Limit"].ToString());
@@ -604,6 +609,7 @@ namespace LevelDatabase
             List<DbObject> list = new List<DbObject>();
             DbTransaction tr = mDatabase.StartTransaction();
             int result = 0;
+            using (tr)
             try
             {
                 DataTable table = mDatabase.ExecQuery(string.Format("select [Img],[Limit],[Name],[ParentId],[Version],[Date],[Description],[GUID],[KeyName],[eID1],[eID2],[tag1],[tag2] from [ObjectTable] where [Date] BETWEEN '{0}' AND '{1}'", startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd")), tr);
