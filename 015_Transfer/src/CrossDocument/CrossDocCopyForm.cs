@@ -338,11 +338,11 @@ namespace Transfer.CrossDocument
                 foreach (TreeNode tn in tvNameList.Nodes)
                 {
                     // The nodes are cloned because a TreeNode already in one TreeView cannot be
-                    // added to another. Leaf numbering is worked out on the clone before it is
-                    // added.
+                    // added to another. Leaf numbering is worked out on the clone after it is
+                    // added, so that its index is its place in the tree.
                     TreeNode tnClone = tn.Clone() as TreeNode;
-                    GetLeafNodeInfo(tnClone);
                     tvStdRoomFileList.Nodes.Add(tnClone);
+                    GetLeafNodeInfo(tnClone);
                 }
                 tvStdRoomFileList.ExpandAll();
                 if (tvStdRoomFileList.GetNodeCount(true) > 0)
@@ -612,14 +612,14 @@ namespace Transfer.CrossDocument
                 return;
             }
             // Closing with OK is refused while no leaf room is selected in database mode, or while
-            // only the open entry is listed in file mode.
+            // no listed file is selected in file mode.
             if (rbDbDocList.Checked && FindSelectedStdRoomIndex() == -1)
             {
                 System.Windows.Forms.MessageBox.Show("未指定源文档", "鸿业提示");
                 e.Cancel = true;
                 return;
             }
-            if (!rbDbDocList.Checked && cmbDocuments.Items.Count == 1)
+            if (!rbDbDocList.Checked && (cmbDocuments.SelectedIndex < 0 || cmbDocuments.SelectedIndex >= cmbDocuments.Items.Count - 1))
             {
                 System.Windows.Forms.MessageBox.Show("未指定源文档", "鸿业提示");
                 e.Cancel = true;
@@ -818,13 +818,13 @@ namespace Transfer.CrossDocument
             }
 
             int currentLevel = 0;
-            // The number must be built the same way as in GetLeafNodeInfo. Its position in
-            // m_LeafTreeNodeIndex is then the index into the standard-room, document and name
-            // lists, which are filled in the same order.
+            // The selected leaf's room tag is looked up in m_DBStdRoomList. Its position there is
+            // the index into the standard-room, document and name lists, which are filled in the
+            // same order.
             int currentNumber = tvStdRoomFileList.SelectedNode.Index + 1;
             GetNodeNumber(tvStdRoomFileList.SelectedNode, ref currentLevel, ref currentNumber);
 
-            int orgIndex = m_LeafTreeNodeIndex.FindIndex(delegate(int s) { return s.CompareTo(currentNumber) == 0; });
+            int orgIndex = m_DBStdRoomList.IndexOf(tvStdRoomFileList.SelectedNode.Tag as DbStandardRoom);
             return orgIndex;
         }
 
