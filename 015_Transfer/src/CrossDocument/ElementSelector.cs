@@ -230,8 +230,8 @@ namespace Transfer.CrossDocument
 
         /// <summary>
         /// Walks away from otherConnector. Every other connector, matched by origin, is followed to
-        /// the elements linked to it. Each one found is added to group and removed from its pending
-        /// list, then walked from the connector it was reached by.
+        /// the elements linked to it. Each one not already in group is added to it and removed from
+        /// its pending list, then walked from the connector it was reached by.
         /// </summary>
         private void GetCableTrayConduitConnectElements(CableTrayConduitBase cableTrayConduit, Connector otherConnector,
           ref List<ElementId> cableTrayConduitIdList, ref List<ElementId> instanceIdList, ref List<ElementId> group)
@@ -250,7 +250,8 @@ namespace Transfer.CrossDocument
                         Connector internalConnector = internalSetIterator.Current as Connector;
                         Element element = internalConnector.Owner;
                         // AllRefs can list the owner itself, so the element's own id is skipped.
-                        if (element.Id.IntegerValue != cableTrayConduit.Id.IntegerValue)
+                        if (element.Id.IntegerValue != cableTrayConduit.Id.IntegerValue &&
+                            !group.Exists((value) => value.IntegerValue == element.Id.IntegerValue))
                         {
                             group.Add(element.Id);
                             // An exact type test, so elements whose type derives from
@@ -291,7 +292,8 @@ namespace Transfer.CrossDocument
                     {
                         Connector internalConnector = internalSetIterator.Current as Connector;
                         Element element = internalConnector.Owner;
-                        if (element.Id.IntegerValue != instance.Id.IntegerValue)
+                        if (element.Id.IntegerValue != instance.Id.IntegerValue &&
+                            !group.Exists((value) => value.IntegerValue == element.Id.IntegerValue))
                         {
                             group.Add(element.Id);
                             if (element.GetType() == typeof(FamilyInstance))
