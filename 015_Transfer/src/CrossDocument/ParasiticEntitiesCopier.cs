@@ -127,9 +127,9 @@ namespace Transfer.CrossDocument
             doc.SaveAs(filename, op);
 
             doc.Close(false);
+            Transaction tran = null;
             try
             {
-                Transaction tran = null;
                 tran = new Transaction(m_CurrentDocument);
                 tran.Start("load families");
                 m_CurrentDocument.LoadFamily(filename, out familyLoaded);//这里目标文档中加载族
@@ -138,6 +138,10 @@ namespace Transfer.CrossDocument
             catch (Exception ex)
             {
                 string s = ex.ToString();
+                if (tran != null && tran.HasStarted() && !tran.HasEnded())
+                {
+                    tran.RollBack();
+                }
                 // The temporary file is deleted on both paths. If loading fails, familyLoaded can
                 // still be null, and the caller then skips the element.
                 File.Delete(filename);
