@@ -297,79 +297,56 @@ namespace Transfer.CrossFloor
         /// </summary>
         ~ClassificationBatchConverterData()
         {
-            // The finalizer clears each list and then drops the reference. After it runs, every
-            // field is null.
-            m_RailingGeneralElementsIdList.Clear();     //栏杆分组部分
-            m_RailingGeneralElementsIdList = null;
+            // The finalizer drops each list reference without clearing the lists, which callers
+            // may still hold. After it runs, every field is null.
+            m_RailingGeneralElementsIdList = null;     //栏杆分组部分
 
-            m_StairsGeneralElementsIdList.Clear();    //楼梯分组部分
-            m_StairsGeneralElementsIdList = null;
+            m_StairsGeneralElementsIdList = null;    //楼梯分组部分
 
-            m_GroupGeneralElementsIdList.Clear();     //组分组部分
-            m_GroupGeneralElementsIdList = null;
+            m_GroupGeneralElementsIdList = null;     //组分组部分
 
-            m_RevitLinkInstanceGeneralElementsIdList.Clear(); //Revitlink分组部分
-            m_RevitLinkInstanceGeneralElementsIdList = null;
+            m_RevitLinkInstanceGeneralElementsIdList = null; //Revitlink分组部分
 
-            m_OpeningGeneralElementsIdList.Clear();   //门洞分组部分
-            m_OpeningGeneralElementsIdList = null;
+            m_OpeningGeneralElementsIdList = null;   //门洞分组部分
 
-            m_TextNoteGeneralElementsIdList.Clear();  //TextNote分组部分
-            m_TextNoteGeneralElementsIdList = null;
+            m_TextNoteGeneralElementsIdList = null;  //TextNote分组部分
 
-            m_WallGeneralElementsIdList.Clear();      //墙分组部分
-            m_WallGeneralElementsIdList = null;
+            m_WallGeneralElementsIdList = null;      //墙分组部分
 
-            m_CeilingGeneralElementsIdList.Clear();    //天花板分组部分
-            m_CeilingGeneralElementsIdList = null;
+            m_CeilingGeneralElementsIdList = null;    //天花板分组部分
 
-            m_FloorGeneralElementsIdList.Clear();     //楼板分组部分
-            m_FloorGeneralElementsIdList = null;
+            m_FloorGeneralElementsIdList = null;     //楼板分组部分
 
-            m_PipeGeneralElementsIdList.Clear();      //水管分组部分
-            m_PipeGeneralElementsIdList = null;
+            m_PipeGeneralElementsIdList = null;      //水管分组部分
 
-            m_FlexPipeGeneralElementsIdList.Clear();  //Flex水管分组部分
-            m_FlexPipeGeneralElementsIdList = null;
+            m_FlexPipeGeneralElementsIdList = null;  //Flex水管分组部分
 
-            m_DuctGeneralElementsIdList.Clear();      //Duct分组部分
-            m_DuctGeneralElementsIdList = null;
+            m_DuctGeneralElementsIdList = null;      //Duct分组部分
 
-            m_FlexDuctGeneralElementsIdList.Clear();   //FlexDuct分组部分
-            m_FlexDuctGeneralElementsIdList = null;
+            m_FlexDuctGeneralElementsIdList = null;   //FlexDuct分组部分
 
-            m_CableTrayGeneralElementsIdList.Clear(); //CableTray分组部分
-            m_CableTrayGeneralElementsIdList = null;
+            m_CableTrayGeneralElementsIdList = null; //CableTray分组部分
 
-            m_ConduitGeneralElementsIdList.Clear();   //Conduit分组部分
-            m_ConduitGeneralElementsIdList = null;
+            m_ConduitGeneralElementsIdList = null;   //Conduit分组部分
 
-            m_WiresList.Clear();                     //线分组部分
-            m_WiresList = null;
+            m_WiresList = null;                     //线分组部分
 
-            m_GeneralFamilyInstancesId.Clear();       //普通构件部分,记录不属于风管，水管，线路的构件部分
-            m_GeneralFamilyInstancesId = null;
+            m_GeneralFamilyInstancesId = null;       //普通构件部分,记录不属于风管，水管，线路的构件部分
 
-            m_RoomsSpacesZonesAreasId.Clear();        //房间，空间，分区，面积部分
-            m_RoomsSpacesZonesAreasId = null;
+            m_RoomsSpacesZonesAreasId = null;        //房间，空间，分区，面积部分
 
             //以下为去掉的构件
-            m_TagId.Clear();
             m_TagId = null;
 
-            m_DoorsWindowsId.Clear();           //门和窗部分
-            m_DoorsWindowsId = null;
+            m_DoorsWindowsId = null;           //门和窗部分
 
             //以下为依附其他构件的族实例部分
-            m_AttachedToSurfaceOfFamilyInstances.Clear();  //依附于面的族实例
-            m_AttachedToSurfaceOfFamilyInstances = null;
-            m_AttachedToWallOfFamilyInstances.Clear();       //依附于墙的族实例
+            m_AttachedToSurfaceOfFamilyInstances = null;  //依附于面的族实例
+            //依附于墙的族实例
             m_AttachedToWallOfFamilyInstances = null;       
-            m_AttachedToCeilingOfFamilyInstances.Clear();   //依附于天花板的族实例
-            m_AttachedToCeilingOfFamilyInstances = null;
+            m_AttachedToCeilingOfFamilyInstances = null;   //依附于天花板的族实例
 
-            m_DimensionsId.Clear();         //尺寸线，尺寸标注类型族
-            m_DimensionsId = null;
+            m_DimensionsId = null;         //尺寸线，尺寸标注类型族
         }
 
         /// <summary>
@@ -471,10 +448,10 @@ namespace Transfer.CrossFloor
                         Element owner = refConnector.Owner;
                         // AllRefs can list connectors that belong to the element itself. Only
                         // other owners are added and followed.
-                        if (owner.Id.IntegerValue != cableTrayConduit.Id.IntegerValue)
+                        if (owner.Id.IntegerValue != cableTrayConduit.Id.IntegerValue && !group.Exists(value => value.IntegerValue == owner.Id.IntegerValue))
                         {
-                            // An owner is added to the group every time it is reached, so the
-                            // group can hold the same id more than once.
+                            // An owner is added to the group and followed only the first time it
+                            // is reached.
                             group.Add(owner.Id);
                             // This is an exact type test, not "is". Any owner whose runtime type
                             // is not exactly FamilyInstance takes the else branch and is cast to
@@ -523,7 +500,7 @@ namespace Transfer.CrossFloor
                     {
                         Connector refConnector = refIterator.Current as Connector;
                         Element owner = refConnector.Owner;
-                        if (owner.Id.IntegerValue != instance.Id.IntegerValue)
+                        if (owner.Id.IntegerValue != instance.Id.IntegerValue && !group.Exists(value => value.IntegerValue == owner.Id.IntegerValue))
                         {
                             // As in the curve walk, each reached owner is appended before it is
                             // followed further.
