@@ -68,6 +68,7 @@ namespace Transfer.CrossFloor
             // The edit box is created at field initialisation and stays hidden until a
             // double-click places it over a row.
             this.m_TextEditBox.KeyDown +=new KeyEventHandler(TextEditBox_KeyDown);
+            this.m_TextEditBox.PreviewKeyDown += new PreviewKeyDownEventHandler(TextEditBox_PreviewKeyDown);
             this.m_TextEditBox.ImeMode = System.Windows.Forms.ImeMode.OnHalf;
             this.m_TextEditBox.Visible = false;
         }
@@ -522,6 +523,15 @@ namespace Transfer.CrossFloor
             }
             e.Graphics.DrawString(LBSelectionSet.Items[e.Index].ToString(), e.Font, new SolidBrush(e.ForeColor), e.Bounds);
         }
+        private void TextEditBox_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
+        {
+            // Escape goes to the edit box itself instead of the form's cancel button.
+            if (e.KeyCode == Keys.Escape)
+            {
+                e.IsInputKey = true;
+            }
+        }
+
         private void TextEditBox_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Return)
@@ -583,12 +593,12 @@ namespace Transfer.CrossFloor
                 this.m_TextEditBox.Multiline = true;
                 this.m_TextEditBox.Visible = true;
                 this.m_TextEditBox.Text = _str;
-                this.m_TextEditBox.Focus();
-                this.m_TextEditBox.SelectAll();
                 this.m_EditIndex = _itemstart;
 
                 this.UpdateTypeStateList();
                 this.Highlight();
+                this.m_TextEditBox.Focus();
+                this.m_TextEditBox.SelectAll();
             }
         }
 
