@@ -215,7 +215,7 @@ namespace Transfer.SingleFloor
 
         /// <summary>
         /// This scans every element of the given class and category in the document and keeps those
-        /// whose host matches the wall, compared through HOST_ID_PARAM or the opening's host id.
+        /// whose host matches the wall, compared by element id.
         /// </summary>
         private List<ElementId> GetBaseWallElements(Document doc, Wall wall, Type type, BuiltInCategory category)
         {
@@ -224,7 +224,7 @@ namespace Transfer.SingleFloor
             ElementCategoryFilter filter = new ElementCategoryFilter(category);
             FilteredElementCollector collector = new FilteredElementCollector(doc);
             IList<Element> liEles = collector.OfClass(type).WherePasses(filter).ToElements();
-            ElementId hostId = wall.get_Parameter(BuiltInParameter.HOST_ID_PARAM).AsElementId();
+            ElementId hostId = wall.Id;
             foreach (Element ele in liEles)
             {
                 ElementId tempId = null;
@@ -232,7 +232,7 @@ namespace Transfer.SingleFloor
                 {
                     FamilyInstance fi = ele as FamilyInstance;
                     Element hostEle = fi.Host;
-                    tempId = hostEle.get_Parameter(BuiltInParameter.HOST_ID_PARAM).AsElementId();
+                    tempId = hostEle.Id;
                 }
                 else if (ele.GetType() == typeof(Opening))
                 {
