@@ -337,9 +337,8 @@ namespace DBService
         }
 
         /// <summary>
-        /// Deletes the slab row, its edge loop and link row, then each opening and the opening
-        /// links. Only commands given tr belong to the transaction; the RemoveFromDb calls on the
-        /// loop and openings run their own commands.
+        /// Deletes the slab row and its link rows in one transaction, then the edge loop and each
+        /// opening, whose RemoveFromDb calls run their own commands.
         /// </summary>
         public override void RemoveFromDb()
         {
@@ -352,15 +351,14 @@ namespace DBService
                     string str_slab = string.Format("DELETE FROM tbslab WHERE Id = {0}", Id);
                     Database.ExecuteCommand(str_slab, tr);
 
-                    // A slab without an edge loop has nothing to remove here.
-                    if (mEdgeLoop != null) mEdgeLoop.RemoveFromDb();
+                    // The edge loop and the openings are removed after the commit below, since
+                    // their own RemoveFromDb closes the connection when done.
                     if (Database.Connection.State == ConnectionState.Closed) Database.Connection.Open();
                     string str_edgeloop = string.Format("DELETE FROM tbedgeloopofslab WHERE SlabId={0}", Id);
                     Database.ExecuteCommand(str_edgeloop, tr);
 
                     foreach (var item in OpeningList)
                     {
-                        item.RemoveFromDb();
                         if (Database.Connection.State == ConnectionState.Closed) Database.Connection.Open();
                         // This removes every opening link of the slab, so after the first pass it
                         // matches no rows.
@@ -368,8 +366,6 @@ namespace DBService
                         Database.ExecuteCommand(str_op, tr);
                     }
 
-                    // A nested RemoveFromDb may have closed the connection, so it is reopened
-                    // before Commit, as it is before Rollback.
                     if (Database.Connection.State == ConnectionState.Closed) Database.Connection.Open();
                     tr.Commit();
                     if (Database.Connection.State == ConnectionState.Open) Database.Connection.Close();
@@ -381,6 +377,12 @@ namespace DBService
                     if (Database.Connection.State == ConnectionState.Open) Database.Connection.Close();
                     throw ex;
                 }
+            }
+            // A slab without an edge loop has nothing to remove here.
+            if (mEdgeLoop != null) mEdgeLoop.RemoveFromDb();
+            foreach (var item in OpeningList)
+            {
+                item.RemoveFromDb();
             }
         }
 
