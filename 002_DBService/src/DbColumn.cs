@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Data;
+using System.Globalization;
 using DataBase;
 using Autodesk.Revit.DB;
 namespace DBService
@@ -279,7 +280,7 @@ namespace DBService
             try
             {
                 if (db.Connection.State == ConnectionState.Closed) db.Connection.Open();
-                string insertCmd = string.Format("INSERT INTO tbcolumn (SectionType, Parameter1,Parameter2,RacID,RstID,PtX,PtY,PtZ,Angle,Height,ProjectId) VALUES ({0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10})"
+                string insertCmd = string.Format(CultureInfo.InvariantCulture, "INSERT INTO tbcolumn (SectionType, Parameter1,Parameter2,RacID,RstID,PtX,PtY,PtZ,Angle,Height,ProjectId) VALUES ({0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10})"
                     , (int)this.mParameter.SectionType, this.mParameter.Parameter1, this.mParameter.Parameter2, this.mRacId, this.mRstId,
                     this.mPt.X, this.mPt.Y, this.mPt.Z, this.mAngle, this.mHeight, this.mProjectId);
                 db.ExecuteCommand(insertCmd);
@@ -305,7 +306,7 @@ namespace DBService
             try
             {
                 if (Database.Connection.State == ConnectionState.Closed) Database.Connection.Open();
-                string cmd = string.Format("UPDATE tbcolumn SET SectionType = {0},Parameter1={1},Parameter2={2},RacID={3},RstID={4},PtX={5},PtY={6},PtZ={7},Angle={8},Height={9},ProjectId={10} WHERE Id ={11}",
+                string cmd = string.Format(CultureInfo.InvariantCulture, "UPDATE tbcolumn SET SectionType = {0},Parameter1={1},Parameter2={2},RacID={3},RstID={4},PtX={5},PtY={6},PtZ={7},Angle={8},Height={9},ProjectId={10} WHERE Id ={11}",
                     (int)this.mParameter.SectionType, this.mParameter.Parameter1, this.mParameter.Parameter2, mRacId, mRstId, this.mPt.X, this.mPt.Y, this.mPt.Z,
                     mAngle, mHeight, mProjectId, this.Id);
                 Database.ExecuteCommand(cmd);

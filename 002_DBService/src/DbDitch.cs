@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Data;
+using System.Globalization;
 using DataBase;
 using Autodesk.Revit.DB;
 namespace DBService
@@ -256,7 +257,7 @@ namespace DBService
             try
             {
                 if (db.Connection.State == ConnectionState.Closed) db.Connection.Open();
-                string insertCmd = string.Format("INSERT INTO tbditch (ProjectId,SectionType, Parameter1,Parameter2,StartPtX,StartPtY,StartPtZ,EndPtX,EndPtY,EndPtZ,RoomId) VALUES ({0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10})"
+                string insertCmd = string.Format(CultureInfo.InvariantCulture, "INSERT INTO tbditch (ProjectId,SectionType, Parameter1,Parameter2,StartPtX,StartPtY,StartPtZ,EndPtX,EndPtY,EndPtZ,RoomId) VALUES ({0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10})"
                     , this.mProjectId,(int)this.mParameter.SectionType, this.mParameter.Parameter1, this.mParameter.Parameter2,
                     this.mStartPt.X,this.mStartPt.Y,this.mStartPt.Z,this.mEndPt.X,this.mEndPt.Y,this.mEndPt.Z,this.mRoomId);
                 db.ExecuteCommand(insertCmd);
@@ -282,7 +283,7 @@ namespace DBService
             try
             {
                 if (Database.Connection.State == ConnectionState.Closed) Database.Connection.Open();
-                string cmd = string.Format("UPDATE tbditch SET ProjectId={0},SectionType = {1},Parameter1={2},Parameter2={3},StartPtX={4},StartPtY={5},StartPtZ={6},EndPtX={7},EndPtY={8},EndPtZ={9},RoomId={10} WHERE Id ={11}",
+                string cmd = string.Format(CultureInfo.InvariantCulture, "UPDATE tbditch SET ProjectId={0},SectionType = {1},Parameter1={2},Parameter2={3},StartPtX={4},StartPtY={5},StartPtZ={6},EndPtX={7},EndPtY={8},EndPtZ={9},RoomId={10} WHERE Id ={11}",
                     mProjectId,(int)this.mParameter.SectionType, this.mParameter.Parameter1, this.mParameter.Parameter2,this.mStartPt.X,this.mStartPt.Y,this.mStartPt.Z,
                     this.mEndPt.X,this.mEndPt.Y,this.mEndPt.Z,mRoomId,this.Id);
                 Database.ExecuteCommand(cmd);

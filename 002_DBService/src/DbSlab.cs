@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using System.ComponentModel;
 using System.Data.Common;
+using System.Globalization;
 
 namespace DBService
 {
@@ -279,7 +280,7 @@ namespace DBService
             {
                 if (db.Connection.State == ConnectionState.Closed) db.Connection.Open();
                 // All values are written into the SQL as literals.
-                string str_slab = string.Format("INSERT INTO tbslab (projectId, RstId,RacId,Thick) VALUES ({0},{1},{2},{3})", mProjectId, mRstId, mRacId, mThick);
+                string str_slab = string.Format(CultureInfo.InvariantCulture, "INSERT INTO tbslab (projectId, RstId,RacId,Thick) VALUES ({0},{1},{2},{3})", mProjectId, mRstId, mRacId, mThick);
                 db.ExecuteCommand(str_slab);
                 mDatabase = db;
 
@@ -324,7 +325,7 @@ namespace DBService
             try
             {
                 if (Database.Connection.State == ConnectionState.Closed) Database.Connection.Open();
-                string str_update = string.Format("UPDATE tbslab SET ProjectId={0},RstId = {1},RacId={2},Thick={3} WHERE Id ={4}", mProjectId, mRstId, mRacId, mThick, Id);
+                string str_update = string.Format(CultureInfo.InvariantCulture, "UPDATE tbslab SET ProjectId={0},RstId = {1},RacId={2},Thick={3} WHERE Id ={4}", mProjectId, mRstId, mRacId, mThick, Id);
                 Database.ExecuteCommand(str_update);
 
                 if (Database.Connection.State == ConnectionState.Open) Database.Connection.Close();
