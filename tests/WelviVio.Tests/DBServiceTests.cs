@@ -76,6 +76,72 @@ namespace WelviVio.Tests
             finally { foreach (var r in rows) Sql("DELETE FROM " + r.Item1, r.Item2); }
         }
 
+        /// <summary>Rows given as "table WHERE ..." with their values, counted together.</summary>
+        static int CountRows(System.Collections.Generic.IEnumerable<(string, object[])> rows)
+        {
+            return rows.Sum(r => Count("SELECT COUNT(*) FROM " + r.Item1, r.Item2));
+        }
+
+        static (string, object[]) EdgeRows(DbEdgeLoop loop)
+        {
+            var edges = loop.Select(e => (object)e.Id).ToArray();
+            return ("tbedge WHERE Id IN (" + string.Join(",", edges.Select((e, i) => "@p" + i)) + ")", edges);
+        }
+
+        [Fact]
+        public void RemovedProjectTakesItsSlabsWithTheirEdgeLoops()
+        {
+            var project = new DbProject("测试项目", "", TestEnv.TempFile(".rvt"), "", "");
+            project.AddToDb(BimServerDB.Default);
+            int p = project.Id;
+            var rows = new[] { "tbproject WHERE Id=@p0", "tbslab WHERE ProjectId=@p0" }.Select(r => (r, new object[] { p })).ToList();
+            try
+            {
+                var slab = new DbSlab(p, 1, 2, 0.2, DbEdgeLoop.CreatetRectLoop(XYZ.Zero, 2, 3), new System.Collections.Generic.List<DbOpening>());
+                slab.AddToDb(project.Database);
+                // A slab stored without an edge loop, as AddToDb stored slabs before it saved their loop.
+                Sql("INSERT INTO tbslab (ProjectId,RacId,RstId,Thick) VALUES (@p0,3,4,0.2)", p);
+                rows.Add(("tbedgeloopofslab WHERE SlabId=@p0", new object[] { slab.Id }));
+                rows.Add(("tbedgeloop WHERE LoopId=@p0", new object[] { slab.EdgeLoop.Id }));
+                rows.Add(EdgeRows(slab.EdgeLoop));
+                Assert.Equal(12, CountRows(rows));
+                Assert.Equal(new[] { 4, 0 }, project.SlabToModify().Select(s => s.EdgeLoop?.Count ?? 0));
+
+                project.RemoveFromDb();
+                Assert.Equal(0, CountRows(rows));
+            }
+            finally { foreach (var r in rows) Sql("DELETE FROM " + r.Item1, r.Item2); }
+        }
+
+        [Fact]
+        public void ProjectOpeningsReadBackWithTheirLoopAndGoWithTheProject()
+        {
+            var project = new DbProject("测试项目", "", TestEnv.TempFile(".rvt"), "", "");
+            project.AddToDb(BimServerDB.Default);
+            int p = project.Id;
+            var rows = new[] { "tbproject WHERE Id=@p0", "tbwall WHERE ProjectId=@p0", "tbopening WHERE ProjectId=@p0" }.Select(r => (r, new object[] { p })).ToList();
+            try
+            {
+                var wall = new DbWall(p, 1, 2, XYZ.Zero, new XYZ(10, 0, 0), 0, 0.6, 10);
+                wall.AddToDb(project.Database);
+                var inWall = new DbOpening(p, DbEdgeLoop.CreatetRectLoop(XYZ.Zero, 2, 3), 1, 2, OpeningType.Rst);
+                wall.AddOpening(inWall);
+                // An opening of the project in no wall or slab.
+                var free = new DbOpening(p, DbEdgeLoop.CreateCircleLoop(new XYZ(20, 0, 0), 2), 5, 6, OpeningType.Rme);
+                free.AddToDb(project.Database);
+                rows.Add(("tbopeningofwall WHERE WallId=@p0", new object[] { wall.Id }));
+                rows.Add(("tbedgeloop WHERE LoopId IN (@p0,@p1)", new object[] { inWall.EdgeLoop.Id, free.EdgeLoop.Id }));
+                rows.Add(EdgeRows(inWall.EdgeLoop));
+                rows.Add(EdgeRows(free.EdgeLoop));
+                Assert.Equal(17, CountRows(rows));
+                Assert.Equal(4, project.WallToModify().Single().OpeningList.Single().EdgeLoop.Count);
+
+                project.RemoveFromDb();
+                Assert.Equal(0, CountRows(rows));
+            }
+            finally { foreach (var r in rows) Sql("DELETE FROM " + r.Item1, r.Item2); }
+        }
+
         [Fact]
         public void LoginRefusesAWrongPassword()
         {
