@@ -111,9 +111,10 @@ namespace WelviVio.LIB
         /// <param name="dataSource">数据文件路径</param>
         public static void SetDataSource(String dataSource)
         {
-            // Plain string equality. The same file written with different case or separators
-            // counts as a new source and reopens the connection.
-            if (dataSource == m_DataSource)
+            // Plain string equality; the same path keeps the current connection while it is open.
+            // The same file written with different case or separators counts as a new source and
+            // reopens the connection.
+            if (dataSource == m_DataSource && (m_Connection == null || m_Connection.State == ConnectionState.Open))
             {
                 return;
             }
