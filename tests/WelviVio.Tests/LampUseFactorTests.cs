@@ -52,6 +52,13 @@ namespace WelviVio.Tests
             Assert.True(UtilizationFactor.DataDownloadServer(DatabaseType.Local, source, DatabaseType.User, target));
             Assert.Equal("1,A,RCR", Rows(target, "select * from Lamp"));
             Assert.Equal("70,50,20,1,1,0.5;70,50,20,1,2,0.6", Rows(target, "select * from UseFactor"));
+
+            // A source that holds no lamp tables (another library's file) is not read: the target keeps its data.
+            string other = TestEnv.TempFile(".db");
+            System.IO.File.Copy(TestEnv.Data("HYEZu.db"), other, true);
+            Assert.False(UtilizationFactor.DataDownloadServer(DatabaseType.Local, "Data Source=" + other, DatabaseType.User, target));
+            Assert.Equal("1,A,RCR", Rows(target, "select * from Lamp"));
+            Assert.Equal("70,50,20,1,1,0.5;70,50,20,1,2,0.6", Rows(target, "select * from UseFactor"));
         }
 
         [Fact]
