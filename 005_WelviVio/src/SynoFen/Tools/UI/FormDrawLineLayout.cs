@@ -184,6 +184,7 @@ namespace WelviVio.SynoFen.Tools.UI
 
         private void FormDrawLineLayout_FormClosing(object sender, FormClosingEventArgs e)
         {
+            FormDrawLineLayout_Deactivate(sender, e);
             UserSettingWrite();
 
             // 发送ESC按键，结束正在进行的拾取

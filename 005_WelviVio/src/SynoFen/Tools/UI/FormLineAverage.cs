@@ -230,7 +230,8 @@ namespace WelviVio.SynoFen.Tools.UI
         private void FormLineAverage_FormClosing(object sender, FormClosingEventArgs e)
         {
             // This runs before the Escape press. The getters throw FormatException on non-numeric
-            // text, so the boxes must already hold parseable values.
+            // text, so the Deactivate checks run first to put parseable values back in the boxes.
+            FormLineAverage_Deactivate(sender, e);
             UserSettingWrite();
 
             // 发送ESC按键
