@@ -145,6 +145,40 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void BatchNumberLeavesOutInstancesWithoutTheParameter()
+        {
+            var doc = Project();
+            // 筒灯: a lamp family of the same category without 编号
+            var rfa = Path.Combine(Path.GetDirectoryName(TestEnv.TempFile(".rfa")), "筒灯.rfa");
+            File.WriteAllText(rfa, "<RevitDocument kind='Family'><FamilyManager><FamilyParameter name='颜色' storage='String' instance='true' /><FamilyType name='D1' /></FamilyManager>"
+                + "<Element class='Autodesk.Revit.DB.Family' id='1' name='筒灯' category='OST_LightingFixtures'><Data key='Owner' t='b' v='true' /></Element></RevitDocument>");
+            using (var t = new Transaction(doc, "load"))
+            {
+                t.Start();
+                Assert.True(doc.LoadFamily(rfa));
+                Symbols(doc).First(s => s.Family.Name == "筒灯").Activate();
+                t.Commit();
+            }
+            var ids = new[] { Place(doc, "灯具:T1", 0, 0), Place(doc, "灯具:T1", 1000, 0), Place(doc, "筒灯:D1", 2000, 0) };
+            PickQueue.EnqueueElements(ids[0]);
+            Assert.Equal(Result.Succeeded, Run(Ui(doc), new WelviVio.EZu.Tools.Command.CmdBatchNumber(), new int[0],
+                "FormBatchNumber: 编号; rdoCreatTime=true; txtPrefix=L; txtSuffix=; txtStartNum=1; nudTotalNum=2; cmbJoin=#0; btnSure"));
+            Assert.Equal("L-01 L-02", string.Join(" ", ids.Take(2).Select(id => doc.GetElement(new ElementId(id)).LookupParameter("编号").AsString())));
+            Assert.Null(doc.GetElement(new ElementId(ids[2])).LookupParameter("编号"));
+        }
+
+        [Fact]
+        public void RenameReplaceRefusesEmptyForbiddenAndTakenNames()
+        {
+            var doc = Project();
+            // rows: 椅子 A, 椅子 B, 桌子 A, 桌子 C, 灯具 T1; only T1 -> D1 is a name Revit takes
+            Run(Ui(doc), new WelviVio.SynoFen.Tools.Command.CmdBatchRenameSymbols(), new int[0],
+                "FormBatchRenameSymbols: ckBoxAllSelected=true; dgvShowSymbols=1; txtForntReplace=B; txtBackReplace=A; btnReplace; dgvShowSymbols=2; txtForntReplace=A; txtBackReplace=; btnReplace; "
+                + "dgvShowSymbols=3; txtForntReplace=C; txtBackReplace=C?; btnReplace; dgvShowSymbols=4; txtForntReplace=T; txtBackReplace=D; btnReplace; btnSure");
+            Assert.Equal("灯具:D1 椅子:A 椅子:B 桌子:A 桌子:C", string.Join(" ", Symbols(doc).Select(s => s.Family.Name + ":" + s.Name)));
+        }
+
+        [Fact]
         public void ExtendedFilterGroupsAFamilyByParameterValue()
         {
             var doc = Project();
