@@ -799,9 +799,8 @@ namespace WelviVio.EZu.Tools.UI
             {
                 return;
             }
-            // Only the prefix and suffix are checked here, not the resulting name. Setting
-            // cell.Value in code does not raise CellValidating, so the forbidden-character and
-            // same-family duplicate rules are not applied to these results.
+            // The prefix and suffix are checked here. Setting cell.Value in code does not raise
+            // CellValidating, so a result that repeats a name in the family is skipped below.
             if (!CheckStringlegitimate(prefix) || !CheckStringlegitimate(suffix))
             {
                 HYMessageBox.Information("前缀及后缀只能为字母、连接线-、下划线_、数字及汉字！");
@@ -819,7 +818,14 @@ namespace WelviVio.EZu.Tools.UI
                 // Applies only to whole selected rows; selected single cells are ignored. Example:
                 // prefix "P_", suffix "_B" and "Door" give "P_Door_B". Each assignment raises
                 // CellValueChanged, which updates allSymbols.
-                cell.Value = prefix + cellValue + suffix;
+                var newValue = prefix + cellValue + suffix;
+                var familyName = dr.Cells["ColFamilyName"].Value.ToString();
+                if (BeContainName(GetFamilySymbolNameOneFamily(familyName, dr.Index), newValue))
+                {
+                    HYMessageBox.Information("同一个族内，不能有重复族类型名称！");
+                    continue;
+                }
+                cell.Value = newValue;
             }
         }
 
