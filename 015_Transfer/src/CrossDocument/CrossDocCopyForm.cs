@@ -434,6 +434,7 @@ namespace Transfer.CrossDocument
                 {
                     preview.Dispose();
                     preview = null;
+                    elementHost.Child = null;
                 }
                 return;
             }
@@ -472,6 +473,7 @@ namespace Transfer.CrossDocument
                 {
                     preview.Dispose();
                     preview = null;
+                    elementHost.Child = null;
                 }
                 return;
             }
