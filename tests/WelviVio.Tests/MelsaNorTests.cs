@@ -58,6 +58,66 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void AutoSaveRenamesRevitsBackupAndNotAnotherFileNamedAlike()
+        {
+            // proj_link.rvt, another model of the folder, was written after the backup's time.
+            var dir = TempDir();
+            var host = new RevitHost.Host();
+            var doc = host.UIApplication.Application.NewProjectDocument((string)null);
+            doc.SaveAs(Path.Combine(dir, "proj.rvt"));
+            File.SetLastWriteTime(doc.PathName, new DateTime(2026, 2, 1, 9, 5, 3));
+            File.WriteAllText(Path.Combine(dir, "proj_link.rvt"), "");
+            File.SetLastWriteTime(Path.Combine(dir, "proj_link.rvt"), new DateTime(2026, 2, 1, 10, 0, 0));
+            host.UIApplication.ActiveUIDocument = new UIDocument(doc);
+
+            var app = new AutoSaveApp();
+            app.OnStartup(host.UIControlledApplication);
+            app.SetFileCount(2);
+            app.SetTimerInterval(300);
+            app.SetAutoSaveMark(true);
+            try
+            {
+                for (int i = 0; i < 300 && Directory.GetFiles(dir, "proj_HY*").Length == 0; i++) { host.Idle(); Thread.Sleep(10); }
+            }
+            finally
+            {
+                app.OnShutdown(host.UIControlledApplication);
+                host.UIApplication.Idling -= AutoSaveApp.UIAppEvent_Idling_Handler;
+                UIApplication.PostedCommands.Clear();
+            }
+
+            Assert.Equal(new[] { "proj.rvt", "proj_HY(2026.2.1.9.5.3).rvt", "proj_link.rvt" },
+                Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
+        }
+
+        [Fact]
+        public void UpgradeFileReportsAFileThatCouldNotBeSaved()
+        {
+            // The target folder holds a folder named a.rvt, so a.rvt cannot be saved there.
+            var source = TempDir();
+            var target = TempDir();
+            foreach (var name in new[] { "a.rvt", "b.rvt" })
+                File.WriteAllText(Path.Combine(source, name), "<RevitDocument kind='Project' />");
+            Directory.CreateDirectory(Path.Combine(target, "a.rvt"));
+            var uiApp = new UIApplication(new Application());
+
+            var driver = TestEnv.Dialogs("UpgradeFileForm: tbSPath=" + source + "; tbDPath=" + target + "; chbRVT=true; btnStart", "UpgradeFileForm: =Cancel");
+            string output;
+            try
+            {
+                using (var form = new UpgradeFileForm(new ExternalCommandData(uiApp)))
+                {
+                    form.ShowDialog();
+                    output = form.Controls.Find("tbOutput", true)[0].Text;
+                }
+            }
+            finally { driver.Stop(); }
+
+            Assert.True(File.Exists(Path.Combine(target, "b.rvt")));
+            Assert.Contains("a.rvt保存失败", output);
+        }
+
+        [Fact]
         public void AutoSaveSettingsRefuseAnIntervalThatIsNotPositive()
         {
             var settings = TestEnv.Data("AutoSaveSettingFile.xml");
