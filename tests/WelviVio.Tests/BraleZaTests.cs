@@ -147,6 +147,25 @@ namespace WelviVio.Tests
             Assert.DoesNotContain(new[] { 11, 12 }, id => doc.GetElement(new ElementId(id)).IsHidden(doc.ActiveView));
         }
 
+        [Fact]
+        public void ModelBrowserListsPipesAndConduitsUnderTheirLevel()
+        {
+            // Pipe 13 and conduit 14 on 1F: unchecking them in the level tree hides them.
+            var host = new RevitHost.Host();
+            var ui = host.UIApplication;
+            Func<string, int, string, string> mep = (cls, id, cat) => Wall(id, 0, 5, 20, 5).Replace("Autodesk.Revit.DB.Wall", cls).Replace("OST_Walls", cat);
+            ui.ActiveUIDocument = Project(mep("Autodesk.Revit.DB.Plumbing.Pipe", 13, "OST_PipeCurves") + mep("Autodesk.Revit.DB.Electrical.Conduit", 14, "OST_Conduit")).ActiveUIDocument;
+            var doc = ui.ActiveUIDocument.Document;
+            var driver = TestEnv.Dialogs("DlgModelView: tabControl1=#1; tvByLevel.uncheck=" + doc.Title + "/1F/PipeCurves/(id:13); tvByLevel.uncheck=" + doc.Title + "/1F/Conduit/(id:14)");
+            Assert.Equal(Result.Succeeded, host.RunCommand(new ShowDlgApp()));
+            for (int i = 0; i < 100 && driver.Remaining > 0; i++) { host.Idle(); System.Threading.Thread.Sleep(20); }
+            for (int i = 0; i < 5; i++) host.Idle();
+            driver.Stop();
+            DlgModelView.GetInstance(ui).Close();
+            Assert.All(new[] { 13, 14 }, id => Assert.True(doc.GetElement(new ElementId(id)).IsHidden(doc.ActiveView)));
+            Assert.False(doc.GetElement(new ElementId(11)).IsHidden(doc.ActiveView));
+        }
+
         class Tolerance : System.Collections.Generic.IEqualityComparer<double>
         {
             public bool Equals(double x, double y) { return Math.Abs(x - y) < 1e-6; }
