@@ -60,5 +60,26 @@ namespace WelviVio.Tests
             Assert.True(loop[1].GetEndPoint(1).IsAlmostEqualTo(P(30, 20), 1e-9));
             Assert.True(loop[1].Evaluate(0.5, true).IsAlmostEqualTo(P(40, 10), 1e-9));
         }
+
+        [Fact]
+        public void LinkCurveDivideCarriesAShortArcAndEndsOnAChainWithAGap()
+        {
+            var path = TestEnv.TempFile(".rvt");
+            File.WriteAllText(path, Plan);
+            var app = new Application();
+            var ui = new UIApplication(app) { ActiveUIDocument = new UIDocument(app.OpenDocumentFile(path)) };
+
+            // A 5 ft line, a 1 ft arc (radius 1) and a 24 ft line: the quarter points lie 7.5, 15
+            // and 22.5 ft along, so 1.5, 9 and 16.5 ft down the last line.
+            XYZ s = P(6 - System.Math.Cos(1), -System.Math.Sin(1));
+            var chain = new LinkCurve(new List<Curve> { Line.CreateBound(P(0, 0), P(5, 0)), Arc.Create(P(5, 0), s, P(6 - System.Math.Cos(0.5), -System.Math.Sin(0.5))), Line.CreateBound(s, s - 24 * XYZ.BasisY) });
+            var points = chain.Divide(4, ui);
+            Assert.Equal(new[] { 1.5, 9, 16.5 }, points.Select(p => System.Math.Round(s.Y - p.Point.Y, 6)));
+            Assert.All(points, p => Assert.Equal(s.X, p.Point.X, 6));
+
+            // Two lines that do not meet: sorting gives up and keeps their order.
+            var apart = new LinkCurve(new List<Curve> { Line.CreateBound(P(0, 0), P(5, 0)), Line.CreateBound(P(0, 10), P(5, 10)) });
+            Assert.True(System.Threading.Tasks.Task.Run(() => apart.Divide(2, ui)).Wait(10000));
+        }
     }
 }
