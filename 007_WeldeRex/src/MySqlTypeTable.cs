@@ -512,6 +512,10 @@ namespace WeldeRex
 							FamilyParameter fm = manager.AddParameter("GUID", BuiltInParameterGroup.PG_TEXT, ParameterType.Text, false);
 							manager.Set(fm, dbFamily.Guid.ToString());
 						}
+						else
+						{
+							manager.Set(fpGUID, dbFamily.Guid.ToString());
+						}
 					}
 					// The transaction is committed whether or not the GUID parameter was added.
 					ct.Commit();
@@ -712,7 +716,9 @@ namespace WeldeRex
 										st.Start();
 										try
 										{
-											var famParam = familyManager.AddParameter(p.ParamDefinition.Name, BuiltInParameterGroup.PG_TEXT, ParameterType.Text, false);
+											var famParam = familyManager.get_Parameter(p.ParamDefinition.Name);
+											if(famParam == null)
+												famParam = familyManager.AddParameter(p.ParamDefinition.Name, BuiltInParameterGroup.PG_TEXT, ParameterType.Text, false);
 											if(famParam != null && famParam.IsReadOnly == false)
 											{
 												switch(famParam.StorageType)
