@@ -234,11 +234,10 @@ namespace LevelDatabase
                 }
                 if (tbFamily != null && tbFamily.Rows.Count > 0)
                 {
-                    // This cast assumes Img is not NULL. A row stored with no image holds DBNull,
-                    // which throws here; it does not give an object without a picture.
-                    byte[] imgbuf = (byte[])tbFamily.Rows[0]["Img"];
-                    MemoryStream imgms = new MemoryStream(imgbuf);
-                    Image img = new Bitmap(imgms);
+                    // A row stored with no image holds DBNull in Img and gives an object without a
+                    // picture.
+                    byte[] imgbuf = tbFamily.Rows[0]["Img"] as byte[];
+                    Image img = imgbuf == null ? null : new Bitmap(new MemoryStream(imgbuf));
                     DbObject family = new DbObject(tbFamily.Rows[0]["Name"].ToString().Trim(), img, new Guid(tbFamily.Rows[0]["GUID"].ToString()));
                     // Convert.ToBoolean on a string accepts only "True" or "False", so this relies
                     // on the driver returning Limit as a boolean type rather than as "0" or "1".
@@ -290,9 +289,8 @@ namespace LevelDatabase
                 }
                 if (tbFamily != null && tbFamily.Rows.Count > 0)
                 {
-                    byte[] imgbuf = (byte[])tbFamily.Rows[0]["Img"];
-                    MemoryStream imgms = new MemoryStream(imgbuf);
-                    Image img = new Bitmap(imgms);
+                    byte[] imgbuf = tbFamily.Rows[0]["Img"] as byte[];
+                    Image img = imgbuf == null ? null : new Bitmap(new MemoryStream(imgbuf));
                     DbObject family = new DbObject(tbFamily.Rows[0]["Name"].ToString().Trim(), img, new Guid(tbFamily.Rows[0]["GUID"].ToString()));
                     family.Limit = Convert.ToBoolean(tbFamily.Rows[0]["Limit"].ToString());
                     family.Version = tbFamily.Rows[0]["Version"].ToString().Trim();
@@ -341,9 +339,8 @@ namespace LevelDatabase
                 {
                     for (int i = 0; i < tbFamilies.Rows.Count; i++)
                     {
-                        byte[] imgbuf = (byte[])tbFamilies.Rows[i]["Img"];
-                        MemoryStream imgms = new MemoryStream(imgbuf);
-                        Image img = new Bitmap(imgms);
+                        byte[] imgbuf = tbFamilies.Rows[i]["Img"] as byte[];
+                        Image img = imgbuf == null ? null : new Bitmap(new MemoryStream(imgbuf));
                         DbObject family = new DbObject(tbFamilies.Rows[i]["Name"].ToString().Trim(), img, new Guid(tbFamilies.Rows[i]["GUID"].ToString()));
                         family.Limit = Convert.ToBoolean(tbFamilies.Rows[i]["Limit"].ToString());
                         family.Version = tbFamilies.Rows[i]["Version"].ToString().Trim();
@@ -389,9 +386,8 @@ namespace LevelDatabase
             {
                 for (int i = 0; i < tbFamilies.Rows.Count; i++)
                 {
-                    byte[] imgbuf = (byte[])tbFamilies.Rows[i]["Img"];
-                    MemoryStream imgms = new MemoryStream(imgbuf);
-                    Image img = new Bitmap(imgms);
+                    byte[] imgbuf = tbFamilies.Rows[i]["Img"] as byte[];
+                    Image img = imgbuf == null ? null : new Bitmap(new MemoryStream(imgbuf));
                     DbObject family = new DbObject(tbFamilies.Rows[i]["Name"].ToString().Trim(), img, new Guid(tbFamilies.Rows[i]["GUID"].ToString()));
                     family.Limit = Convert.ToBoolean(tbFamilies.Rows[i]["Limit"].ToString());
                     family.Version = tbFamilies.Rows[i]["Version"].ToString().Trim();
@@ -463,9 +459,8 @@ namespace LevelDatabase
                     // memory after every matching row, images included, has been fetched.
                     for (int i = start; i < (tbFamilies.Rows.Count > end ? end : tbFamilies.Rows.Count); i++)
                     {
-                        byte[] imgbuf = (byte[])tbFamilies.Rows[i]["Img"];
-                        MemoryStream imgms = new MemoryStream(imgbuf);
-                        Image img = new Bitmap(imgms);
+                        byte[] imgbuf = tbFamilies.Rows[i]["Img"] as byte[];
+                        Image img = imgbuf == null ? null : new Bitmap(new MemoryStream(imgbuf));
                         DbObject family = new DbObject(tbFamilies.Rows[i]["Name"].ToString().Trim(), img, new Guid(tbFamilies.Rows[i]["GUID"].ToString()));
                         family.Limit = Convert.ToBoolean(tbFamilies.Rows[i]["Limit"].ToString());
                         family.Version = tbFamilies.Rows[i]["Version"].ToString().Trim();
@@ -516,9 +511,8 @@ namespace LevelDatabase
                     
                     for (int i = start; i < (tbFamilies.Rows.Count > end ? end : tbFamilies.Rows.Count); i++)
                     {
-                        byte[] imgbuf = (byte[])tbFamilies.Rows[i]["Img"];
-                        MemoryStream imgms = new MemoryStream(imgbuf);
-                        Image img = new Bitmap(imgms);
+                        byte[] imgbuf = tbFamilies.Rows[i]["Img"] as byte[];
+                        Image img = imgbuf == null ? null : new Bitmap(new MemoryStream(imgbuf));
                         DbObject family = new DbObject(tbFamilies.Rows[i]["Name"].ToString().Trim(), img, new Guid(tbFamilies.Rows[i]["GUID"].ToString()));
                         family.Limit = Convert.ToBoolean(tbFamilies.Rows[i]["Limit"].ToString());
                         family.Version = tbFamilies.Rows[i]["Version"].ToString().Trim();
@@ -572,9 +566,8 @@ namespace LevelDatabase
                 {
                     for (int i = 0; i < tbFamilies.Rows.Count; i++)
                     {
-                        byte[] imgbuf = (byte[])tbFamilies.Rows[i]["Img"];
-                        MemoryStream imgms = new MemoryStream(imgbuf);
-                        Image img = new Bitmap(imgms);
+                        byte[] imgbuf = tbFamilies.Rows[i]["Img"] as byte[];
+                        Image img = imgbuf == null ? null : new Bitmap(new MemoryStream(imgbuf));
                         DbObject family = new DbObject(tbFamilies.Rows[i]["Name"].ToString().Trim(), img, new Guid(tbFamilies.Rows[i]["GUID"].ToString().Trim()));
                         family.Limit = Convert.ToBoolean(tbFamilies.Rows[i]["Limit"].ToString());
                         family.Version = tbFamilies.Rows[i]["Version"].ToString().Trim();
@@ -669,9 +662,8 @@ namespace LevelDatabase
                 {
                     for (int i = start; i < (tbFamilies.Rows.Count > end ? end : tbFamilies.Rows.Count); i++)
                     {
-                        byte[] imgbuf = (byte[])tbFamilies.Rows[i]["Img"];
-                        MemoryStream imgms = new MemoryStream(imgbuf);
-                        Image img = new Bitmap(imgms);
+                        byte[] imgbuf = tbFamilies.Rows[i]["Img"] as byte[];
+                        Image img = imgbuf == null ? null : new Bitmap(new MemoryStream(imgbuf));
                         DbObject family = new DbObject(tbFamilies.Rows[i]["Name"].ToString().Trim(), img, new Guid(tbFamilies.Rows[i]["GUID"].ToString()));
                         family.Limit = Convert.ToBoolean(tbFamilies.Rows[i]["Limit"].ToString());
                         family.Version = tbFamilies.Rows[i]["Version"].ToString().Trim();
@@ -727,9 +719,8 @@ namespace LevelDatabase
 
                     for (int i = 0; i < tbFamilies.Rows.Count; i++)
                     {
-                        byte[] imgbuf = (byte[])tbFamilies.Rows[i]["Img"];
-                        MemoryStream imgms = new MemoryStream(imgbuf);
-                        Image img = new Bitmap(imgms);
+                        byte[] imgbuf = tbFamilies.Rows[i]["Img"] as byte[];
+                        Image img = imgbuf == null ? null : new Bitmap(new MemoryStream(imgbuf));
                         DbObject family = new DbObject(tbFamilies.Rows[i]["Name"].ToString().Trim(), img, new Guid(tbFamilies.Rows[i]["GUID"].ToString().Trim()));
                         family.Limit = Convert.ToBoolean(tbFamilies.Rows[i]["Limit"].ToString());
                         family.Version = tbFamilies.Rows[i]["Version"].ToString().Trim();

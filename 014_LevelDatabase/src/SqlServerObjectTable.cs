@@ -190,12 +190,12 @@ namespace LevelDatabase
                 DataTable result = this.mDatabase.ExecQuery("select [Img],[Limit],[Name],[ParentId],[Version],[Date],[Description],[GUID],[eID1],[eID2],[tag1],[tag2] from [ObjectTable] where [GUID]='" + id.ToString() + "'");
                 if (result != null && result.Rows.Count > 0)
                 {
-                    // The cast throws on a row whose Img is DBNull, so every stored row must have
-                    // a picture; the same holds for all the readers below.
-                    byte[] imgArr = (byte[])result.Rows[0]["Img"];
+                    // A row whose Img is DBNull gives an object without a picture; the same holds
+                    // for all the readers below.
+                    byte[] imgArr = result.Rows[0]["Img"] as byte[];
                     // The stream is not disposed because GDI+ needs it to stay open for the whole
                     // life of the Bitmap.
-                    Image image = new Bitmap(new MemoryStream(imgArr));
+                    Image image = imgArr == null ? null : new Bitmap(new MemoryStream(imgArr));
                     DbObject obj = new DbObject(result.Rows[0]["Name"].ToString().Trim(), image, new Guid(result.Rows[0]["GUID"].ToString()));
                     // Convert.ToBoolean accepts only "True" or "False", so the Limit column must
                     // come back as a bit and not as text '1'.
@@ -235,8 +235,8 @@ namespace LevelDatabase
                 DataTable result = this.mDatabase.ExecQuery("select [Img],[Limit],[Name],[ParentId],[Version],[Date],[Description],[GUID],[eID1],[eID2],[tag1],[tag2] from [ObjectTable] where [Name]='" + EscapeSql(name) + "'");
                 if (result != null && result.Rows.Count > 0)
                 {
-                    byte[] imgArr = (byte[])result.Rows[0]["Img"];
-                    Image image = new Bitmap(new MemoryStream(imgArr));
+                    byte[] imgArr = result.Rows[0]["Img"] as byte[];
+                    Image image = imgArr == null ? null : new Bitmap(new MemoryStream(imgArr));
                     DbObject obj = new DbObject(result.Rows[0]["Name"].ToString().Trim(), image, new Guid(result.Rows[0]["GUID"].ToString()));
                     obj.Limit = Convert.ToBoolean(result.Rows[0]["Limit"].ToString());
                     obj.Version = result.Rows[0]["Version"].ToString().Trim();
@@ -272,8 +272,8 @@ namespace LevelDatabase
                 {
                     for (int i = 0; i < result.Rows.Count; i++)
                     {
-                        byte[] imgArr = (byte[])result.Rows[i]["Img"];
-                        Image image = new Bitmap(new MemoryStream(imgArr));
+                        byte[] imgArr = result.Rows[i]["Img"] as byte[];
+                        Image image = imgArr == null ? null : new Bitmap(new MemoryStream(imgArr));
                         DbObject obj = new DbObject(result.Rows[i]["Name"].ToString().Trim(), image, new Guid(result.Rows[i]["GUID"].ToString()));
                         obj.Limit = Convert.ToBoolean(result.Rows[i]["Limit"].ToString());
                         obj.Version = result.Rows[i]["Version"].ToString().Trim();
@@ -307,8 +307,8 @@ namespace LevelDatabase
             {
                 for (int i = 0; i < result.Rows.Count; i++)
                 {
-                    byte[] imgArr = (byte[])result.Rows[i]["Img"];
-                    Image image = new Bitmap(new MemoryStream(imgArr));
+                    byte[] imgArr = result.Rows[i]["Img"] as byte[];
+                    Image image = imgArr == null ? null : new Bitmap(new MemoryStream(imgArr));
                     DbObject obj = new DbObject(result.Rows[i]["Name"].ToString().Trim(), image, new Guid(result.Rows[i]["GUID"].ToString()));
                     obj.Limit = Convert.ToBoolean(result.Rows[i]["Limit"].ToString());
                     obj.Version = result.Rows[i]["Version"].ToString().Trim();
@@ -367,8 +367,8 @@ namespace LevelDatabase
                     // negative start throws.
                     for (int i = start; i < (result.Rows.Count > end ? end : result.Rows.Count); i++)
                     {
-                        byte[] imgArr = (byte[])result.Rows[i]["Img"];
-                        Image image = new Bitmap(new MemoryStream(imgArr));
+                        byte[] imgArr = result.Rows[i]["Img"] as byte[];
+                        Image image = imgArr == null ? null : new Bitmap(new MemoryStream(imgArr));
                         DbObject obj = new DbObject(result.Rows[i]["Name"].ToString().Trim(), image, new Guid(result.Rows[i]["GUID"].ToString()));
                         obj.Limit = Convert.ToBoolean(result.Rows[i]["Limit"].ToString());
                         obj.Version = result.Rows[i]["Version"].ToString().Trim();
@@ -410,8 +410,8 @@ namespace LevelDatabase
                 {
                     for (int i = start; i < (result.Rows.Count > end ? end : result.Rows.Count); i++)
                     {
-                        byte[] imgArr = (byte[])result.Rows[i]["Img"];
-                        Image image = new Bitmap(new MemoryStream(imgArr));
+                        byte[] imgArr = result.Rows[i]["Img"] as byte[];
+                        Image image = imgArr == null ? null : new Bitmap(new MemoryStream(imgArr));
                         DbObject obj = new DbObject(result.Rows[i]["Name"].ToString().Trim(), image, new Guid(result.Rows[i]["GUID"].ToString()));
                         obj.Limit = Convert.ToBoolean(result.Rows[i]["Limit"].ToString());
                         obj.Version = result.Rows[i]["Version"].ToString().Trim();
@@ -452,8 +452,8 @@ namespace LevelDatabase
                 {
                     for (int i = 0; i < result.Rows.Count; i++)
                     {
-                        byte[] imgArr = (byte[])result.Rows[i]["Img"];
-                        Image image = new Bitmap(new MemoryStream(imgArr));
+                        byte[] imgArr = result.Rows[i]["Img"] as byte[];
+                        Image image = imgArr == null ? null : new Bitmap(new MemoryStream(imgArr));
                         DbObject obj = new DbObject(result.Rows[i]["Name"].ToString().Trim(), image, new Guid(result.Rows[i]["GUID"].ToString().Trim()));
                         obj.Limit = Convert.ToBoolean(result.Rows[i]["Limit"].ToString());
                         obj.Version = result.Rows[i]["Version"].ToString().Trim();
@@ -520,8 +520,8 @@ namespace LevelDatabase
                 {
                     for (int i = start; i < (result.Rows.Count > end ? end : result.Rows.Count); i++)
                     {
-                        byte[] imgArr = (byte[])result.Rows[i]["Img"];
-                        Image image = new Bitmap(new MemoryStream(imgArr));
+                        byte[] imgArr = result.Rows[i]["Img"] as byte[];
+                        Image image = imgArr == null ? null : new Bitmap(new MemoryStream(imgArr));
                         DbObject obj = new DbObject(result.Rows[i]["Name"].ToString().Trim(), image, new Guid(result.Rows[i]["GUID"].ToString()));
                         obj.Limit = Convert.ToBoolean(result.Rows[i]["Limit"].ToString());
                         obj.Version = result.Rows[i]["Version"].ToString().Trim();
@@ -562,8 +562,8 @@ namespace LevelDatabase
                 {
                     for (int i = 0; i < result.Rows.Count; i++)
                     {
-                        byte[] imgArr = (byte[])result.Rows[i]["Img"];
-                        Image image = new Bitmap(new MemoryStream(imgArr));
+                        byte[] imgArr = result.Rows[i]["Img"] as byte[];
+                        Image image = imgArr == null ? null : new Bitmap(new MemoryStream(imgArr));
                         DbObject obj = new DbObject(result.Rows[i]["Name"].ToString().Trim(), image, new Guid(result.Rows[i]["GUID"].ToString().Trim()));
                         obj.Limit = Convert.ToBoolean(result.Rows[i]["Limit"].ToString());
                         obj.Version = result.Rows[i]["Version"].ToString().Trim();
