@@ -67,10 +67,17 @@ namespace WeldeRex
             using (DbCommand comd = mDatabase.Connection.CreateCommand())
             {
                 comd.Transaction = tr;
-                comd.CommandText = string.Format("insert into FamilyImgTable (FamilyGUID,TwoDImg) values('{0}',{1})", family.Guid.ToString(), "@img");
+                // An existing row for the family receives the 2D image; a new row is inserted
+                // only when the family has no row yet.
+                comd.CommandText = "update FamilyImgTable set TwoDImg=@img where FamilyGUID=@guid";
                 System.Data.Common.DbParameter para = mDatabase.Sqlite.CreateInstance(SqliteDatabase.SQLiteParameter, true, System.Reflection.BindingFlags.CreateInstance, null, new object[] { "@img", imgBytes }, null, new object[] { }) as System.Data.Common.DbParameter;
                 comd.Parameters.Add(para);
-                comd.ExecuteNonQuery();
+                comd.Parameters.Add(mDatabase.Sqlite.CreateInstance(SqliteDatabase.SQLiteParameter, true, System.Reflection.BindingFlags.CreateInstance, null, new object[] { "@guid", family.Guid.ToString() }, null, new object[] { }) as System.Data.Common.DbParameter);
+                if (comd.ExecuteNonQuery() == 0)
+                {
+                    comd.CommandText = string.Format("insert into FamilyImgTable (FamilyGUID,TwoDImg) values('{0}',{1})", family.Guid.ToString(), "@img");
+                    comd.ExecuteNonQuery();
+                }
             }
             return true;
         }

@@ -58,12 +58,19 @@ namespace WeldeRex
             using (SqlCommand com = coon.CreateCommand())
             {
                 com.Transaction = (SqlTransaction)tr;
-                com.CommandText = string.Format("insert into FamilyImgTable (FamilyGUID,TwoDImg) values('{0}',{1})",
-                    family.Guid.ToString(), "@img");
+                // An existing row for the family receives the 2D image; a new row is inserted
+                // only when the family has no row yet.
+                com.CommandText = "update [FamilyImgTable] set [TwoDImg]=@img where [FamilyGUID]=@guid";
                 SqlParameter par = new SqlParameter("@img", SqlDbType.VarBinary);
                 par.Value = (object)image_binary ?? DBNull.Value;
                 com.Parameters.Add(par);
-                com.ExecuteNonQuery();
+                com.Parameters.AddWithValue("@guid", family.Guid.ToString());
+                if (com.ExecuteNonQuery() == 0)
+                {
+                    com.CommandText = string.Format("insert into FamilyImgTable (FamilyGUID,TwoDImg) values('{0}',{1})",
+                        family.Guid.ToString(), "@img");
+                    com.ExecuteNonQuery();
+                }
             }
             return true;
         }
