@@ -135,6 +135,49 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void ExportOntoAnEarlierExportThatIsCancelledKeepsTheEarlierFile()
+        {
+            using (var server = Library("MariaDB"))
+            {
+                var (category, room) = AddRoom(server, "测试类别", "测试房间");
+                var target = TestEnv.TempFile(".db");
+                try
+                {
+                    foreach (var (answer, copied) in new[] { ("btnOK", true), ("btnCancel", false) })
+                    {
+                        var driver = TestEnv.Dialogs("DlgCompare: " + answer);
+                        try { Assert.Equal(copied, server.Export(target)); }
+                        finally { driver.Stop(); }
+                    }
+                    Assert.True(File.Exists(target));
+                    using (var local = new SqliteDatabase(target))
+                        Assert.Equal(room.DbObject.Guid, ((DbStandardRoom)Node(local, "标准房间/测试类别/测试房间").Tag).DbObject.Guid);
+                }
+                finally { Remove(server, category, room.DbObject); }
+            }
+        }
+
+        [Fact]
+        public void RoomWithoutAPictureIsFoundAndARoomAddedAfterASearchIsKept()
+        {
+            var file = TestEnv.TempFile(".db");
+            File.Copy(Path.Combine(TestEnv.Root, "FamilyLib", "StandardRoom2016.db"), file);
+            using (var db = new SqliteDatabase(file))
+            {
+                var (category, room) = AddRoom(db, "测试类别", "测试房间");
+                var bare = new DbObject("无图房间", null, System.Guid.NewGuid());
+                var tr = db.StartTransaction();
+                db.ObjectTable.Add(category, bare, tr);
+                db.CommitTransaction(tr);
+                Assert.Equal("无图房间", db.ObjectTable[bare.Guid]?.Name);
+                Assert.Equal(new[] { "无图房间", "测试房间" }, db.ObjectTable.SearchFamily("房间").Select(o => o.Name).OrderBy(n => n, System.StringComparer.Ordinal));
+                AddRoom(db, "测试类别2", "搜索后房间");
+            }
+            using (var db = new SqliteDatabase(file))
+                Assert.Contains("标准房间/测试类别2/搜索后房间", Paths(db));
+        }
+
+        [Fact]
         public void CommandAddsTheSavedProjectAsARoomThatOpensAgain()
         {
             var app = new Application();

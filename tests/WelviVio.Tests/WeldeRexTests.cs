@@ -23,7 +23,7 @@ namespace WelviVio.Tests
         static FamilyLibDatabase MariaDb() { return FamilyLibDatabase.GetMySqlProjectDb("", "Architecture2016"); }
 
         /// <summary>The family file: width and height, the type M0921.</summary>
-        string Rfa()
+        string Rfa(bool emptyGuid = false)
         {
             var doc = new Application().NewFamilyDocument(null);
             var t = new Transaction(doc, "t");
@@ -32,6 +32,7 @@ namespace WelviVio.Tests
             fm.NewType("M0921");
             fm.Set(fm.AddParameter("宽度", BuiltInParameterGroup.PG_GEOMETRY, ParameterType.Length, false), 900 / 304.8);
             fm.Set(fm.AddParameter("高度", BuiltInParameterGroup.PG_GEOMETRY, ParameterType.Length, false), 2100 / 304.8);
+            if (emptyGuid) fm.Set(fm.AddParameter("GUID", BuiltInParameterGroup.PG_TEXT, ParameterType.Text, false), "");
             t.Commit();
             var file = Temp(".rfa");
             doc.SaveAs(file);
@@ -46,7 +47,7 @@ namespace WelviVio.Tests
         }
 
         /// <summary>A category with a sub-category (new names) holding a new family with its file, images, parameters and three types.</summary>
-        DbFamily AddFamily(FamilyLibDatabase db, out DbCategory[] categories)
+        DbFamily AddFamily(FamilyLibDatabase db, out DbCategory[] categories, bool emptyGuid = false, string[] makers = null)
         {
             string n = Guid.NewGuid().ToString("N").Substring(0, 8);
             categories = new[] { new DbCategory("门" + n, Guid.Empty), new DbCategory("平开门" + n, Guid.Empty) };
@@ -57,10 +58,11 @@ namespace WelviVio.Tests
                 Param("高度", ParameterType.Length, ParamDefinitionType.TypeParam, 1), Param("厂家", ParameterType.Text, ParamDefinitionType.FamilyParam, 2) };
             var types = new DataTable();
             foreach (var c in new[] { "规格名", "宽度", "高度", "厂家" }) types.Columns.Add(c);
-            foreach (var w in new[] { 900, 1000, 1200 }) types.Rows.Add("M" + (w / 100).ToString("00") + "21", w, 2100, "鸿业");
+            var widths = new[] { 900, 1000, 1200 };
+            for (int i = 0; i < 3; i++) types.Rows.Add("M" + (widths[i] / 100).ToString("00") + "21", widths[i], 2100, makers == null ? "鸿业" : makers[i]);
             var tr = db.StartTransaction();
             db.FamilyTable.Add(categories[1], family, tr);
-            db.FamilyFileTable.Add(family, new FileInfo(Rfa()), tr);
+            db.FamilyFileTable.Add(family, new FileInfo(Rfa(emptyGuid)), tr);
             db.FamilyImgTable.Add(family, new Bitmap(64, 48), new Bitmap(32, 32), tr);
             db.FamilyParamTable.Add(family, family.ParamDefinitionList, tr);
             db.TypeTable.Create(family, tr);
@@ -217,6 +219,49 @@ namespace WelviVio.Tests
                         symbols.Select(s => s.Family.Name + ":" + s.Name + ":" + string.Join(":", new[] { "宽度", "高度", "厂家" }.Select(p => s.LookupParameter(p).AsValueString()))));
                     Assert.All(symbols, s => Assert.Equal(family.Guid.ToString(), s.LookupParameter("GUID").AsString()));
                     Assert.Single(new FilteredElementCollector(doc).OfClass(typeof(Family)).Cast<Family>(), f => f.Name == family.Name);
+                }
+                finally
+                {
+                    driver.Stop();
+                    Remove(db, family, categories);
+                }
+            }
+        }
+
+        [Fact]
+        public void ExportOntoAnEarlierExportThatIsCancelledKeepsTheEarlierFile()
+        {
+            var source = Sqlite();
+            var family = AddFamily(source, out var categories);
+            var driver = TestEnv.Dialogs("DlgCompare: btnOK", "DlgCompare: btnCancel");
+            try
+            {
+                string file = Temp(".db");
+                int count = 0;
+                Assert.True(source.Export(file, ref count));
+                Assert.False(source.Export(file, ref count));
+                Assert.True(File.Exists(file));
+                Assert.Equal(Expected(family, categories), Stored(new SqliteDatabase(file), family));
+            }
+            finally { driver.Stop(); }
+        }
+
+        [Fact]
+        public void CreateFamilySymbolStampsAnEmptyGuidAndGivesEachNewTypeItsOwnFamilyValue()
+        {
+            foreach (var db in new[] { Sqlite(), MariaDb() })
+            {
+                var family = AddFamily(db, out var categories, true, new[] { "甲", "乙", "丙" });
+                var driver = TestEnv.Dialogs();
+                try
+                {
+                    var doc = new Application().NewProjectDocument(UnitSystem.Metric);
+                    var t = new Transaction(doc, "t");
+                    t.Start();
+                    var symbols = new[] { "M0921", "M1021", "M1221" }.Select(n => db.TypeTable.CreateFamilySymbol(db.FamilyTable[family.Guid], n, doc)).ToList();
+                    t.Commit();
+                    Assert.Equal(new[] { "M0921:甲:" + family.Guid, "M1021:乙:" + family.Guid, "M1221:丙:" + family.Guid },
+                        symbols.Select(s => s.Name + ":" + s.LookupParameter("厂家")?.AsString() + ":" + s.LookupParameter("GUID").AsString()));
                 }
                 finally
                 {
