@@ -1103,6 +1103,10 @@ namespace WelviVio.Revit
             if (elem is FamilyInstance)
             {
                 MEPModel mepModel = (elem as FamilyInstance).MEPModel;
+                if (mepModel == null || mepModel.ConnectorManager == null)
+                {
+                    return conn;
+                }
                 csi = mepModel.ConnectorManager.Connectors.ForwardIterator();
                 while (csi.MoveNext())
                 {
@@ -1126,6 +1130,10 @@ namespace WelviVio.Revit
             if (elem is FamilyInstance)
             {
                 MEPModel mepModel = (elem as FamilyInstance).MEPModel;
+                if (mepModel == null || mepModel.ConnectorManager == null)
+                {
+                    return conn;
+                }
                 csi = mepModel.ConnectorManager.Connectors.ForwardIterator();
                 while (csi.MoveNext())
                 {
@@ -1153,6 +1161,10 @@ namespace WelviVio.Revit
             if (elem is FamilyInstance)
             {
                 MEPModel mepModel = (elem as FamilyInstance).MEPModel;
+                if (mepModel == null || mepModel.ConnectorManager == null)
+                {
+                    return conn;
+                }
                 csi = mepModel.ConnectorManager.Connectors.ForwardIterator();
                 while (csi.MoveNext())
                 {
