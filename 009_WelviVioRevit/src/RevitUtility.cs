@@ -127,7 +127,7 @@ namespace WelviVio.Revit
                     Element = elem is T ? elem : uiDocument.Document.GetElements<T>(pickedPoint, searchLength).FirstOrNull()
                 } : new LinkedDocument(linkedDoc).GetSelectedElement<T>(pickedPoint, searchLength);
             }
-            catch (OperationCanceledException ex)
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException ex)
             {
                 ex.ToString();
                 return null;
@@ -181,7 +181,7 @@ namespace WelviVio.Revit
                     Element = elem is T ? elem : uiDocument.Document.GetElements<T>(pickedPoint, searchLength).FirstOrNull()
                 } : new LinkedDocument(linkedDoc).GetSelectedElement<T>(pickedPoint, searchLength);
             }
-            catch (OperationCanceledException ex)
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException ex)
             {
                 ex.ToString();
                 return null;
