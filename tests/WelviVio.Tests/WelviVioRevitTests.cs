@@ -106,5 +106,37 @@ namespace WelviVio.Tests
                 Assert.Contains(cs, f => At(f).IsAlmostEqualTo(new XYZ(1, 1, 10)));
             }
         }
+
+        [Fact]
+        public void PicksInARotatedLinkFindTheLinkedPipe()
+        {
+            // the link holds a pipe along X from (0,3,0) to (4,3,0); it is placed at (10,0,0), turned by 90 degrees
+            var link = TestEnv.TempFile(".rvt");
+            File.WriteAllText(link, "<RevitDocument kind='Project'><Element class='Autodesk.Revit.DB.Plumbing.Pipe' id='7' name='P' category='OST_PipeCurves'>"
+                + "<LocationCurve><Curve kind='Line'><start x='0' y='3' z='0' /><end x='4' y='3' z='0' /></Curve></LocationCurve></Element></RevitDocument>");
+            var file = TestEnv.TempFile(".rvt");
+            File.WriteAllText(file, "<RevitDocument kind='Project' activeView='2'><Element class='Autodesk.Revit.DB.Level' id='1' name='1F' category='OST_Levels'><Data key='Elevation' t='d' v='0' /></Element>"
+                + "<Element class='Autodesk.Revit.DB.ViewPlan' id='2' name='1F' category='OST_Views' level='1'><Data key='ViewType' t='i' v='1' /></Element>"
+                + "<Element class='Autodesk.Revit.DB.RevitLinkType' id='3' name='L' category='OST_RvtLinks'><Data key='PathName' t='s' v='" + link + "' /></Element>"
+                + "<Element class='Autodesk.Revit.DB.RevitLinkInstance' id='4' name='L' category='OST_RvtLinks' type='3'><LocationPoint rotation='" + (Math.PI / 2).ToString("R", System.Globalization.CultureInfo.InvariantCulture) + "'><point x='10' y='0' z='0' /></LocationPoint></Element></RevitDocument>");
+            var doc = new Application().OpenDocumentFile(file);
+            var uidoc = new UIDocument(doc);
+            var linked = RevitUtility.GetLinkedDocument(doc, new ElementId(7));
+            // a point of the link lands in the host through the whole transform, and back
+            Assert.True(linked.GetPointInLinkDocument(new XYZ(2, 3, 0)).IsAlmostEqualTo(new XYZ(7, 2, 0)));
+            Assert.True(linked.GetPointInDocument(new XYZ(7, 2, 0)).IsAlmostEqualTo(new XYZ(2, 3, 0)));
+
+            PickQueue.Clear();
+            // a pick on the link beside the pipe asks again; the pick on the pipe (host (7,2,0)) finds it
+            PickQueue.Enqueue(new QueuedPick { Ids = new List<ElementId> { new ElementId(4) }, Point = new XYZ(9, 2, 0) });
+            PickQueue.Enqueue(new QueuedPick { Ids = new List<ElementId> { new ElementId(4) }, Point = new XYZ(7, 2, 0) });
+            var picked = uidoc.PickMEPCurve("pipe");
+            Assert.Equal(7, picked.Element.Id.IntegerValue);
+            Assert.True(picked.SelectedPoint.IsAlmostEqualTo(new XYZ(2, 3, 0)));
+            Assert.Equal(0, PickQueue.Count);
+            // Esc gives no pick
+            Assert.Null(uidoc.PickElementsByPoint<Autodesk.Revit.DB.Plumbing.Pipe>("pipe"));
+            Assert.Null(uidoc.PickMEPCurve("pipe"));
+        }
     }
 }
