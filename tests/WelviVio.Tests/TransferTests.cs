@@ -194,5 +194,31 @@ namespace WelviVio.Tests
             CmdCrossDocCopy.Copy(new ExternalCommandData(ui), source, new ElementSelector(new ExternalCommandData(ui)) { CheckedCategoryNames = new List<string> { "LightingFixtures" } }, new XYZ(110, 50, 0), 0, false);
             Assert.Empty(Placed(ui.ActiveUIDocument.Document, BuiltInCategory.OST_LightingFixtures));
         }
+
+        /// <summary>Cable trays 50 (0,20)-(10,20), 51 (10,20)-(10,30) and 52 (10,30)-(0,20), joined end to end in a ring.</summary>
+        static string TrayRing()
+        {
+            Func<int, double, double, double, double, string, string, string> tray = (id, x0, y0, x1, y1, l0, l1) => string.Format(Inv,
+                "<Element class='Autodesk.Revit.DB.Electrical.CableTray' id='{0}' category='OST_CableTray' type='13' level='4'><LocationCurve><Curve kind='Line'><start x='{1}' y='{2}' z='0' /><end x='{3}' y='{4}' z='0' /></Curve></LocationCurve>"
+                + "<Data key='MepLinks' t='strs'><s>{5}</s><s>{6}</s></Data></Element>", id, x0, y0, x1, y1, l0, l1);
+            return "<Element class='Autodesk.Revit.DB.MEPCurveType' id='13' name='桥架' category='OST_CableTray' />"
+                + tray(50, 0, 20, 10, 20, "52:1", "51:0") + tray(51, 10, 20, 10, 30, "50:1", "52:0") + tray(52, 10, 30, 0, 20, "51:1", "50:0");
+        }
+
+        [Fact]
+        public void ARingOfCableTraysIsCopiedOnceToOtherLevelsAndIntoAnotherDocument()
+        {
+            var ui = Project(TrayRing(), false);
+            var doc = ui.ActiveUIDocument.Document;
+            PickQueue.EnqueueElements(50, 51, 52);
+            Assert.Equal(Result.Succeeded, Run(ui, new CmdCrossFloorCopy(), "TransformTypeForm: btnAddSet", "TransformTypeForm: btnOk", "LevelSelectForm: clbLevels.check=2F; btnOk"));
+            Assert.Equal(new[] { "0,20,0>10,20,0", "0,20,10>10,20,10", "10,20,0>10,30,0", "10,20,10>10,30,10", "10,30,0>0,20,0", "10,30,10>0,20,10" },
+                Placed(doc, BuiltInCategory.OST_CableTray).Select(s => s.Split(' ')[0]));
+
+            var source = Project(TrayRing(), false).ActiveUIDocument.Document;
+            ui = Project("", false);
+            CmdCrossDocCopy.Copy(new ExternalCommandData(ui), source, new ElementSelector(new ExternalCommandData(ui)) { CheckedCategoryNames = new List<string> { "CableTray" } }, new XYZ(100, 0, 0), 0, false);
+            Assert.Equal(new[] { "100,20,0>110,20,0", "110,20,0>110,30,0", "110,30,0>100,20,0" }, Placed(ui.ActiveUIDocument.Document, BuiltInCategory.OST_CableTray).Select(s => s.Split(' ')[0]));
+        }
     }
 }
