@@ -321,6 +321,11 @@ namespace Transfer.CrossFloor
                 MessageBox.Show("请输入一个0到1000的整数." , "鸿业提示");
                 e.Cancel = true;
             }
+            catch (OverflowException)
+            {
+                MessageBox.Show("请输入一个0到1000的整数." , "鸿业提示");
+                e.Cancel = true;
+            }
         }
 
 
