@@ -689,6 +689,11 @@ namespace Transfer.CrossDocument
                 System.Windows.Forms.MessageBox.Show("角度范围无效，应该在：-360～360之间", "鸿业提示");
                 e.Cancel = true;
             }
+            catch (System.OverflowException)
+            {
+                System.Windows.Forms.MessageBox.Show("角度范围无效，应该在：-360～360之间", "鸿业提示");
+                e.Cancel = true;
+            }
         }
 
         // 使用数据库文件
