@@ -93,6 +93,7 @@ namespace Transfer.SingleFloor
             // A single edit box is reused for every rename. It stays hidden until an item is
             // double-clicked.
             m_TextEditBox.KeyDown += new KeyEventHandler(TextEditBox_KeyDown);
+            m_TextEditBox.PreviewKeyDown += new PreviewKeyDownEventHandler(TextEditBox_PreviewKeyDown);
             m_TextEditBox.ImeMode = ImeMode.OnHalf;
             m_TextEditBox.Visible = false;
         }
@@ -506,6 +507,15 @@ namespace Transfer.SingleFloor
             e.Graphics.DrawString(LBSelectionSet.Items[e.Index].ToString(), e.Font, new SolidBrush(e.ForeColor), e.Bounds);
         }
 
+        private void TextEditBox_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
+        {
+            // Escape goes to the edit box itself instead of the form's cancel button.
+            if (e.KeyCode == Keys.Escape)
+            {
+                e.IsInputKey = true;
+            }
+        }
+
         /// <summary>
         /// 在编辑框中按键事件
         /// </summary>
@@ -588,12 +598,12 @@ namespace Transfer.SingleFloor
             m_TextEditBox.Multiline = true; // 允许文本框多行
             m_TextEditBox.Visible = true;
             m_TextEditBox.Text = text;
-            m_TextEditBox.Focus();
-            m_TextEditBox.SelectAll();
             m_EditIndex = index;
 
             UpdateTypeStateList();
             Highlight();
+            m_TextEditBox.Focus();
+            m_TextEditBox.SelectAll();
         }
 
         /// <summary>
