@@ -24,7 +24,7 @@ namespace Transfer.CrossDocument
         /// Search radius for a matching host in the target model: 500 mm converted to feet. Hosts
         /// farther away than this are not matched.
         /// </summary>
-        double m_Tolerance = Common.MMtoIntch(500);
+        double m_Tolerance = Common.MmToFeet(500);
 
 
         ParasiticEntitiesCopier m_ParasiticEntCopier = null;

@@ -209,9 +209,9 @@ namespace Transfer.CrossFloor
         /// <returns>精度数值</returns>
         public double Tolerance()
         {
-            double intchTolerance = Convert.ToDouble(this.tbTolerance.Text);
+            double mmTolerance = Convert.ToDouble(this.tbTolerance.Text);
 
-            return Common.MMtoIntch(intchTolerance);
+            return Common.MmToFeet(mmTolerance);
         }
 
         #region 按钮事件响应

@@ -226,10 +226,10 @@ namespace Transfer.SingleFloor
         public double Tolerance()
         {
             // The text is in millimetres. The Validating handler allows only whole numbers from 0
-            // to 1000 inclusive, so the default of 300 passes through MMtoIntch before it is
+            // to 1000 inclusive, so the default of 300 passes through MmToFeet before it is
             // returned.
             double result = Convert.ToDouble(tbTolerance.Text);
-            return Transfer.Utils.Common.MMtoIntch(result);
+            return Transfer.Utils.Common.MmToFeet(result);
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace Transfer.Utils
         /// <summary>
         /// 毫米换成 Revit 的内部长度单位（英尺）
         /// </summary>
-        public static double MMtoIntch(double mm)
+        public static double MmToFeet(double mm)
         {
             return AssistFunc.mmToFeet(mm);
         }
