@@ -102,19 +102,19 @@ namespace Assist
 			// The small negative tolerances let a point lying on an axis fall into the first
 			// matching quadrant; a point exactly at the midpoint normalizes to a zero vector and
 			// falls through to 0.
-			if (dYResult > -0.00001 && dLineResult > 0)
+			if (dYResult > -precision && dLineResult > 0)
 			{
 				return 1;
 			}
-			else if (dYResult < 0 && dLineResult > -0.00001)
+			else if (dYResult < 0 && dLineResult > -precision)
 			{
 				return 2;
 			}
-			else if (dYResult < 0.00001 && dLineResult < 0)
+			else if (dYResult < precision && dLineResult < 0)
 			{
 				return 3;
 			}
-			else if (dYResult > 0 && dLineResult < 0.00001)
+			else if (dYResult > 0 && dLineResult < precision)
 			{
 				return 4;
 			}
