@@ -824,13 +824,9 @@ namespace Transfer.CrossDocument
                 return -1;
             }
 
-            int currentLevel = 0;
             // The selected leaf's room tag is looked up in m_DBStdRoomList. Its position there is
             // the index into the standard-room, document and name lists, which are filled in the
             // same order.
-            int currentNumber = tvStdRoomFileList.SelectedNode.Index + 1;
-            GetNodeNumber(tvStdRoomFileList.SelectedNode, ref currentLevel, ref currentNumber);
-
             int orgIndex = m_DBStdRoomList.IndexOf(tvStdRoomFileList.SelectedNode.Tag as DbStandardRoom);
             return orgIndex;
         }
