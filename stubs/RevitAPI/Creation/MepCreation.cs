@@ -83,8 +83,7 @@ namespace Autodesk.Revit.Creation
         public FlexDuct NewFlexDuct(IList<XYZ> points, FlexDuctType ductType)
         {
             var level = m_doc.AllElements().OfType<Level>().Where(l => l.Elevation <= points[0].Z + 1e-6).OrderByDescending(l => l.Elevation).FirstOrDefault();
-            var duct = MEPCurve.MepCreate<FlexDuct>(m_doc, ElementId.InvalidElementId, ductType.Id, level == null ? ElementId.InvalidElementId : level.Id, points[0], points[points.Count - 1], BuiltInCategory.OST_FlexDuctCurves);
-            return duct;
+            return MEPCurve.MepCreate<FlexDuct>(m_doc, ElementId.InvalidElementId, ductType.Id, level == null ? ElementId.InvalidElementId : level.Id, points[0], points[points.Count - 1], BuiltInCategory.OST_FlexDuctCurves);
         }
 
         public Space NewSpace(Level level, UV point)

@@ -305,7 +305,7 @@ namespace Autodesk.Revit.DB
         public void SetLinePattern(LinePattern linePattern)
         {
             var segments = linePattern.GetSegments();
-            SetData("Kinds", segments.Select(s => (double)(int)s.Type).ToList());
+            SetData("Kinds", segments.Select(s => (double)s.Type).ToList());
             SetData("Lengths", segments.Select(s => s.Length).ToList());
         }
     }

@@ -44,7 +44,7 @@ namespace Autodesk.Revit.DB
             var layers = structure.GetLayers();
             if (layers.Any(l => l.Width < 0)) throw new Exceptions.ArgumentException("A layer's width is negative.");
             SetData("LayerWidths", layers.Select(l => l.Width).ToList());
-            SetData("LayerFunctions", layers.Select(l => (double)(int)l.Function).ToList());
+            SetData("LayerFunctions", layers.Select(l => (double)l.Function).ToList());
             SetData("LayerMaterials", layers.Select(l => l.MaterialId ?? ElementId.InvalidElementId).ToList());
         }
     }
