@@ -969,10 +969,8 @@ namespace WelviVio.Revit
         public static void CreateModelLineBox(this Document document, XYZ bottomLeft, XYZ topRight)
         {
             //上下两个面的对角线点
-            XYZ btnLeft = bottomLeft;
-            XYZ topRgh = topRight;
 
-            XYZ[] boxPoints = GetBoxPoints(btnLeft, topRgh);
+            XYZ[] boxPoints = GetBoxPoints(bottomLeft, topRight);
 
             // This method opens and commits its own transaction. It must be called when no other
             // transaction is open on the document.
@@ -1138,11 +1136,9 @@ namespace WelviVio.Revit
         public static XYZ[] GetBoxPoints(this XYZ bottomLeft, XYZ topRight)
         {
             //上下两个面的对角线点
-            XYZ btnLeft = bottomLeft;
-            XYZ topRgh = topRight;
 
             //正方形的1，2，3，4；5，6，7，8点对应
-            return new XYZ[] { btnLeft, new XYZ(btnLeft.X, topRgh.Y, btnLeft.Z), new XYZ(topRgh.X, topRgh.Y, btnLeft.Z), new XYZ(topRgh.X, btnLeft.Y, btnLeft.Z), new XYZ(btnLeft.X, btnLeft.Y, topRgh.Z), new XYZ(btnLeft.X, topRgh.Y, topRgh.Z), topRgh, new XYZ(topRgh.X, btnLeft.Y, topRgh.Z) };
+            return new XYZ[] { bottomLeft, new XYZ(bottomLeft.X, topRight.Y, bottomLeft.Z), new XYZ(topRight.X, topRight.Y, bottomLeft.Z), new XYZ(topRight.X, bottomLeft.Y, bottomLeft.Z), new XYZ(bottomLeft.X, bottomLeft.Y, topRight.Z), new XYZ(bottomLeft.X, topRight.Y, topRight.Z), topRight, new XYZ(topRight.X, bottomLeft.Y, topRight.Z) };
         }
         /// <summary>
         /// 通过一个曲线集合创建轴网并返回ElementSet集合
