@@ -62,23 +62,6 @@ namespace LampUseFactorManager
         }
 
 
-        private static void ExecParamCommand(System.Data.Common.DbTransaction tr, string sql, params object[] values)
-        {
-            using (System.Data.Common.DbCommand cmd = Database.dbCon.CreateCommand())
-            {
-                cmd.Transaction = tr;
-                cmd.CommandText = sql;
-                for (int i = 0; i < values.Length; i++)
-                {
-                    System.Data.Common.DbParameter p = cmd.CreateParameter();
-                    p.ParameterName = "@p" + i;
-                    p.Value = values[i];
-                    cmd.Parameters.Add(p);
-                }
-                cmd.ExecuteNonQuery();
-            }
-        }
-
         public static string GetLampIdByLampName(string lampName)
         {
             SqLiteHelper.SqlLiteDatabase();
@@ -222,7 +205,7 @@ namespace LampUseFactorManager
                      SqlServerHelper.SqlServerDatabsehelper();
                      tr = Database.dbCon.BeginTransaction();
                      // On SQL Server the truncate is bound to tr, like the later commands.
-                     ExecParamCommand(tr, string.Format("truncate table Lamp"));                    
+                     Database.ExecuteCommand(string.Format("truncate table Lamp"), tr);                    
                 }
                 
                 for (int i = 0; i < lb.Items.Count; i++)//每遍历一个灯具
@@ -230,19 +213,19 @@ namespace LampUseFactorManager
                     if (lb.Items[i] is DataListLamp)
                     {
                         DataListLamp ldata = lb.Items[i] as DataListLamp;
-                        ExecParamCommand(tr,
+                        Database.ExecuteParamCommand(tr,
                             "insert into [Lamp] ([ID],[LampName],[UseFactorType]) values (@p0,@p1,@p2)", ldata.EditId, ldata.LampName, ldata.RCR_RI);
                         if (ldata.IsEdit == EditType.Edit || ldata.IsEdit == EditType.Add)
                         {
-                            ExecParamCommand(tr,
+                            Database.ExecuteCommand(
                                 string.Format("delete from [UseFactor] where [LampID] ='{0}'",
-                                ldata.EditId));
+                                ldata.EditId), tr);
                             List<DataUtilizationStruct> dusList =ldata.UtilizationList;
 
                             for (int j = 0; j < dusList.Count; j++)
                             {
                                 DataGroup dg = dusList[j].DataGroupValue;
-                                ExecParamCommand(tr,
+                                Database.ExecuteParamCommand(tr,
                                         "insert into [UseFactor] ([CeilingRef],[WallRef],[FloorRef],[LampID],[RCR_RI],[UseFactor]) values(@p0,@p1,@p2,@p3,@p4,@p5)",
                                         dg.CeiRef,
                                         dg.WallRef,
@@ -262,9 +245,9 @@ namespace LampUseFactorManager
                 // rewrite above, so only factor rows remain to delete.
                 for (int j = 0; j < dll.Count; j++)
                 {
-                    ExecParamCommand(tr,
+                    Database.ExecuteCommand(
                         string.Format("delete from [UseFactor] where [LampID] ='{0}'",
-                        dll[j].EditId));
+                        dll[j].EditId), tr);
                 }
 
             }
@@ -338,10 +321,10 @@ namespace LampUseFactorManager
                     SqlServerHelper.SqlServerDatabsehelper();                                                                              
 
                     tr = Database.dbCon.BeginTransaction();
-                    ExecParamCommand(tr,
-                                string.Format("truncate table Lamp"));
-                    ExecParamCommand(tr,
-                                string.Format("truncate table UseFactor"));
+                    Database.ExecuteCommand(
+                                string.Format("truncate table Lamp"),tr);
+                    Database.ExecuteCommand(
+                                string.Format("truncate table UseFactor"),tr);
                     
                 }
                 else
@@ -369,7 +352,7 @@ namespace LampUseFactorManager
                     {
                         DataRow dr = LampDt.Rows[i];
                         // Values go in as text; the target column types decide the conversion.
-                        ExecParamCommand(tr,
+                        Database.ExecuteParamCommand(tr,
                             "insert into [Lamp] ([ID],[LampName],[UseFactorType]) values (@p0,@p1,@p2)", dr["id"].ToString(), dr["LampName"].ToString(), dr["UseFactorType"].ToString());
 
                     }
@@ -378,7 +361,7 @@ namespace LampUseFactorManager
                         for (int i = 0; i < FactorDt.Rows.Count; i++)
                         {
                             DataRow dr = FactorDt.Rows[i];
-                            ExecParamCommand(tr,
+                            Database.ExecuteParamCommand(tr,
                                     "insert into [UseFactor] ([CeilingRef],[WallRef],[FloorRef],[LampID],[RCR_RI],[UseFactor]) values(@p0,@p1,@p2,@p3,@p4,@p5)",
                                     dr["CeilingRef"].ToString(),
                                     dr["WallRef"].ToString(),

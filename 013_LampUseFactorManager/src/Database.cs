@@ -39,10 +39,6 @@ namespace LampUseFactorManager
             {
                 using (System.Data.Common.DbCommand comm = dbCon.CreateCommand())
                 {
-                    // Reopening here ends any work the connection held open, so tr must have been
-                    // begun on the reopened connection for the command to join it.
-                    dbCon.Close();
-                    dbCon.Open();
                     comm.Transaction = tr; 
                     comm.CommandText = commandStr;
                     comm.CommandType = CommandType.Text;
@@ -142,10 +138,16 @@ namespace LampUseFactorManager
 
         public static int ExecuteParamCommand(string commandStr, params object[] values)
         {
+            return ExecuteParamCommand(null, commandStr, values);
+        }
+
+        public static int ExecuteParamCommand(System.Data.Common.DbTransaction tr, string commandStr, params object[] values)
+        {
             // Does not reopen the connection, so it runs on whatever state the previous call left,
-            // including an open transaction.
+            // including an open transaction, which tr joins.
             using (System.Data.Common.DbCommand comm = dbCon.CreateCommand())
             {
+                comm.Transaction = tr;
                 comm.CommandText = commandStr;
                 comm.CommandType = CommandType.Text;
                 AddParameters(comm, values);
