@@ -1733,6 +1733,14 @@ namespace WelviVio.Revit
             }
             return rslt;
         }
+        /// <summary>
+        /// The name of the fitting that a pipe type's fitting parameter points to; null when none is assigned.
+        /// </summary>
+        private string GetFittingName(Parameter connectInformation)
+        {
+            Element fitting = piping.Document.GetElement(connectInformation.AsElementId());
+            return fitting == null ? null : fitting.Name;
+        }
         public bool CheckFirstTee(string fsName)
         {
             bool rslt = false;
@@ -1748,7 +1756,7 @@ namespace WelviVio.Revit
             {
                 connectInformation = ((piping as Pipe).PipeType).get_Parameter(BuiltInParameter.RBS_PIPE_TEE_STYLE_PARAM);
             }
-            if (connectInformation != null && piping.Document.GetElement(connectInformation.AsElementId()) != null && piping.Document.GetElement(connectInformation.AsElementId()).Name == fsName)
+            if (connectInformation != null && GetFittingName(connectInformation) == fsName)
             {
                 rslt = true;
             }
@@ -1808,7 +1816,7 @@ namespace WelviVio.Revit
             {
                 connectInformation = ((piping as Pipe).PipeType).get_Parameter(BuiltInParameter.RBS_PIPE_ELBOW_STYLE_PARAM);
             }
-            if (connectInformation != null && piping.Document.GetElement(connectInformation.AsElementId()) != null && piping.Document.GetElement(connectInformation.AsElementId()).Name == fsName)
+            if (connectInformation != null && GetFittingName(connectInformation) == fsName)
             {
                 rslt = true;
             }
@@ -1866,7 +1874,7 @@ namespace WelviVio.Revit
             {
                 connectInformation = ((piping as Pipe).PipeType).get_Parameter(BuiltInParameter.RBS_PIPE_CROSS_STYLE_PARAM);
             }
-            if (connectInformation != null && piping.Document.GetElement(connectInformation.AsElementId()) != null && piping.Document.GetElement(connectInformation.AsElementId()).Name == fsName)
+            if (connectInformation != null && GetFittingName(connectInformation) == fsName)
             {
                 rslt = true;
             }
@@ -1923,7 +1931,7 @@ namespace WelviVio.Revit
             {
                 connectInformation = ((piping as Pipe).PipeType).get_Parameter(BuiltInParameter.RBS_PIPE_TRANSITION_STYLE_PARAM);
             }
-            if (connectInformation != null && piping.Document.GetElement(connectInformation.AsElementId()) != null && piping.Document.GetElement(connectInformation.AsElementId()).Name == fsName)
+            if (connectInformation != null && GetFittingName(connectInformation) == fsName)
             {
                 rslt = true;
             }
@@ -1980,7 +1988,7 @@ namespace WelviVio.Revit
             {
                 connectInformation = ((piping as Pipe).PipeType).get_Parameter(BuiltInParameter.RBS_PIPE_TAKEOFF_STYLE_PARAM);
             }
-            if (connectInformation != null && piping.Document.GetElement(connectInformation.AsElementId()) != null && piping.Document.GetElement(connectInformation.AsElementId()).Name == fsName)
+            if (connectInformation != null && GetFittingName(connectInformation) == fsName)
             {
                 rslt = true;
             }
