@@ -11,7 +11,7 @@ namespace WelviVio.EZu.Client.BLL.SysInfo
     /// </summary>
     class T_FamilyParamTypeTranslationBLL
     {
-        readonly IT_FamilyParamGroupDAL dal;
+        readonly IT_FamilyParamTypeTranslationDAL dal;
 
         private FamilyDbType m_fdbType;
 
@@ -32,12 +32,12 @@ namespace WelviVio.EZu.Client.BLL.SysInfo
             {
                 case FamilyDbType.Local:
                     {
-                        dal = new global::WelviVio.EZu.Client.DAL.Local.SysInfo.T_FamilyParamGroupDAL();
+                        dal = new global::WelviVio.EZu.Client.DAL.Local.SysInfo.T_FamilyParamTypeTranslationDAL();
                     }
                     break;
                 case FamilyDbType.EZu:
                     {
-                        dal = new global::WelviVio.EZu.Client.DAL.Cloud.SysInfo.T_FamilyParamGroupDAL(m_Ticket);
+                        dal = new global::WelviVio.EZu.Client.DAL.Cloud.SysInfo.T_FamilyParamTypeTranslationDAL(m_Ticket);
                     }
                     break;
             }
