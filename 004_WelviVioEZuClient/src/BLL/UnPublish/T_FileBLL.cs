@@ -88,6 +88,10 @@ namespace WelviVio.EZu.Client.BLL.UnPublish
         public string GetFamilyFileName(int familyId)
         {
             T_File model = GetRFAFileByFamilyId(familyId);
+            if (model == null)
+            {
+                return "";
+            }
 
             string fileFullpath = string.Format("{0}\\{1}\\{2}", m_FilePath
                         , model.CategoryId.ToString(), familyId.ToString()); ;
