@@ -65,7 +65,7 @@ namespace WeldeRex
                     // one of these two paths.
                     com.CommandText = string.Format("insert into FamilyTable(FamilyName,FamilyImg,ParentId,`Limit`,`Version`,Description,GUID,`Date`,KeyName,eID1,eID2,tag1,tag2) values ('{0}',{1},'{2}','{3}','{4}','{5}','{6}','{7}','{8}',{9},{10},'{11}','{12}')", EscapeSql(family.Name), "?img", category.Guid.ToString(), nLimit, EscapeSql(family.Version), EscapeSql(family.Description), family.Guid.ToString(), family.Date.ToString("yyyy-MM-dd HH:mm:ss"), EscapeSql(category.KeyName), family.ExData.Eid1, family.ExData.Eid2, EscapeSql(family.ExData.Tag1), EscapeSql(family.ExData.Tag2));
                     // A null img (family without an image) is sent as SQL NULL, which the readers
-                    // in DatatableToDbFamilyList cannot cast back to byte[].
+                    // in DatatableToDbFamilyList read back as a null image.
                     MySqlParameter param = new MySqlParameter("?img", MySqlDbType.LongBlob);
                     param.Value = img;
                     com.Parameters.Add(param);
@@ -364,11 +364,9 @@ namespace WeldeRex
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     //获取图片
-                    byte[] img = (byte[])dt.Rows[i]["FamilyImg"];
-                    MemoryStream ms = new MemoryStream(img);
-                    // The MemoryStream is not disposed because a Bitmap needs its source stream to
-                    // stay open for the image's lifetime.
-                    Image family_img = new Bitmap(ms);
+                    // A family stored without an image (NULL) gets a null image. The MemoryStream is
+                    // not disposed because a Bitmap needs its source stream to stay open.
+                    Image family_img = SqliteCategoryTable.FromBytes(dt.Rows[i]["FamilyImg"]);
 
                     DbFamily family = new DbFamily(dt.Rows[i]["FamilyName"].ToString().Trim(), family_img, new Guid(dt.Rows[i]["GUID"].ToString()));
 
@@ -507,10 +505,10 @@ namespace WeldeRex
             string str = "'%" + EscapeSql(keys[0]);
             for (int i = 1; i < keys.Count; i++)
             {
-                str = str + "%" + EscapeSql(keys[i]) + "%";
+                str = str + "%" + EscapeSql(keys[i]);
             }
 
-            str = str + "'";
+            str = str + "%'";
 
             List<DbFamily> familyList = new List<DbFamily>();
 
@@ -689,11 +687,11 @@ namespace WeldeRex
                 {
                     mDatabase.Connection.Open();
                 }
-                // Bounds hold only the date part, so BETWEEN '2020-01-01' AND '2020-01-31' misses
-                // rows later than midnight on the 31st.
+                // The end bound is the last second of its day, so rows from the whole end day are
+                // found: BETWEEN '2020-01-01' AND '2020-01-31 23:59:59'.
                 DataTable dt = mDatabase.ExecQuery(string.Format(@"select FamilyImg,`Limit`,FamilyName,ParentId,`Version`,`Date`,Description,GUID,KeyName,eID1,eID2,tag1,tag2,`Check`,`Count`,`UseDate` from FamilyTable where 
                                                      Date BETWEEN '{0}' AND '{1}' limit {2} offset {3}",
-                                                     startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd"), (end - start).ToString(), start.ToString()));
+                                                     startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd 23:59:59"), (end - start).ToString(), start.ToString()));
                 if (mDatabase.Connection.State == ConnectionState.Open)
                 {
                     mDatabase.Connection.Close();
@@ -723,7 +721,7 @@ namespace WeldeRex
                 {
                     mDatabase.Connection.Open();
                 }
-                DataTable dt = mDatabase.ExecQuery(string.Format("select FamilyImg,`Limit`,FamilyName,ParentId,`Version`,`Date`,Description,GUID,KeyName,eID1,eID2,tag1,tag2,`Check`,`Count`,`UseDate` from FamilyTable where Date BETWEEN '{0}' AND '{1}'", startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd")));
+                DataTable dt = mDatabase.ExecQuery(string.Format("select FamilyImg,`Limit`,FamilyName,ParentId,`Version`,`Date`,Description,GUID,KeyName,eID1,eID2,tag1,tag2,`Check`,`Count`,`UseDate` from FamilyTable where Date BETWEEN '{0}' AND '{1}'", startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd 23:59:59")));
                 if (mDatabase.Connection.State == ConnectionState.Open)
                 {
                     mDatabase.Connection.Close();
@@ -752,7 +750,7 @@ namespace WeldeRex
                 {
                     mDatabase.Connection.Open();
                 }
-                DataTable dt = mDatabase.ExecQuery(string.Format("select * from FamilyTable where Date BETWEEN '{0}' AND '{1}'", startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd")));
+                DataTable dt = mDatabase.ExecQuery(string.Format("select * from FamilyTable where Date BETWEEN '{0}' AND '{1}'", startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd 23:59:59")));
                 if (mDatabase.Connection.State == ConnectionState.Open)
                 {
                     mDatabase.Connection.Close();

@@ -162,17 +162,17 @@ namespace WeldeRex
         /// </summary>
         public List<DbFamily> SearchFamily(DateTime startTime, DateTime endTime)
         {
-            return Read("where [Date] between @p0 and @p1", startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd"));
+            return Read("where [Date] between @p0 and @p1", startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd 23:59:59"));
         }
 
         public int SearchFamilyCount(DateTime startTime, DateTime endTime)
         {
-            return CountOf("where [Date] between @p0 and @p1", startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd"));
+            return CountOf("where [Date] between @p0 and @p1", startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd 23:59:59"));
         }
 
         public List<DbFamily> SearchFamily(DateTime startTime, DateTime endTime, int start, int end)
         {
-            return Read("where [Date] between @p0 and @p1" + Page(2), startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd"), end - start, start);
+            return Read("where [Date] between @p0 and @p1" + Page(2), startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd 23:59:59"), end - start, start);
         }
 
         private int CountOf(string where, params object[] values)

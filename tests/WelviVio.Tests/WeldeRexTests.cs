@@ -54,6 +54,7 @@ namespace WelviVio.Tests
             db.CategoryTable.Add(db.SubjectTable.AllSubject()[0], categories[0]);
             db.CategoryTable.Add(categories[0], categories[1]);
             var family = new DbFamily("单扇门" + n, new Bitmap(40, 30), Guid.NewGuid());
+            family.ExData.Tag1 = n + "门 平开";
             family.ParamDefinitionList = new List<DbParamDefinition> { Param("宽度", ParameterType.Length, ParamDefinitionType.TypeParam, 0),
                 Param("高度", ParameterType.Length, ParamDefinitionType.TypeParam, 1), Param("厂家", ParameterType.Text, ParamDefinitionType.FamilyParam, 2) };
             var types = new DataTable();
@@ -120,6 +121,16 @@ namespace WelviVio.Tests
                     Assert.Equal(1, db.FamilyTable.SearchFamilyCount(part));
                     Assert.Equal(new[] { family.Name }, db.FamilyTable.SearchFamily(part, 0, 10).Select(f => f.Name));
                     Assert.Empty(db.FamilyTable.SearchFamily(part + "x"));
+                    // one key matches inside the tags; the end day counts whole
+                    Assert.Equal(new[] { family.Name }, db.FamilyTable.SearchFamily(new List<string> { family.ExData.Tag1.Substring(0, 8) }).Select(f => f.Name));
+                    Assert.Contains(family.Name, db.FamilyTable.SearchFamily(DateTime.Today, DateTime.Today).Select(f => f.Name));
+                    // a family without an image comes back without one
+                    var bare = new DbFamily("无图" + family.Name, null, Guid.NewGuid());
+                    var tr = db.StartTransaction();
+                    db.FamilyTable.Add(categories[1], bare, tr);
+                    db.CommitTransaction(tr);
+                    Assert.Null(db.FamilyTable[bare.Guid].Image);
+                    db.FamilyTable.Remove(bare);
                 }
                 finally { Remove(db, family, categories); }
             }
