@@ -650,10 +650,9 @@ namespace LevelDatabase
                 {
                     mDatabase.dbCon.Open();
                 }
-                // Both bounds are formatted as dates only, so BETWEEN compares against midnight.
-                // With a start of 2 March and an end of 5 March, an entry dated 5 March at 14:00
-                // is later than '5 March 00:00:00' and falls outside the range.
-                DataTable tbFamilies = mDatabase.ExecQuery(string.Format("select Img,`Limit`,Name,ParentId,`Version`,Date,Description,GUID,eID1,eID2,tag1,tag2 from ObjectTable where Date BETWEEN '{0}' AND '{1}'",startTime.ToString("yyyy-MM-dd"),endTime.ToString("yyyy-MM-dd")));
+                // The start is midnight of its day and the end the last second of its day, so with
+                // a start of 2 March and an end of 5 March an entry dated 5 March at 14:00 is found.
+                DataTable tbFamilies = mDatabase.ExecQuery(string.Format("select Img,`Limit`,Name,ParentId,`Version`,Date,Description,GUID,eID1,eID2,tag1,tag2 from ObjectTable where Date BETWEEN '{0}' AND '{1}'",startTime.ToString("yyyy-MM-dd"),endTime.ToString("yyyy-MM-dd 23:59:59")));
                 if (mDatabase.dbCon.State == ConnectionState.Open)
                 {
                     mDatabase.dbCon.Close();
@@ -709,7 +708,7 @@ namespace LevelDatabase
                 {
                     mDatabase.dbCon.Open();
                 }
-                DataTable tbFamilies = mDatabase.ExecQuery(string.Format("select Img,`Limit`,Name,ParentId,`Version`,Date,Description,GUID,eID1,eID2,tag1,tag2 from ObjectTable where Date BETWEEN '{0}' AND '{1}'", startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd")));
+                DataTable tbFamilies = mDatabase.ExecQuery(string.Format("select Img,`Limit`,Name,ParentId,`Version`,Date,Description,GUID,eID1,eID2,tag1,tag2 from ObjectTable where Date BETWEEN '{0}' AND '{1}'", startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd 23:59:59")));
                 if (mDatabase.dbCon.State == ConnectionState.Open)
                 {
                     mDatabase.dbCon.Close();
@@ -766,7 +765,7 @@ namespace LevelDatabase
                 {
                     mDatabase.dbCon.Open();
                 }
-                DataTable tbFamilies = mDatabase.ExecQuery(string.Format("select Img,`Limit`,Name,ParentId,`Version`,Date,Description,GUID,eID1,eID2,tag1,tag2 from ObjectTable where Date BETWEEN '{0}' AND '{1}'", startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd")));
+                DataTable tbFamilies = mDatabase.ExecQuery(string.Format("select Img,`Limit`,Name,ParentId,`Version`,Date,Description,GUID,eID1,eID2,tag1,tag2 from ObjectTable where Date BETWEEN '{0}' AND '{1}'", startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd 23:59:59")));
                 if (mDatabase.dbCon.State == ConnectionState.Open)
                 {
                     mDatabase.dbCon.Close();

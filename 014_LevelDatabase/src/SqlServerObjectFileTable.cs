@@ -161,6 +161,7 @@ namespace LevelDatabase
             }
             catch (Exception ex)
             {
+                this.mDatabase.RollbackTransaction(trans);
                 throw ex;
             }
         }

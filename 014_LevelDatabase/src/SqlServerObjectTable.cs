@@ -507,15 +507,15 @@ namespace LevelDatabase
         }
 
         /// <summary>
-        /// BETWEEN on dates alone treats endTime as midnight, so items dated later that same day
-        /// are left out. For example, 2020-01-31 12:00 is not inside 2020-01-01 to 2020-01-31.
+        /// endTime is taken as the last second of its day, so items dated later that same day are
+        /// found. For example, 2020-01-31 12:00 is inside 2020-01-01 to 2020-01-31.
         /// </summary>
         public List<DbObject> SearchFamily(DateTime startTime, DateTime endTime, int start, int end)
         {
             List<DbObject> list = new List<DbObject>();
             try
             {
-                DataTable result = this.mDatabase.ExecQuery(string.Format("select [Img],[Limit],[Name],[ParentId],[Version],[Date],[Description],[GUID],[eID1],[eID2],[tag1],[tag2] from [ObjectTable] where [Date] BETWEEN '{0}' AND '{1}'",startTime.ToString("yyyy-MM-dd"),endTime.ToString("yyyy-MM-dd")));
+                DataTable result = this.mDatabase.ExecQuery(string.Format("select [Img],[Limit],[Name],[ParentId],[Version],[Date],[Description],[GUID],[eID1],[eID2],[tag1],[tag2] from [ObjectTable] where [Date] BETWEEN '{0}' AND '{1}'",startTime.ToString("yyyy-MM-dd"),endTime.ToString("yyyy-MM-dd 23:59:59")));
                 if (result != null)
                 {
                     for (int i = start; i < (result.Rows.Count > end ? end : result.Rows.Count); i++)
@@ -557,7 +557,7 @@ namespace LevelDatabase
             List<DbObject> list = new List<DbObject>();
             try
             {
-                DataTable result = this.mDatabase.ExecQuery(string.Format("select [Img],[Limit],[Name],[ParentId],[Version],[Date],[Description],[GUID],[eID1],[eID2],[tag1],[tag2] from [ObjectTable] where [Date] BETWEEN '{0}' AND '{1}'", startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd")));
+                DataTable result = this.mDatabase.ExecQuery(string.Format("select [Img],[Limit],[Name],[ParentId],[Version],[Date],[Description],[GUID],[eID1],[eID2],[tag1],[tag2] from [ObjectTable] where [Date] BETWEEN '{0}' AND '{1}'", startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd 23:59:59")));
                 if (result != null)
                 {
                     for (int i = 0; i < result.Rows.Count; i++)
@@ -601,7 +601,7 @@ namespace LevelDatabase
             int result = 0;
             try
             {
-                DataTable tableresult = this.mDatabase.ExecQuery(string.Format("select [Img],[Limit],[Name],[ParentId],[Version],[Date],[Description],[GUID],[eID1],[eID2],[tag1],[tag2] from [ObjectTable] where [Date] BETWEEN '{0}' AND '{1}'", startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd")));
+                DataTable tableresult = this.mDatabase.ExecQuery(string.Format("select [Img],[Limit],[Name],[ParentId],[Version],[Date],[Description],[GUID],[eID1],[eID2],[tag1],[tag2] from [ObjectTable] where [Date] BETWEEN '{0}' AND '{1}'", startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd 23:59:59")));
                 if (tableresult != null)
                 {
                     result = tableresult.Rows.Count;

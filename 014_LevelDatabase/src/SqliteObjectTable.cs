@@ -517,9 +517,9 @@ namespace LevelDatabase
             using (tr)
             try
             {
-                // The dates are compared as yyyy-MM-dd text. A Date stored as 2024-03-05 14:07:09
-                // sorts after 2024-03-05, so items from the end day itself are left out.
-                DataTable table = mDatabase.ExecQuery(string.Format("select [Img],[Limit],[Name],[ParentId],[Version],[Date],[Description],[GUID],[eID1],[eID2],[tag1],[tag2] from [ObjectTable] where [Date] BETWEEN '{0}' AND '{1}' limit {2} offset {3}",startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd"),(end-start),start), tr);
+                // The dates are compared as text. The end bound 2024-03-05 23:59:59 sorts after a
+                // Date stored as 2024-03-05 14:07:09, so items from the end day itself are found.
+                DataTable table = mDatabase.ExecQuery(string.Format("select [Img],[Limit],[Name],[ParentId],[Version],[Date],[Description],[GUID],[eID1],[eID2],[tag1],[tag2] from [ObjectTable] where [Date] BETWEEN '{0}' AND '{1}' limit {2} offset {3}",startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd 23:59:59"),(end-start),start), tr);
                 if (table != null)
                 {
                     for (int i = 0; i < table.Rows.Count; i++)
@@ -563,7 +563,7 @@ namespace LevelDatabase
             using (tr)
             try
             {
-                DataTable table = mDatabase.ExecQuery(string.Format("select [Img],[Limit],[Name],[ParentId],[Version],[Date],[Description],[GUID],[eID1],[eID2],[tag1],[tag2] from [ObjectTable] where [Date] BETWEEN '{0}' AND '{1}'", startTime.ToString("yyyy-MM-dd"),endTime.ToString("yyyy-MM-dd")), tr);
+                DataTable table = mDatabase.ExecQuery(string.Format("select [Img],[Limit],[Name],[ParentId],[Version],[Date],[Description],[GUID],[eID1],[eID2],[tag1],[tag2] from [ObjectTable] where [Date] BETWEEN '{0}' AND '{1}'", startTime.ToString("yyyy-MM-dd"),endTime.ToString("yyyy-MM-dd 23:59:59")), tr);
                 if (table != null)
                 {
                     for (int i = 0; i < table.Rows.Count; i++)
@@ -612,7 +612,7 @@ namespace LevelDatabase
             using (tr)
             try
             {
-                DataTable table = mDatabase.ExecQuery(string.Format("select [Img],[Limit],[Name],[ParentId],[Version],[Date],[Description],[GUID],[KeyName],[eID1],[eID2],[tag1],[tag2] from [ObjectTable] where [Date] BETWEEN '{0}' AND '{1}'", startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd")), tr);
+                DataTable table = mDatabase.ExecQuery(string.Format("select [Img],[Limit],[Name],[ParentId],[Version],[Date],[Description],[GUID],[KeyName],[eID1],[eID2],[tag1],[tag2] from [ObjectTable] where [Date] BETWEEN '{0}' AND '{1}'", startTime.ToString("yyyy-MM-dd"), endTime.ToString("yyyy-MM-dd 23:59:59")), tr);
                 if (table != null)
                 {
                     result = table.Rows.Count;

@@ -88,6 +88,9 @@ namespace WelviVio.Tests
                     Assert.Equal(File.ReadAllText(room.File.FullName), FileText(found.DbObject));
 
                     Assert.Equal(3, Rows(db, category, room.DbObject));
+                    // a search that ends today finds the room added today
+                    var today = System.DateTime.Today;
+                    Assert.Contains("测试房间", ((db.ObjectTable as SqliteObjectTable)?.SearchFamily(today, today) ?? ((MySqlObjectTable)db.ObjectTable).SearchFamily(today, today)).Select(o => o.Name));
                     Assert.True(found.DbObject.Rename("测试客房"));
                     category.Name = "测试套房";
                     Assert.True(db.CategoryTable.Update(category));
