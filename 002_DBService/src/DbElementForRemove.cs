@@ -40,8 +40,7 @@ namespace DBService
 
         public override void AddToDb(IDatabase db)
         {
-            Execute(db, "INSERT INTO tbelementforremove (ProjectId,RacId,RstId) VALUES (@p0,@p1,@p2)", mProjectId, RacId, RstId);
-            mId = Convert.ToInt32(Query(db, "select max(Id) from tbelementforremove").Rows[0][0]);
+            mId = Convert.ToInt32(Query(db, "INSERT INTO tbelementforremove (ProjectId,RacId,RstId) VALUES (@p0,@p1,@p2); SELECT LAST_INSERT_ID()", mProjectId, RacId, RstId).Rows[0][0]);
             mDatabase = db;
         }
 

@@ -256,8 +256,7 @@ namespace DBService
 
         public override void AddToDb(IDatabase db)
         {
-            Execute(db, "INSERT INTO tbright (Name,Description) VALUES (@p0,@p1)", name, description);
-            mId = Convert.ToInt32(Query(db, "select max(Id) from tbright").Rows[0][0]);
+            mId = Convert.ToInt32(Query(db, "INSERT INTO tbright (Name,Description) VALUES (@p0,@p1); SELECT LAST_INSERT_ID()", name, description).Rows[0][0]);
             mDatabase = db;
         }
 

@@ -162,8 +162,7 @@ namespace DBService
 
         public override void AddToDb(IDatabase db)
         {
-            Execute(db, "INSERT INTO tbuser (Name,Password,Status,LoginCount) VALUES (@p0,@p1,@p2,0)", Name, Password, (int)Status);
-            mId = Convert.ToInt32(Query(db, "select max(Id) from tbuser").Rows[0][0]);
+            mId = Convert.ToInt32(Query(db, "INSERT INTO tbuser (Name,Password,Status,LoginCount) VALUES (@p0,@p1,@p2,0); SELECT LAST_INSERT_ID()", Name, Password, (int)Status).Rows[0][0]);
             mDatabase = db;
         }
 
