@@ -48,6 +48,14 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void CompressPtsKeepsTheEndsOfEachRunAndALonePoint()
+        {
+            var pts = new List<XYZ> { P(0, 0), P(10, 0), P(5, 0), P(5, 5) };
+            GeoUtil.CompressPtsByDirect(new UIApplication(new Application()), pts);
+            Assert.Equal(new[] { P(0, 0), P(10, 0), P(5, 5) }.Select(p => p.ToString()), pts.Select(p => p.ToString()));
+        }
+
+        [Fact]
         public void ConCurvesLoopTurnsACurveJoinedByItsEnd()
         {
             // The clockwise arc meets the first line with its end, so the loop runs it backwards

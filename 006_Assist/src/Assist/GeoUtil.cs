@@ -185,7 +185,7 @@ namespace Assist
 					}
 					// Every point on the current line is removed from arPts, so each pass shrinks
 					// the list and the loop ends; a single leftover point that lies on no pair is
-					// dropped.
+					// kept after the loop.
 					arPts.Remove(arSortPts.ElementAt(i));
 				}
 
@@ -194,6 +194,7 @@ namespace Assist
 				arNewPts.Add(ptVer2);
 			}
 
+			arNewPts.AddRange(arPts);
 			arPts.Clear();
 			arPts.AddRange(arNewPts);
 		}
