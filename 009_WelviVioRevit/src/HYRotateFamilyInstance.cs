@@ -150,9 +150,8 @@ namespace WelviVio.Revit
 
             Line line = doc.CreatHYLine(basePnt, vector, false);
 
-            // degree is passed through unconverted, and RotateElement takes radians, so a quarter
-            // turn needs 1.5708 here.
-            ElementTransformUtils.RotateElement(doc, fi.Id, line, degree);
+            // RotateElement takes radians, so degree is converted like in the overloads above.
+            ElementTransformUtils.RotateElement(doc, fi.Id, line, degree / 180 * Math.PI);
 
             return "";
         }

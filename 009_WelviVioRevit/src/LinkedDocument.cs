@@ -99,8 +99,10 @@ namespace WelviVio.Revit
 
         public bool IsIntersectWithBox(XYZ bottomLeft, XYZ topRight)
         {
-            // Only the two given corners are tested against this link's box.
-            return ContainsPoint(bottomLeft) || ContainsPoint(topRight);
+            // The boxes overlap, with ContainsPoint's comparisons, unless this link's box lies
+            // beyond topRight or before bottomLeft; a box that encloses the link overlaps it too.
+            var box = BoundingBox;
+            return box != null && !RevitUtility.IsBiggerThan(box.Min, topRight) && !RevitUtility.IsLessThan(box.Max, bottomLeft);
         }
 
         public bool IsIntersectWithBox(BoundingBoxXYZ box)

@@ -45,6 +45,8 @@ namespace WelviVio.Tests
                 // a group turns about the last family instance of the list
                 Assert.Equal("", new HYRotateFamilyInstance(new List<Element> { fis[1], fis[0] }).RotateElem(doc, 180));
                 Assert.True(At(fis[1]).IsAlmostEqualTo(new XYZ(4, -1, 10)));
+                rotate.RotatesElem(fis[1], XYZ.Zero, XYZ.BasisZ, 90);
+                Assert.True(At(fis[1]).IsAlmostEqualTo(new XYZ(1, 4, 10)));
                 Assert.True(fis[0].HandOrientation.IsAlmostEqualTo(-XYZ.BasisY));
                 Assert.NotEqual("", new HYRotateFamilyInstance(new List<Element> { level }).RotateElem(doc, 90));
             }
@@ -125,6 +127,9 @@ namespace WelviVio.Tests
             // a point of the link lands in the host through the whole transform, and back
             Assert.True(linked.GetPointInLinkDocument(new XYZ(2, 3, 0)).IsAlmostEqualTo(new XYZ(7, 2, 0)));
             Assert.True(linked.GetPointInDocument(new XYZ(7, 2, 0)).IsAlmostEqualTo(new XYZ(2, 3, 0)));
+            // a section box around the whole link meets it
+            RevitUtility.CurrentUIDocument = uidoc;
+            Assert.True(linked.IsIntersectWithBox(new XYZ(-100, -100, -100), new XYZ(100, 100, 100)));
 
             PickQueue.Clear();
             // a pick on the link beside the pipe asks again; the pick on the pipe (host (7,2,0)) finds it

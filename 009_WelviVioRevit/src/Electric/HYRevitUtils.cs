@@ -150,12 +150,9 @@ namespace WelviVio.Revit.Electric
             // 2 gives (2,0,·).
             XYZ tStartPoint = new XYZ(start.X, start.Y, panelConn.Origin.Z);
             XYZ tEndPoint = new XYZ(start.X, start.Y, panelConn.Origin.Z) + direction * size;
-            // The start point is added only when it is not already the panel connector's origin.
-            // Otherwise the wire would begin with a repeated point on the connector.
-            if (!tStartPoint.Equals(panelConn.Origin))
-            {
-                vertexPoints.Add(tStartPoint);
-            }
+            // The start point is added also when it is the panel connector's origin, since a wire
+            // needs at least two vertices.
+            vertexPoints.Add(tStartPoint);
             vertexPoints.Add(tEndPoint);
 
             wire = Wire.Create(document, wireType.Id, view.Id, wiringType, vertexPoints,
