@@ -85,10 +85,13 @@ namespace WelviVio.EZu.Tools.Bll
         }
         public void InitPreviewControl(Document doc, FamilySymbol fs, ElementHost elementHost)
         {
-            // EditFamily opens the family as a separate document, which this method does not
-            // close.
+            // EditFamily opens the family as a separate document. It stays open while its preview
+            // is shown (the host's Tag), and closes once the next preview has replaced it.
             Document subdoc = doc.EditFamily(fs.Family);
+            Document shown = elementHost.Tag as Document;
             Update3DView(subdoc, elementHost);
+            elementHost.Tag = subdoc;
+            if (shown != null) shown.Close(false);
         }
     }
 }

@@ -44,6 +44,23 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void Family3DViewKeepsOnlyTheShownFamilyOpen()
+        {
+            var doc = TestEnv.Project(10, null, "F:OST_GenericModel:A");
+            FamilyInstance fi;
+            using (var t = new Transaction(doc, "place"))
+            {
+                t.Start();
+                fi = doc.Create.NewFamilyInstance(new XYZ(1, 1, 10), new FilteredElementCollector(doc).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>().Single(), Autodesk.Revit.DB.Structure.StructuralType.NonStructural);
+                t.Commit();
+            }
+            int open = doc.Application.Documents.Size;
+            for (int i = 0; i < 2; i++) PickQueue.Enqueue(new QueuedPick { Ids = new System.Collections.Generic.List<ElementId> { fi.Id } });
+            Run(new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) }, "CmdFamily3DView", "FormFamily3DView: btnPick", "FormFamily3DView: btnClose");
+            Assert.Equal(open + 1, doc.Application.Documents.Size);
+        }
+
+        [Fact]
         public void BelowFloorViewGoesToTheFloorPlanOneLevelLower()
         {
             var ui = Project();
