@@ -128,6 +128,9 @@ namespace LampUseFactorManager
                 PDbCommand.CommandType = CommandType.Text;
                 IDataReader dataReader = PDbCommand.ExecuteReader();
                 RtnTable = DataReaderToDataTable(dataReader);
+                dataReader.Close();
+                dataReader.Dispose();
+                PDbCommand.Dispose();
                 return RtnTable;
             }
             catch
