@@ -125,10 +125,10 @@ namespace LevelDatabase
         /// </summary>
         public bool Replace(DbObject dbObject, FileInfo fi)
         {
-            // The transaction is started before the file is read, so a read failure leaves it
-            // uncommitted and never rolled back here.
-            DbTransaction tr = mDatabase.StartTransaction();
+            // The file is read before the transaction starts, so a missing file leaves no
+            // transaction open.
             byte[] bytes = Assist.FileUtil.ReadFile(fi.FullName);
+            DbTransaction tr = mDatabase.StartTransaction();
             MySqlConnection con = (MySqlConnection)mDatabase.dbCon;
             try
             {

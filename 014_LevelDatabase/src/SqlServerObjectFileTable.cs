@@ -132,9 +132,9 @@ namespace LevelDatabase
         public bool Replace(DbObject dbObject,FileInfo fi) 
         {
             // Replace opens its own transaction, so the caller cannot pass one in.
-            DbTransaction trans = this.mDatabase.StartTransaction();
-
             byte[] tFileArr = Assist.FileUtil.ReadFile(fi.FullName);
+
+            DbTransaction trans = this.mDatabase.StartTransaction();
 
             try
             {
