@@ -126,8 +126,8 @@ namespace WeldeRex
             {
                 this.mDatabase.Connection.Open();
             }
-            System.Data.Common.DbTransaction tr = this.mDatabase.StartTransaction();
             byte[] buffer = FileUtil.ReadFile(fi.FullName);
+            System.Data.Common.DbTransaction tr = this.mDatabase.StartTransaction();
             try
             {
                 MySqlConnection connection = (MySqlConnection) this.mDatabase.Connection;

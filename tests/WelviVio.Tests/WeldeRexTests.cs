@@ -124,6 +124,9 @@ namespace WelviVio.Tests
                     // one key matches inside the tags; the end day counts whole
                     Assert.Equal(new[] { family.Name }, db.FamilyTable.SearchFamily(new List<string> { family.ExData.Tag1.Substring(0, 8) }).Select(f => f.Name));
                     Assert.Contains(family.Name, db.FamilyTable.SearchFamily(DateTime.Today, DateTime.Today).Select(f => f.Name));
+                    // a replace without a file leaves no transaction open
+                    Assert.ThrowsAny<Exception>(() => db.FamilyFileTable.Replace(family, null));
+                    db.CommitTransaction(db.StartTransaction());
                     // a family without an image comes back without one
                     var bare = new DbFamily("无图" + family.Name, null, Guid.NewGuid());
                     var tr = db.StartTransaction();
