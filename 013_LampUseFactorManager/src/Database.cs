@@ -108,7 +108,7 @@ namespace LampUseFactorManager
             }
             catch (Exception)
             {
-                return tb;
+                throw;
             }
             
             return tb;

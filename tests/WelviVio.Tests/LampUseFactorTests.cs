@@ -42,6 +42,10 @@ namespace WelviVio.Tests
             Assert.Equal(new[] { "70", "50", "20", "1", "0.8" }, new[] { f.CeiRef, f.WallRef, f.GroupRef, f.Rcr_ri, f.Value });
             Assert.Equal("RCR", UtilizationFactor.GetRcr_Ri(DatabaseType.Local, conn, ref id));
             Assert.Equal(-1, UtilizationFactor.GetEidByLampName(DatabaseType.Local, conn, "无"));
+            // a result the table can't hold (a column named twice) is a failure, null to the callers, not an empty table
+            UtilizationFactor.ConnStr = conn;
+            SqLiteHelper.SqlLiteDatabase();
+            Assert.Null(Database.ExecQuery("select ID, ID from Lamp"));
         }
 
         [Fact]
