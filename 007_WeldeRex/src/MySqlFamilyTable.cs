@@ -535,6 +535,7 @@ namespace WeldeRex
                 {
                     this.mDatabase.Connection.Close();
                 }
+                throw;
             }
 
             return familyList;
@@ -609,6 +610,7 @@ namespace WeldeRex
                 {
                     mDatabase.Connection.Close();
                 }
+                throw;
             }
 
             return familyList;
@@ -641,6 +643,7 @@ namespace WeldeRex
                 {
                     mDatabase.Connection.Close();
                 }
+                throw;
             }
 
             return familyList;
@@ -706,6 +709,7 @@ namespace WeldeRex
                 {
                     mDatabase.Connection.Close();
                 }
+                throw;
             }
 
             return familyList;
@@ -736,6 +740,7 @@ namespace WeldeRex
                 {
                     mDatabase.Connection.Close();
                 }
+                throw;
             }
 
             return familyList;

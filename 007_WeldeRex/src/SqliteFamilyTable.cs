@@ -158,7 +158,7 @@ namespace WeldeRex
         }
 
         /// <summary>
-        /// Dates from startTime's day to the first moment of endTime's day.
+        /// Dates from startTime's day to the last second of endTime's day.
         /// </summary>
         public List<DbFamily> SearchFamily(DateTime startTime, DateTime endTime)
         {

@@ -487,8 +487,8 @@ namespace LevelDatabase
         }
 
         /// <summary>
-        /// Any failure inside the try, including an undecodable image on one row, is swallowed. The
-        /// rows built up to that point are returned as if the search had finished.
+        /// Any failure inside the try, including an undecodable image on one row, closes the
+        /// connection and is rethrown, so no partial list is returned.
         /// </summary>
         public List<DbObject> SearchFamily(string familyName, int start, int end)
         {
@@ -541,6 +541,7 @@ namespace LevelDatabase
                 {
                     mDatabase.dbCon.Close();
                 }
+                throw;
             }
             return families;
         }
@@ -596,6 +597,7 @@ namespace LevelDatabase
                 {
                     mDatabase.dbCon.Close();
                 }
+                throw;
             }
             return families;
         }
@@ -691,6 +693,7 @@ namespace LevelDatabase
                 {
                     mDatabase.dbCon.Close();
                 }
+                throw;
             }
             return families;
         }
@@ -748,6 +751,7 @@ namespace LevelDatabase
                 {
                     mDatabase.dbCon.Close();
                 }
+                throw;
             }
             return families;
         }

@@ -398,7 +398,7 @@ namespace LevelDatabase
         
         /// <summary>
         /// Matches any name that contains the text; '%' and '_' typed by the user still act as LIKE
-        /// wildcards. Any error gives an empty or partial list.
+        /// wildcards. A row that fails to decode throws, so no partial list is returned.
         /// </summary>
         public List<DbObject> SearchFamily(string familyName, int start, int end)
         {
@@ -437,6 +437,7 @@ namespace LevelDatabase
             }
             catch
             {
+                throw;
             }
             return list;
         }
@@ -479,7 +480,7 @@ namespace LevelDatabase
             }
             catch
             {
-
+                throw;
             }
             return list;
         }
@@ -547,6 +548,7 @@ namespace LevelDatabase
             }
             catch
             {
+                throw;
             }
             return list;
         }
@@ -589,6 +591,7 @@ namespace LevelDatabase
             }
             catch
             {
+                throw;
             }
             return list;
         }

@@ -437,6 +437,7 @@ namespace LevelDatabase
             }
             catch
             {
+                throw;
             }
 
             return list;
@@ -481,6 +482,7 @@ namespace LevelDatabase
             }
             catch
             {
+                throw;
             }
 
             return list;
@@ -551,6 +553,7 @@ namespace LevelDatabase
             }
             catch
             {
+                throw;
             }
 
             return list;
@@ -595,6 +598,7 @@ namespace LevelDatabase
             }
             catch
             {
+                throw;
             }
 
             return list;

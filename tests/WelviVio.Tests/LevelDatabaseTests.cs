@@ -94,6 +94,10 @@ namespace WelviVio.Tests
                     // a search that ends today finds the room added today
                     var today = System.DateTime.Today;
                     Assert.Contains("测试房间", ((db.ObjectTable as SqliteObjectTable)?.SearchFamily(today, today) ?? ((MySqlObjectTable)db.ObjectTable).SearchFamily(today, today)).Select(o => o.Name));
+                    // a row that can't be read (here one without a date) fails a search, instead of being left out of its page
+                    db.ExecuteParamCommand("update ObjectTable set Date=null where GUID=@p0", null, room.DbObject.Guid.ToString());
+                    Assert.ThrowsAny<System.Exception>(() => (db.ObjectTable as SqliteObjectTable)?.SearchFamily("测试房间", 0, 10) ?? ((MySqlObjectTable)db.ObjectTable).SearchFamily("测试房间", 0, 10));
+                    db.ExecuteParamCommand("update ObjectTable set Date=@p0 where GUID=@p1", null, today, room.DbObject.Guid.ToString());
                     Assert.True(found.DbObject.Rename("测试客房"));
                     category.Name = "测试套房";
                     Assert.True(db.CategoryTable.Update(category));

@@ -124,6 +124,10 @@ namespace WelviVio.Tests
                     // one key matches inside the tags; the end day counts whole
                     Assert.Equal(new[] { family.Name }, db.FamilyTable.SearchFamily(new List<string> { family.ExData.Tag1.Substring(0, 8) }).Select(f => f.Name));
                     Assert.Contains(family.Name, db.FamilyTable.SearchFamily(DateTime.Today, DateTime.Today).Select(f => f.Name));
+                    // a row that can't be read (one without a date) fails a search, instead of an empty page
+                    db.ExecParamCommand("update FamilyTable set Date=null where GUID=@p0", null, family.Guid.ToString());
+                    Assert.ThrowsAny<Exception>(() => db.FamilyTable.SearchFamily(part, 0, 10));
+                    db.ExecParamCommand("update FamilyTable set Date=@p0 where GUID=@p1", null, DateTime.Today.ToString("yyyy-MM-dd HH:mm:ss"), family.Guid.ToString());
                     // a replace without a file leaves no transaction open
                     Assert.ThrowsAny<Exception>(() => db.FamilyFileTable.Replace(family, null));
                     db.CommitTransaction(db.StartTransaction());
