@@ -113,8 +113,7 @@ namespace DBService
 
         /// <summary>
         /// Takes name, number and height from the Revit room; function and material start empty.
-        /// Height is parsed from the parameter's display string, so Parse throws unless that text
-        /// is a plain number in the current culture.
+        /// Height is the parameter's value in feet, converted to millimetres.
         /// </summary>
         public DbRoomInfo(int projectId, Room room)
         {
@@ -123,7 +122,7 @@ namespace DBService
 
             mRoomId = room.Id.IntegerValue;
             mProjectId = projectId;
-            mHeight = double.Parse(room.get_Parameter(BuiltInParameter.ROOM_HEIGHT).AsValueString());
+            mHeight = room.get_Parameter(BuiltInParameter.ROOM_HEIGHT).AsDouble() * 304.8;
             mGuid = Guid.NewGuid();
         }
         /// <summary>
