@@ -317,9 +317,8 @@ namespace WelviVio.EZu.Client.DAL
                     strSql.Append(emu.Key);
                     strSql.Append(",");
 
-                    // An empty string is stored as null. A null value throws a
-                    // NullReferenceException from ToString, unlike the non-transaction overload.
-                    if (emu.Value.ToString().Length == 0)
+                    // A null value or an empty string is stored as null.
+                    if (emu.Value == null || emu.Value.ToString().Length == 0)
                         strValues.Append("null");
                     else
                     {
@@ -384,9 +383,8 @@ namespace WelviVio.EZu.Client.DAL
                 while (emu.MoveNext())
                 {
                     strSql.Append(emu.Key);
-                    // An empty string becomes "=null". A null value throws a
-                    // NullReferenceException from ToString.
-                    if (emu.Value.ToString().Length == 0)
+                    // A null value or an empty string becomes "=null".
+                    if (emu.Value == null || emu.Value.ToString().Length == 0)
                         strSql.Append("=null");
                     else
                     {
@@ -455,8 +453,7 @@ namespace WelviVio.EZu.Client.DAL
                 while (emu.MoveNext())
                 {
                     strSql.Append(emu.Key);
-                    // Unlike the transaction overload, both null and empty values become "=null"
-                    // here.
+                    // As in the transaction overload, both null and empty values become "=null".
                     if (emu.Value == null || emu.Value.ToString().Length == 0)
                         strSql.Append("=null");
                     else
