@@ -49,9 +49,7 @@ namespace WeldeRex
             dict_Structure.Add("力矩", ParameterType.Moment);
             dict_Structure.Add("线性弯矩", ParameterType.LinearMoment);
             dict_Structure.Add("应力", ParameterType.Stress);
-            // Several names share one ParameterType, here MassDensity as with 质量密度 under 公共, so
-            // turning a ParameterType back into a name is not unique.
-            dict_Structure.Add("容重", ParameterType.MassDensity);
+            dict_Structure.Add("容重", ParameterType.UnitWeight);
             dict_Structure.Add("重量", ParameterType.Weight);
             dict_Structure.Add("质量", ParameterType.Mass);
             dict_Structure.Add("质量/单位面积", ParameterType.MassPerUnitArea);
@@ -59,7 +57,7 @@ namespace WeldeRex
             dict_Structure.Add("点弹性系数", ParameterType.ForcePerLength);
             dict_Structure.Add("线弹性系数", ParameterType.LinearForcePerLength);
             dict_Structure.Add("面弹性系数", ParameterType.AreaForcePerLength);
-            dict_Structure.Add("弹性转动线刚度", ParameterType.Stress);
+            dict_Structure.Add("弹性转动线刚度", ParameterType.LinearForceLengthPerAngle);
             dict_Structure.Add("位移/偏移", ParameterType.DisplacementDeflection);
             dict_Structure.Add("旋转", ParameterType.Rotation);
             dict_Structure.Add("周期", ParameterType.Period);
