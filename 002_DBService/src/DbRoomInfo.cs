@@ -8,6 +8,7 @@ using System.Data.SqlClient;
 using System.ComponentModel;
 using System.Data.Common;
 using System.Globalization;
+using Assist;
 
 namespace DBService
 {
@@ -122,7 +123,7 @@ namespace DBService
 
             mRoomId = room.Id.IntegerValue;
             mProjectId = projectId;
-            mHeight = room.get_Parameter(BuiltInParameter.ROOM_HEIGHT).AsDouble() * 304.8;
+            mHeight = AssistFunc.feetToMM(room.get_Parameter(BuiltInParameter.ROOM_HEIGHT).AsDouble());
             mGuid = Guid.NewGuid();
         }
         /// <summary>
